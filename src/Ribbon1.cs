@@ -45,6 +45,7 @@ namespace CalriTix
         {
             //管理メニューは非表示にしておく！
             button_KanriMenu.Visible = false;
+            button_KanriMenu.Visible = ClsDB.GetSettings("KanriMenu") == "ON";
             button_KanriMenu.SuperTip = "管理者メニュー画面を表示します。";
 
             group1.DialogLauncher.ScreenTip = "サンプル教材DBシステム";

@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using System.Drawing;
 using Microsoft.Office.Interop.Word;
-using Microsoft.Office.Core;
 
 
 using Application = Microsoft.Office.Interop.Word.Application;

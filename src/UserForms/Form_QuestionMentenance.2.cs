@@ -17,6 +17,7 @@ namespace CalriTix.UserForms
         private void MakePropaty()
         {
             this.flowLayoutPanel1.Controls.Clear();
+            this.flowLayoutPanel2.Controls.Clear();
             DataTable	tblPropaty = ClsDB.GetDataSetPropatys(strID);
 
             String	strText = "";

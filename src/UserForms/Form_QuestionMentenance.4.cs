@@ -111,6 +111,7 @@ namespace CalriTix.UserForms
                 LoadFlag = false;
 
                 MakeDataGrid();
+                MakePropaty();
 
                 if (dataGridView1.RowCount > 0)
                 {
@@ -124,7 +125,6 @@ namespace CalriTix.UserForms
                 {
                     AllClear();
                 }
-                MakePropaty();
 
                 downLoadArry.Clear();
                 treeView_Categories.SelectedNode = treeView_Categories.Nodes[0];

@@ -320,7 +320,7 @@ namespace CalriTix.UserForms
             comboBox_DataSelect.SelectedIndex = comboBox_DataSelect.FindString(select);
 
             string kobetuPath = ClsDB.GetSysavelRoot();
-            string kobetuPath2 = kobetuPath + @"\keirinkan\" + strID;
+            string kobetuPath2 = kobetuPath + @"\sysavel\" + strID;
             string categoryXmlFilePath = kobetuPath2 + @"\question_category.xml";
 
             //一旦ツリーノードクリア

@@ -128,7 +128,7 @@ namespace CalriTix.UserForms
                         try
                         {
                             string root =ClsDB.GetSysavelRoot();
-                            string orgDB = root + @"\keirinkan\" + m_strKyokaID + @"\Repository.sdf";
+                            string orgDB = root + @"\sysavel\" + m_strKyokaID + @"\Repository.sdf";
                             string strBackFolder = ClsDB.GetSettings("TempFolder")
                                                     + @"\BACK" + @"\"
                                                         + m_strKyokaID;
@@ -236,7 +236,7 @@ namespace CalriTix.UserForms
                             {
                                 try
                                 {
-                                    FileSecurity fsSecurity = ClsWord.AddFileSecurity(
+                                    ClsWord.AddFileSecurity(
                                                                         strPrevFileTo,
                                                                         strUser,
                                                                         FileSystemRights.FullControl,
@@ -324,7 +324,7 @@ namespace CalriTix.UserForms
             try
             {
                 string root = ClsDB.GetSysavelRoot();
-                string orgDB = root + @"\keirinkan\" + strKyokaID + @"\Repository.sdf";
+                string orgDB = root + @"\sysavel\" + strKyokaID + @"\Repository.sdf";
                 string strBackFolder = ClsDB.GetSettings("TempFolder")
                                         + @"\BACK" + @"\"
                                             + strKyokaID;
@@ -449,7 +449,7 @@ namespace CalriTix.UserForms
                         {
                             try
                             {
-                                FileSecurity fsSecurity = ClsWord.AddFileSecurity(
+                                ClsWord.AddFileSecurity(
                                                                     strPrevFileTo,
                                                                     strUser,
                                                                     FileSystemRights.FullControl,
