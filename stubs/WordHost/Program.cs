@@ -142,7 +142,11 @@ namespace WordHost
                 var box = new Panel { Dock = DockStyle.Left, Width = w, BorderStyle = BorderStyle.FixedSingle };
                 pane.Control.Dock = DockStyle.Fill;
                 box.Controls.Add(pane.Control);
-                box.Controls.Add(new Label { Text = pane.Title, Dock = DockStyle.Top, Height = 22, BackColor = SystemColors.ActiveCaption, ForeColor = SystemColors.ActiveCaptionText, TextAlign = ContentAlignment.MiddleLeft });
+                var title = new Label { Text = pane.Title, Dock = DockStyle.Top, Height = 22, BackColor = SystemColors.ActiveCaption, ForeColor = SystemColors.ActiveCaptionText, TextAlign = ContentAlignment.MiddleLeft };
+                var hide = new Button { Text = "×", Dock = DockStyle.Right, Width = 24, FlatStyle = FlatStyle.Flat };
+                hide.Click += (s, e) => pane.Visible = false; // Word's × hides the pane
+                title.Controls.Add(hide);
+                box.Controls.Add(title);
                 panePanel.Controls.Add(box);
                 width += w;
             }
