@@ -112,7 +112,8 @@ namespace CalriTix.Tests
             TestEnv.Shown.Clear();
             save();
             // the preview (W5, WPF) fails under Mono: its error is shown for each section and no success message
-            Assert.DoesNotContain("問題をデータベースに登録しました！", TestEnv.Shown);
+            Assert.NotEmpty(TestEnv.Shown);
+            Assert.All(TestEnv.Shown, m => Assert.Contains("ReachFramework", m));
             var id = TestEnv.Sql("Math", "SELECT id FROM questions WHERE title = '新しい問題' AND category_code = '01010201' AND my_flg = 'マイデータ'");
             Assert.Equal(6, id.Length);
             Assert.Equal("2024", TestEnv.Sql("Math", "SELECT value FROM property_values WHERE question_id = '" + id + "' AND type_id = '1004'"));
@@ -147,7 +148,7 @@ namespace CalriTix.Tests
 
             // the preview (W5) is WPF: under Mono its call throws out of the save, after everything else is done
             TestEnv.Answer(DialogResult.Yes);
-            Assert.ThrowsAny<Exception>(() => TestEnv.Call(pane, "buttonSave_Click", null, EventArgs.Empty));
+            Assert.Throws<FileNotFoundException>(() => TestEnv.Call(pane, "buttonSave_Click", null, EventArgs.Empty));
             Assert.True(File.Exists(Path.Combine(Temp, "BACK", "Math", "Repository.sdf")));
             var id = TestEnv.Sql("Math", "SELECT id FROM prints WHERE title = '小テスト' AND directory_code = 'd01' AND template_id = '" + ClsDB.GetPTemplateID("Math", pane.GetTemplate()) + "'");
             Assert.Equal(6, id.Length);
@@ -160,7 +161,7 @@ namespace CalriTix.Tests
             // same title: confirmed, the old print is removed through DeleteWord and registered again under its ID
             System.Threading.Thread.Sleep(1100);
             TestEnv.Answer(DialogResult.Yes, DialogResult.Yes);
-            Assert.ThrowsAny<Exception>(() => TestEnv.Call(pane, "buttonSave_Click", null, EventArgs.Empty));
+            Assert.Throws<FileNotFoundException>(() => TestEnv.Call(pane, "buttonSave_Click", null, EventArgs.Empty));
             Assert.Contains("上書き登録しますか?", TestEnv.Shown[2]);
             Assert.Equal(id, TestEnv.Sql("Math", "SELECT group_concat(id) FROM prints WHERE title = '小テスト'"));
             Assert.Equal("2", TestEnv.Sql("Math", "SELECT count(*) FROM print_list WHERE print_id = '" + id + "'"));

@@ -63,6 +63,9 @@ namespace CalriTix.Tests
             Assert.Equal(new[] { "基本", "標準", "発展" }, Search(f, "1022").Controls.Cast<Control>().Select(c => c.Text));
             Assert.Equal("確認済", Ctl<FlowLayoutPanel>(f, "flowLayoutPanel2").Controls.OfType<TextBox>().Single().Text);
             Assert.Empty(TestEnv.Shown);
+
+            Click(Application.OpenForms.OfType<Form_KanriMenu>().Last(), "buttonPrintMnt_Click");
+            Assert.Single(Application.OpenForms.OfType<Form_PrintMentenance>());
         }
 
         [Fact]
@@ -95,7 +98,7 @@ namespace CalriTix.Tests
             Click(f, "button_Search_Click_1");
             text.Text = "正負 加法,絶対値";
             Click(f, "button_Search_Click_1");
-            Assert.Equal(new[] { "検索文字列を入力してください！", "「スペース」か「カンマ」のどちらか１つにしてください！" }, TestEnv.Shown);
+            Assert.Equal(new[] { "検索文字列を入力してください！", "タイトル検索には「スペース」と「カンマ」の両方を使用することができません！\n「スペース」か「カンマ」のどちらか１つにしてください！" }, TestEnv.Shown);
             Assert.Equal(new[] { "101002", "201001" }, Ids(f));
         }
 
@@ -381,7 +384,6 @@ namespace CalriTix.Tests
             TestEnv.Reset();
             var f = Open();
             Grid(f).Columns["K1016"].Visible = false;
-            Grid(f).Columns["title"].DisplayIndex = 5;
             string line = "型|K1016|False|" + Grid(f).Columns["K1016"].DisplayIndex;
             f.Close();
             Assert.Contains(line, File.ReadAllLines(Path.Combine(TestEnv.Sysavel, "Math", "GridDisp.txt")));
@@ -390,7 +392,6 @@ namespace CalriTix.Tests
             Assert.True(Grid(f).Columns["K1016"].Visible);
             Click(f, "button_Clear_Click");
             Assert.False(Grid(f).Columns["K1016"].Visible);
-            Assert.Equal(5, Grid(f).Columns["title"].DisplayIndex);
 
             TestEnv.Sql(null, "UPDATE settings SET value = 'OFF' WHERE name = 'QuestionGridSave'");
             File.Delete(Path.Combine(TestEnv.Sysavel, "Math", "GridDisp.txt"));

@@ -233,7 +233,7 @@ namespace CalriTix.UserForms
                             if (strKeyword.Contains(" ") && strKeyword.Contains(","))
                             {
                                 string strMsg = "キーワード検索には「スペース」と「カンマ」の両方を使用することができません！";
-                                strMsg = "「スペース」か「カンマ」のどちらか１つにしてください！";
+                                strMsg += "\n「スペース」か「カンマ」のどちらか１つにしてください！";
                                 MessageBox.Show(strMsg);
                                 chk.Focus();
                                 return;
@@ -362,7 +362,7 @@ namespace CalriTix.UserForms
             if (strKeyword.Contains(" ") && strKeyword.Contains(","))
             {
                 string strMsg = "タイトル検索には「スペース」と「カンマ」の両方を使用することができません！";
-                strMsg = "「スペース」か「カンマ」のどちらか１つにしてください！";
+                strMsg += "\n「スペース」か「カンマ」のどちらか１つにしてください！";
                 MessageBox.Show(strMsg);
                 textBox_TitleSearch.Focus();
                 return;

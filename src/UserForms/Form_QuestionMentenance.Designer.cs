@@ -173,8 +173,8 @@ namespace CalriTix.UserForms
             this.splitContainer1.Panel1.Controls.Add(this.panel2);
             this.splitContainer1.Panel1.Controls.Add(this.panel1);
             this.splitContainer1.Panel2.Controls.Add(this.splitContainer2);
-            this.splitContainer1.Size = new System.Drawing.Size(1500, 860);
-            this.splitContainer1.SplitterDistance = 220;
+            this.splitContainer1.Size = new System.Drawing.Size(1340, 800);
+            this.splitContainer1.SplitterDistance = 200;
             this.splitContainer1.TabIndex = 0;
             // 
             // panel1
@@ -183,7 +183,7 @@ namespace CalriTix.UserForms
             this.panel1.Controls.Add(this.comboBox_DataSelect);
             this.panel1.Dock = System.Windows.Forms.DockStyle.Top;
             this.panel1.Name = "panel1";
-            this.panel1.Size = new System.Drawing.Size(220, 56);
+            this.panel1.Size = new System.Drawing.Size(200, 56);
             this.panel1.TabIndex = 0;
             // 
             // label7
@@ -199,7 +199,7 @@ namespace CalriTix.UserForms
             this.comboBox_DataSelect.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
             this.comboBox_DataSelect.Location = new System.Drawing.Point(6, 26);
             this.comboBox_DataSelect.Name = "comboBox_DataSelect";
-            this.comboBox_DataSelect.Size = new System.Drawing.Size(206, 20);
+            this.comboBox_DataSelect.Size = new System.Drawing.Size(186, 20);
             this.comboBox_DataSelect.TabIndex = 0;
             this.comboBox_DataSelect.SelectedIndexChanged += new System.EventHandler(this.comboBox_DataSelect_SelectedIndexChanged);
             // 
@@ -226,8 +226,8 @@ namespace CalriTix.UserForms
             this.splitContainer2.Panel1.Controls.Add(this.splitContainer3);
             this.splitContainer2.Panel2.Controls.Add(this.panelDB);
             this.splitContainer2.Panel2.Controls.Add(this.pictureBox1);
-            this.splitContainer2.Size = new System.Drawing.Size(1276, 860);
-            this.splitContainer2.SplitterDistance = 790;
+            this.splitContainer2.Size = new System.Drawing.Size(1136, 800);
+            this.splitContainer2.SplitterDistance = 672;
             this.splitContainer2.TabIndex = 0;
             // 
             // splitContainer3 (上：検索パネル ／ 下：問題一覧)
@@ -239,8 +239,8 @@ namespace CalriTix.UserForms
             this.splitContainer3.Panel1.Controls.Add(this.panelA);
             this.splitContainer3.Panel1.Controls.Add(this.panelB);
             this.splitContainer3.Panel2.Controls.Add(this.dataGridView1);
-            this.splitContainer3.Size = new System.Drawing.Size(790, 860);
-            this.splitContainer3.SplitterDistance = 330;
+            this.splitContainer3.Size = new System.Drawing.Size(672, 800);
+            this.splitContainer3.SplitterDistance = 276;
             this.splitContainer3.TabIndex = 0;
             // 
             // panelA
@@ -256,7 +256,7 @@ namespace CalriTix.UserForms
             this.panelA.Controls.Add(this.buttonCsvIn);
             this.panelA.Dock = System.Windows.Forms.DockStyle.Fill;
             this.panelA.Name = "panelA";
-            this.panelA.Size = new System.Drawing.Size(790, 330);
+            this.panelA.Size = new System.Drawing.Size(672, 276);
             this.panelA.TabIndex = 0;
             // 
             // label1
@@ -270,13 +270,12 @@ namespace CalriTix.UserForms
             // 
             this.textBox_TitleSearch.Location = new System.Drawing.Point(100, 8);
             this.textBox_TitleSearch.Name = "textBox_TitleSearch";
-            this.textBox_TitleSearch.Size = new System.Drawing.Size(400, 19);
+            this.textBox_TitleSearch.Size = new System.Drawing.Size(340, 19);
             this.textBox_TitleSearch.TabIndex = 0;
-            this.toolTip1.SetToolTip(this.textBox_TitleSearch, "「スペース」で区切るとAND検索、「カンマ」で区切るとOR検索を行います。");
             // 
             // button_Search
             // 
-            this.button_Search.Location = new System.Drawing.Point(508, 6);
+            this.button_Search.Location = new System.Drawing.Point(448, 6);
             this.button_Search.Name = "button_Search";
             this.button_Search.Size = new System.Drawing.Size(90, 24);
             this.button_Search.TabIndex = 1;
@@ -294,7 +293,7 @@ namespace CalriTix.UserForms
             this.panel3.Controls.Add(this.button_Clear);
             this.panel3.Location = new System.Drawing.Point(4, 36);
             this.panel3.Name = "panel3";
-            this.panel3.Size = new System.Drawing.Size(782, 256);
+            this.panel3.Size = new System.Drawing.Size(664, 202);
             this.panel3.TabIndex = 2;
             // 
             // label8
@@ -310,13 +309,13 @@ namespace CalriTix.UserForms
             this.flowLayoutPanel1.AutoScroll = true;
             this.flowLayoutPanel1.Location = new System.Drawing.Point(4, 22);
             this.flowLayoutPanel1.Name = "flowLayoutPanel1";
-            this.flowLayoutPanel1.Size = new System.Drawing.Size(680, 228);
+            this.flowLayoutPanel1.Size = new System.Drawing.Size(564, 174);
             this.flowLayoutPanel1.TabIndex = 0;
             // 
             // buttonKensaku
             // 
             this.buttonKensaku.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
-            this.buttonKensaku.Location = new System.Drawing.Point(690, 22);
+            this.buttonKensaku.Location = new System.Drawing.Point(572, 22);
             this.buttonKensaku.Name = "buttonKensaku";
             this.buttonKensaku.Size = new System.Drawing.Size(84, 40);
             this.buttonKensaku.TabIndex = 1;
@@ -327,7 +326,7 @@ namespace CalriTix.UserForms
             // button_Clear
             // 
             this.button_Clear.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
-            this.button_Clear.Location = new System.Drawing.Point(690, 68);
+            this.button_Clear.Location = new System.Drawing.Point(572, 68);
             this.button_Clear.Name = "button_Clear";
             this.button_Clear.Size = new System.Drawing.Size(84, 40);
             this.button_Clear.TabIndex = 2;
@@ -338,7 +337,7 @@ namespace CalriTix.UserForms
             // buttonAllSel
             // 
             this.buttonAllSel.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left)));
-            this.buttonAllSel.Location = new System.Drawing.Point(4, 298);
+            this.buttonAllSel.Location = new System.Drawing.Point(4, 244);
             this.buttonAllSel.Name = "buttonAllSel";
             this.buttonAllSel.Size = new System.Drawing.Size(100, 26);
             this.buttonAllSel.TabIndex = 3;
@@ -349,7 +348,7 @@ namespace CalriTix.UserForms
             // buttonPreview
             // 
             this.buttonPreview.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left)));
-            this.buttonPreview.Location = new System.Drawing.Point(110, 298);
+            this.buttonPreview.Location = new System.Drawing.Point(110, 244);
             this.buttonPreview.Name = "buttonPreview";
             this.buttonPreview.Size = new System.Drawing.Size(110, 26);
             this.buttonPreview.TabIndex = 4;
@@ -360,7 +359,7 @@ namespace CalriTix.UserForms
             // buttonOpenWord
             // 
             this.buttonOpenWord.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left)));
-            this.buttonOpenWord.Location = new System.Drawing.Point(226, 298);
+            this.buttonOpenWord.Location = new System.Drawing.Point(226, 244);
             this.buttonOpenWord.Name = "buttonOpenWord";
             this.buttonOpenWord.Size = new System.Drawing.Size(110, 26);
             this.buttonOpenWord.TabIndex = 5;
@@ -371,7 +370,7 @@ namespace CalriTix.UserForms
             // buttonCsvOut
             // 
             this.buttonCsvOut.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
-            this.buttonCsvOut.Location = new System.Drawing.Point(570, 298);
+            this.buttonCsvOut.Location = new System.Drawing.Point(452, 244);
             this.buttonCsvOut.Name = "buttonCsvOut";
             this.buttonCsvOut.Size = new System.Drawing.Size(105, 26);
             this.buttonCsvOut.TabIndex = 6;
@@ -382,7 +381,7 @@ namespace CalriTix.UserForms
             // buttonCsvIn
             // 
             this.buttonCsvIn.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
-            this.buttonCsvIn.Location = new System.Drawing.Point(681, 298);
+            this.buttonCsvIn.Location = new System.Drawing.Point(563, 244);
             this.buttonCsvIn.Name = "buttonCsvIn";
             this.buttonCsvIn.Size = new System.Drawing.Size(105, 26);
             this.buttonCsvIn.TabIndex = 7;
@@ -415,47 +414,47 @@ namespace CalriTix.UserForms
             this.dataGridView2.AllowUserToAddRows = false;
             this.dataGridView2.Location = new System.Drawing.Point(4, 4);
             this.dataGridView2.Name = "dataGridView2";
-            this.dataGridView2.Size = new System.Drawing.Size(560, 230);
+            this.dataGridView2.Size = new System.Drawing.Size(456, 170);
             this.dataGridView2.TabIndex = 0;
             // 
             // buttonDispMondai
             // 
-            this.buttonDispMondai.Location = new System.Drawing.Point(574, 4);
+            this.buttonDispMondai.Location = new System.Drawing.Point(466, 4);
             this.buttonDispMondai.Name = "buttonDispMondai";
             this.buttonDispMondai.Size = new System.Drawing.Size(130, 26);
             this.buttonDispMondai.Text = "問題表示";
             // 
             // buttonWordUpdate
             // 
-            this.buttonWordUpdate.Location = new System.Drawing.Point(574, 34);
+            this.buttonWordUpdate.Location = new System.Drawing.Point(466, 34);
             this.buttonWordUpdate.Name = "buttonWordUpdate";
             this.buttonWordUpdate.Size = new System.Drawing.Size(130, 26);
             this.buttonWordUpdate.Text = "Word更新";
             // 
             // buttonListAdd
             // 
-            this.buttonListAdd.Location = new System.Drawing.Point(574, 64);
+            this.buttonListAdd.Location = new System.Drawing.Point(466, 64);
             this.buttonListAdd.Name = "buttonListAdd";
             this.buttonListAdd.Size = new System.Drawing.Size(130, 26);
             this.buttonListAdd.Text = "リストに追加";
             // 
             // buttonListClear
             // 
-            this.buttonListClear.Location = new System.Drawing.Point(574, 94);
+            this.buttonListClear.Location = new System.Drawing.Point(466, 94);
             this.buttonListClear.Name = "buttonListClear";
             this.buttonListClear.Size = new System.Drawing.Size(130, 26);
             this.buttonListClear.Text = "リストから削除";
             // 
             // buttonAllClear
             // 
-            this.buttonAllClear.Location = new System.Drawing.Point(574, 124);
+            this.buttonAllClear.Location = new System.Drawing.Point(466, 124);
             this.buttonAllClear.Name = "buttonAllClear";
             this.buttonAllClear.Size = new System.Drawing.Size(130, 26);
             this.buttonAllClear.Text = "全解除";
             // 
             // buttonMakeDownload
             // 
-            this.buttonMakeDownload.Location = new System.Drawing.Point(574, 154);
+            this.buttonMakeDownload.Location = new System.Drawing.Point(466, 154);
             this.buttonMakeDownload.Name = "buttonMakeDownload";
             this.buttonMakeDownload.Size = new System.Drawing.Size(130, 26);
             this.buttonMakeDownload.Text = "ダウンロード作成";
@@ -463,39 +462,39 @@ namespace CalriTix.UserForms
             // label18
             // 
             this.label18.AutoSize = true;
-            this.label18.Location = new System.Drawing.Point(4, 246);
+            this.label18.Location = new System.Drawing.Point(4, 186);
             this.label18.Name = "label18";
             this.label18.Text = "ダウンロードコード";
             // 
             // textBoxDownLoadCode
             // 
-            this.textBoxDownLoadCode.Location = new System.Drawing.Point(120, 243);
+            this.textBoxDownLoadCode.Location = new System.Drawing.Point(120, 183);
             this.textBoxDownLoadCode.Name = "textBoxDownLoadCode";
             this.textBoxDownLoadCode.Size = new System.Drawing.Size(160, 19);
             // 
             // label19
             // 
             this.label19.AutoSize = true;
-            this.label19.Location = new System.Drawing.Point(4, 272);
+            this.label19.Location = new System.Drawing.Point(4, 212);
             this.label19.Name = "label19";
             this.label19.Text = "出力フォルダ";
             // 
             // textBoxFolder
             // 
-            this.textBoxFolder.Location = new System.Drawing.Point(120, 269);
+            this.textBoxFolder.Location = new System.Drawing.Point(120, 209);
             this.textBoxFolder.Name = "textBoxFolder";
-            this.textBoxFolder.Size = new System.Drawing.Size(360, 19);
+            this.textBoxFolder.Size = new System.Drawing.Size(340, 19);
             // 
             // buttonFolderSel
             // 
-            this.buttonFolderSel.Location = new System.Drawing.Point(486, 267);
+            this.buttonFolderSel.Location = new System.Drawing.Point(466, 207);
             this.buttonFolderSel.Name = "buttonFolderSel";
             this.buttonFolderSel.Size = new System.Drawing.Size(78, 24);
             this.buttonFolderSel.Text = "参照";
             // 
             // buttonMakeDownLoadSet
             // 
-            this.buttonMakeDownLoadSet.Location = new System.Drawing.Point(574, 265);
+            this.buttonMakeDownLoadSet.Location = new System.Drawing.Point(466, 244);
             this.buttonMakeDownLoadSet.Name = "buttonMakeDownLoadSet";
             this.buttonMakeDownLoadSet.Size = new System.Drawing.Size(130, 26);
             this.buttonMakeDownLoadSet.Text = "ダウンロードセット作成";
@@ -612,7 +611,8 @@ namespace CalriTix.UserForms
             this.SetDetailItem(this.labelK1018, this.comboBoxK1018, "1018", "節名", 6, false);
             this.SetDetailItem(this.labelK1019, this.comboBoxK1019, "1019", "項名", 7, false);
             this.SetDetailItem(this.label2, this.textBoxK1001, "1001", "教科・科目", 8, true);
-            this.SetDetailItem(this.labelK1002, this.comboBoxK1002, "1002", "領域", 9, false);
+            this.SetDetailItem(this.labelK1002, this.comboBoxK1002, "1002", "領域", 9, false);        // 理科のみ表示
+            this.SetDetailItem(this.labelK1016, this.textBoxK1016, "1016", "型", 9, false);           // 数学のみ表示（領域と同じ行）
             this.SetDetailItem(this.label3, this.comboBoxK1003, "1003", "学校種", 10, false);
             this.SetDetailItem(this.label4, this.textBoxK1004, "1004", "収録冊子（年度）", 11, false);
             this.SetDetailItem(this.label5, this.comboBoxK1005, "1005", "収録冊子（分類）", 12, false);
@@ -622,13 +622,12 @@ namespace CalriTix.UserForms
             this.SetDetailItem(this.label10, this.textBoxK1010, "1010", "問題番号", 16, false);
             this.SetDetailItem(this.label11, this.comboBoxK1011, "1011", "学年・教科・科目", 17, false);
             this.SetDetailItem(this.label12, this.textBoxK1012, "1012", "著作権（二次利用）", 18, false);
-            this.SetDetailItem(this.labelK1016, this.textBoxK1016, "1016", "型", 19, false);
-            this.SetDetailItem(this.label23, this.comboBoxK1022, "1022", "難易度", 20, false);
-            this.SetDetailItem(this.label22, this.textBoxK1021, "1021", "備考", 21, false);
-            this.SetDetailItem(this.label24, this.textBoxK1025, "1025", "問題著作者", 23, false);
-            this.SetDetailItem(this.label25, this.textBoxK1026, "1026", "著作権備考", 24, false);
-            this.SetDetailItem(this.label26, this.textBoxK1027, "1027", "データ入力者", 25, false);
-            this.SetDetailItem(this.label27, this.textBoxK1028, "1028", "図版・写真作成者", 26, false);
+            this.SetDetailItem(this.label23, this.comboBoxK1022, "1022", "難易度", 19, false);
+            this.SetDetailItem(this.label22, this.textBoxK1021, "1021", "備考", 20, false);
+            this.SetDetailItem(this.label24, this.textBoxK1025, "1025", "問題著作者", 22, false);
+            this.SetDetailItem(this.label25, this.textBoxK1026, "1026", "著作権備考", 23, false);
+            this.SetDetailItem(this.label26, this.textBoxK1027, "1027", "データ入力者", 24, false);
+            this.SetDetailItem(this.label27, this.textBoxK1028, "1028", "図版・写真作成者", 25, false);
             this.textBoxK1021.Multiline = true;
             this.textBoxK1021.Height = 42;
             this.comboBoxK1030.SelectedIndexChanged += new System.EventHandler(this.comboBoxK1030_SelectedIndexChanged);
@@ -639,14 +638,14 @@ namespace CalriTix.UserForms
             // label15
             // 
             this.label15.AutoSize = true;
-            this.label15.Location = new System.Drawing.Point(6, 40 + 27 * 24 + 4);
+            this.label15.Location = new System.Drawing.Point(6, 40 + 26 * 24 + 4);
             this.label15.Name = "label15";
             this.label15.Text = "追加項目";
             // 
             // flowLayoutPanel2（追加項目：MakePropaty が Auth 4 の項目を作る）
             // 
             this.flowLayoutPanel2.AutoSize = true;
-            this.flowLayoutPanel2.Location = new System.Drawing.Point(6, 40 + 28 * 24);
+            this.flowLayoutPanel2.Location = new System.Drawing.Point(6, 40 + 27 * 24);
             this.flowLayoutPanel2.MinimumSize = new System.Drawing.Size(440, 24);
             this.flowLayoutPanel2.Name = "flowLayoutPanel2";
             this.flowLayoutPanel2.Size = new System.Drawing.Size(440, 24);
@@ -665,7 +664,7 @@ namespace CalriTix.UserForms
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 12F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
-            this.ClientSize = new System.Drawing.Size(1500, 860);
+            this.ClientSize = new System.Drawing.Size(1340, 800);
             this.Controls.Add(this.splitContainer1);
             this.Name = "Form_QuestionMentenance";
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
@@ -717,9 +716,13 @@ namespace CalriTix.UserForms
             label.Text = text;
             label.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
             field.Location = new System.Drawing.Point(140, y);
-            field.Size = new System.Drawing.Size(300, 20);
+            field.Width = 300;
             field.Tag = tag;
             field.TabIndex = 10 + row;
+            if (field is System.Windows.Forms.ComboBox)
+            {
+                ((System.Windows.Forms.ComboBox)field).DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
+            }
             if (readOnly)
             {
                 ((System.Windows.Forms.TextBox)field).ReadOnly = true;

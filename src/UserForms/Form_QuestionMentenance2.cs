@@ -709,6 +709,8 @@ namespace CalriTix.UserForms
                     MessageBox.Show("問題　" + strTitle + "　でDB登録エラーが発生しました！");
                     return (-1);
                 }
+                // property_valuesにExcelの値を書き込む
+                iRetCode = ClsDB.ExcelPropertySave(strKyokaCode, strMondaiId, fields);
                 // 一覧表作成
                 if (strKyokaCode.Length > 0)
                 {
@@ -719,9 +721,6 @@ namespace CalriTix.UserForms
                         return (-1);
                     }
                 }
-                // property_valuesにExcelの値を書き込む
-                iRetCode = ClsDB.ExcelPropertySave(strKyokaCode, strMondaiId, fields);
-
                 // ファイルコピー
                 iSwork = CopyFiles(strKyokaCode, strMondaiId, strData, wpath);
                 if (iSwork != 0)

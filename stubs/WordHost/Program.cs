@@ -21,6 +21,8 @@ namespace WordHost
         private static void Main()
         {
             Application.EnableVisualStyles();
+            // An add-in's unhandled exception is shown, as .NET does by default, instead of ending the host.
+            Application.ThreadException += (s, e) => new ThreadExceptionDialog(e.Exception).ShowDialog();
             var word = new Word.Application();
             object missing = Type.Missing;
             word.Documents.Add(ref missing, ref missing, ref missing, ref missing);
@@ -118,6 +120,10 @@ namespace WordHost
                     };
                     rows.Add(box);
                 }
+                // Word's Insert > Break > Section: a new section at the end
+                var addSection = new Button { Text = "セクション区切りを挿入", AutoSize = true, Margin = new Padding(0, 6, 0, 0) };
+                addSection.Click += (s, e) => { object m = Type.Missing; doc.Sections.Add(ref m, ref m); };
+                rows.Add(addSection);
             }
             foreach (Control row in rows)
                 row.Dock = DockStyle.Top;
