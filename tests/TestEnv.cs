@@ -39,6 +39,7 @@ namespace CalriTix.Tests
         public static void Reset()
         {
             foreach (Form f in Application.OpenForms.Cast<Form>().ToList()) f.Dispose();
+            if (Root != null) Directory.Delete(Root, true);
             Root = Path.Combine(Path.GetTempPath(), "calritix-test-" + Guid.NewGuid().ToString("N").Substring(0, 8));
             Run("bash", Path.Combine(RepoDir, "data", "layout.sh") + " " + Root);
             Environment.SetEnvironmentVariable("SYSAVEL_ROOT", Root);
