@@ -17,6 +17,14 @@ namespace CalriTix.UserForms
             InitializeComponent();
         }
 
+        // 同じ形のメッセージ画面（Form_PrintSavedMess）
+        protected Form_Sushiki30(string title, string message)
+        {
+            InitializeComponent();
+            this.Text = title;
+            this.labelMessage.Text = message;
+        }
+
         private void buttonOK_Click(object sender, EventArgs e)
         {
             this.DialogResult = DialogResult.OK;
