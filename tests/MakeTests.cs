@@ -20,10 +20,11 @@ namespace CalriTix.Tests
             return (UserControl_MakeQuestion)Globals.ThisAddIn.CustomTaskPanes[Globals.ThisAddIn.CustomTaskPanes.Count - 1].Control;
         }
 
-        static UserControl_MakePrint NewPrint()
+        static UserControl_MakePrint NewPrint(string template = null)
         {
             TestEnv.Call(new Ribbon1(), "button_MakePrint_Click", null, null);
             var menu = Application.OpenForms.OfType<Form_PrintMenu>().Last();
+            if (template != null) TestEnv.Get<ListBox>(menu, "listBoxTemplate").SelectedItem = template;
             TestEnv.Call(menu, "buttonMake_Click", null, EventArgs.Empty);
             return (UserControl_MakePrint)Globals.ThisAddIn.CustomTaskPanes[Globals.ThisAddIn.CustomTaskPanes.Count - 1].Control;
         }
@@ -137,11 +138,15 @@ namespace CalriTix.Tests
         {
             TestEnv.Reset();
             SushikiOff();
-            var pane = NewPrint();
+            // 設定で登録したばかりの書式・名前欄（ファイルだけで、p_templates / p_names の行はまだない）
+            var math = Path.Combine(TestEnv.Sysavel, "Math");
+            File.Copy(Path.Combine(math, "templates", "プリント書式1.docx"), Path.Combine(math, "templates", "書式B.docx"));
+            File.Copy(Path.Combine(math, "names", "名前欄1.docx"), Path.Combine(math, "names", "名前欄B.docx"));
+            var pane = NewPrint("書式B");
             TestEnv.Get<TextBox>(pane, "textBoxTitle").Text = "小テスト";
-            var tree = TestEnv.Get<TreeView>(pane, "treeView_Folder");
-            tree.SelectedNode = tree.Nodes[0].Nodes[0];
-            Assert.Equal("マイプリント>1学期", pane.GetFolder());
+            TestEnv.Get<ComboBox>(pane, "comboBoxNameQ").Text = "名前欄B";
+            TestEnv.Get<ComboBox>(pane, "comboBoxNameA").Text = "名前欄1";
+            Assert.Equal("マイプリント", pane.GetFolder());
             var grid = pane.GetDataGrid();
             grid.Rows.Add("101002");
             grid.Rows.Add("101001");
@@ -150,10 +155,11 @@ namespace CalriTix.Tests
             TestEnv.Answer(DialogResult.Yes);
             Assert.Throws<FileNotFoundException>(() => TestEnv.Call(pane, "buttonSave_Click", null, EventArgs.Empty));
             Assert.True(File.Exists(Path.Combine(Temp, "BACK", "Math", "Repository.sdf")));
-            var id = TestEnv.Sql("Math", "SELECT id FROM prints WHERE title = '小テスト' AND directory_code = 'd01' AND template_id = '" + ClsDB.GetPTemplateID("Math", pane.GetTemplate()) + "'");
+            var id = TestEnv.Sql("Math", "SELECT p.id FROM prints p, p_templates t, p_names q WHERE p.title = '小テスト' AND directory_code = 'default'"
+                + " AND t.id = template_id AND t.title = '書式B' AND t.filename = '書式B.docx' AND q.id = name_id AND q.title = '名前欄B' AND name_ans_id = '1001' AND name_col_id IS NULL");
             Assert.Equal(6, id.Length);
             Assert.Equal("101002,101001", TestEnv.Sql("Math", "SELECT group_concat(question_id) FROM (SELECT question_id FROM print_list WHERE print_id = '" + id + "' ORDER BY sort_no)"));
-            var folder = Path.Combine(TestEnv.Sysavel, "Math", "my_print", "マイプリント", "1学期");
+            var folder = Path.Combine(TestEnv.Sysavel, "Math", "my_print", "マイプリント");
             var first = Directory.GetFiles(folder, "小テスト_*.docx").Single();
             Assert.True(File.Exists(ClsDB.GetPathName("Math", "print", true) + "/" + id.Substring(2, 1) + "000/" + id + ".docx"));
             Assert.Equal("新規プリント_1.docx", TestEnv.Word.ActiveDocument.Name);

@@ -14,10 +14,13 @@ namespace CalriTix.Tests
     /// </summary>
     public class QuestionMentenanceTests
     {
+        // リボンの「管理メニュー」（R7）→「問題メンテナンス」
         static Form_QuestionMentenance Open()
         {
-            var menu = new Form_KanriMenu();
-            menu.Show();
+            var ribbon = new Ribbon1();
+            ribbon.PerformLoad();
+            ribbon.button_KanriMenu.PerformClick();
+            var menu = Application.OpenForms.OfType<Form_KanriMenu>().Last();
             TestEnv.Call(menu, "buttonQuestionMnt_Click", null, EventArgs.Empty);
             var f = Application.OpenForms.OfType<Form_QuestionMentenance>().Last();
             Application.DoEvents();
@@ -44,7 +47,7 @@ namespace CalriTix.Tests
         };
 
         [Fact]
-        public void Q1_Load_FromKanriMenu_ShowsRecordedQuestionsTreeSearchPanelAndFirstQuestion()
+        public void R7_Q1_Load_FromRibbonKanriMenu_ShowsRecordedQuestionsTreeSearchPanelAndFirstQuestion()
         {
             TestEnv.Reset();
             var f = Open();
@@ -299,11 +302,12 @@ namespace CalriTix.Tests
             Assert.Equal("0|0|0", Sql("SELECT (SELECT count(*) FROM questions WHERE id = '101003'), (SELECT count(*) FROM GridTbl WHERE id = '101003'), count(*) FROM property_values WHERE question_id = '101003'"));
         }
 
-        static string ExportCsv(Form f)
+        static string ExportCsv(Form f, int untick = -1)
         {
             var csv = Path.Combine(TestEnv.Root, "out", "数学_問題DB.csv");
             Directory.CreateDirectory(Path.GetDirectoryName(csv));
             Click(f, "buttonAllSel_Click");
+            if (untick >= 0) Grid(f)[0, untick].Value = false;
             TestEnv.Answer(FileAnswer(csv), DialogResult.OK);
             Click(f, "buttonCsvOut_Click");
             return csv;
@@ -314,13 +318,14 @@ namespace CalriTix.Tests
         {
             TestEnv.Reset();
             var f = Open();
-            var csv = ExportCsv(f);
-            Assert.True(Grid(f).Rows.Cast<DataGridViewRow>().All(r => (bool)r.Cells[0].Value));   // Q16 全選択
+            var csv = ExportCsv(f, 2);
+            Assert.Equal(new[] { true, true, false }, Grid(f).Rows.Cast<DataGridViewRow>().Select(r => (bool)r.Cells[0].Value));   // Q16 全選択、1行外す
             Assert.Equal("CSVファイル書き出し完了！", TestEnv.Shown.Last());
             var lines = File.ReadAllLines(csv, Encoding.GetEncoding("shift_jis"));
             Assert.StartsWith("教科・科目,領域,学校種,\"収録冊子", lines[0]);
             var rows = lines.Where(l => l.StartsWith("M,")).ToArray();
-            Assert.Equal(3, rows.Length);
+            Assert.Equal(2, rows.Length);
+            Assert.DoesNotContain(rows, r => r.EndsWith("\"101003\""));
             Assert.StartsWith("M,,J,2021,K,1,012,Re,Re,1,中1数学,1,正負の数の加法_20210401-090000.docx,正負の数の加法,\"中1＞正の数と負の数＞加法と減法＞加法\",\"計算\",\"正負 加法\",1,", rows[0]);
             Assert.EndsWith(",\"山田太郎\",\"\",\"佐藤花子\",\"\",\"101001\"", rows[0]);
             Assert.True(File.Exists(Path.Combine(TestEnv.Root, "out", "1000", "101001-Que.xml")));
@@ -379,7 +384,7 @@ namespace CalriTix.Tests
         }
 
         [Fact]
-        public void Q18_GridLayout_SavedOnCloseAndRestoredByClear()
+        public void Q18_GridLayout_SavedOnCloseAndRestoredOnOpenAndByClear()
         {
             TestEnv.Reset();
             var f = Open();
@@ -389,7 +394,7 @@ namespace CalriTix.Tests
             Assert.Contains(line, File.ReadAllLines(Path.Combine(TestEnv.Sysavel, "Math", "GridDisp.txt")));
 
             f = Open();
-            Assert.True(Grid(f).Columns["K1016"].Visible);
+            Assert.False(Grid(f).Columns["K1016"].Visible);
             Click(f, "button_Clear_Click");
             Assert.False(Grid(f).Columns["K1016"].Visible);
 

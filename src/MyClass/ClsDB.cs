@@ -344,21 +344,39 @@ namespace CalriTix.MyClass
         }
 
         /// <summary>
-        /// 書式のID（なければ null）
+        /// 書式のID（行がなければ登録　空のタイトルは null）
         /// </summary>
         public static string GetPTemplateID(string kyokaID, string title)
         {
-            return GetValue(GetConnectStringKyoka(kyokaID), "SELECT id FROM p_templates WHERE title = @TITLE",
-                new SqlCeParameter("@TITLE", title));
+            return GetTitleID(kyokaID, "p_templates", title);
         }
 
         /// <summary>
-        /// 名前欄のID（なければ null）
+        /// 名前欄のID（行がなければ登録　空のタイトルは null）
         /// </summary>
         public static string GetPNamesID(string kyokaID, string title)
         {
-            return GetValue(GetConnectStringKyoka(kyokaID), "SELECT id FROM p_names WHERE title = @TITLE",
+            return GetTitleID(kyokaID, "p_names", title);
+        }
+
+        /// <summary>
+        /// タイトルの行のID（なければ 次のID・タイトル・タイトル.docx の行を登録してそのID）
+        /// </summary>
+        private static string GetTitleID(string kyokaID, string table, string title)
+        {
+            string id = GetValue(GetConnectStringKyoka(kyokaID), "SELECT id FROM " + table + " WHERE title = @TITLE",
                 new SqlCeParameter("@TITLE", title));
+            if (id == null && !string.IsNullOrEmpty(title))
+            {
+                string max = GetValue(GetConnectStringKyoka(kyokaID), "SELECT MAX(id) FROM " + table);
+                id = ((max == null) ? 1001 : int.Parse(max) + 1).ToString();
+                if (Execute(GetConnectStringKyoka(kyokaID), "INSERT INTO " + table + " (id, title, filename) VALUES (@ID, @TITLE, @FILENAME)",
+                    new SqlCeParameter("@ID", id), new SqlCeParameter("@TITLE", title), new SqlCeParameter("@FILENAME", title + ".docx")) != 0)
+                {
+                    return null;
+                }
+            }
+            return id;
         }
 
         #endregion

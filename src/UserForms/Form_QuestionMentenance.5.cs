@@ -934,9 +934,9 @@ namespace CalriTix.UserForms
                 writer.WriteLine(text);
                 for (int i = 0; i < this.dataGridView1.Rows.Count; i++)
                 {
-                    // Rows whose first cell is null are skipped, so such rows produce no output
-                    // line and no copy.
-                    if (this.dataGridView1[0, i].Value != null)
+                    // Rows whose 選択 box is not ticked (never ticked, or unticked) are skipped,
+                    // so such rows produce no output line and no copy.
+                    if (Convert.ToBoolean(this.dataGridView1[0, i].Value))
                     {
                         string mondaiID = this.dataGridView1.Rows[i].Cells[1].Value.ToString();
                         this.MakeCsv(writer, mondaiID, str3);

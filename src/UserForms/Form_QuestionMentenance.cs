@@ -198,6 +198,10 @@ namespace CalriTix.UserForms
             LoadFlag = false;
             //dataGridView
             this.MakeDataGrid();
+            if (ClsDB.GetSettings("QuestionGridSave") == "ON")
+            {
+                SetGridDisp();
+            }
             MakePropaty();
             //最初の行をクリック
             if (dataGridView1.RowCount > 0)

@@ -1,7 +1,6 @@
 // Stand-in for System.Data.SqlServerCe.SqlCeCommand (SQL Server Compact): each Execute builds a
 // SQLite command from the rewritten SQL and the parameters.
 using System;
-using System.Data.Common;
 using Mono.Data.Sqlite;
 
 namespace System.Data.SqlServerCe
@@ -17,7 +16,6 @@ namespace System.Data.SqlServerCe
 
         public string CommandText { get; set; }
         public SqlCeConnection Connection { get; set; }
-        public SqlCeTransaction Transaction { get; set; }
         public SqlCeParameterCollection Parameters { get; private set; }
 
         public int ExecuteNonQuery()
@@ -38,18 +36,11 @@ namespace System.Data.SqlServerCe
             }
         }
 
-        public DbDataReader ExecuteReader()
-        {
-            var command = Build();
-            return SqlCeConnection.Run(() => command.ExecuteReader());
-        }
-
         public void Dispose() { }
 
         internal SqliteCommand Build()
         {
             var command = new SqliteCommand(SqlCeConnection.Rewrite(CommandText), Connection.Inner);
-            if (Transaction != null) command.Transaction = Transaction.Inner;
             foreach (SqlCeParameter p in Parameters)
                 command.Parameters.Add(new SqliteParameter(p.ParameterName, p.Value));
             return command;

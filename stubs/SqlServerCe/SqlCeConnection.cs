@@ -2,7 +2,6 @@
 // through Mono.Data.Sqlite. It also turns the SQL into what SQLite reads (Rewrite) and every
 // SqliteException into a SqlCeException (Run).
 using System;
-using System.Data;
 using System.Data.Common;
 using System.Text;
 using Mono.Data.Sqlite;
@@ -11,37 +10,21 @@ namespace System.Data.SqlServerCe
 {
     public sealed class SqlCeConnection : IDisposable
     {
-        private string connectionString;
         internal SqliteConnection Inner { get; private set; }
-
-        public SqlCeConnection() : this(null) { }
-
-        public SqlCeConnection(string connectionString)
-        {
-            Inner = new SqliteConnection();
-            ConnectionString = connectionString;
-        }
 
         // SQL CE keys SQLite doesn't know (Password, Max Database Size, Persist Security Info, ...)
         // are dropped; Data Source gets '/' for '\' (native code sees no MONO_IOMAP), and a missing
         // file is an error as in SQL CE, not a new empty database.
-        public string ConnectionString
+        public SqlCeConnection(string connectionString)
         {
-            get { return connectionString; }
-            set
-            {
-                connectionString = value;
-                var ce = new DbConnectionStringBuilder { ConnectionString = value ?? "" };
-                object source;
-                ce.TryGetValue("Data Source", out source);
-                var lite = new DbConnectionStringBuilder();
-                lite["Data Source"] = (source as string ?? "").Replace('\\', '/');
-                lite["FailIfMissing"] = "True";
-                Inner.ConnectionString = lite.ConnectionString;
-            }
+            var ce = new DbConnectionStringBuilder { ConnectionString = connectionString ?? "" };
+            object source;
+            ce.TryGetValue("Data Source", out source);
+            var lite = new DbConnectionStringBuilder();
+            lite["Data Source"] = (source as string ?? "").Replace('\\', '/');
+            lite["FailIfMissing"] = "True";
+            Inner = new SqliteConnection(lite.ConnectionString);
         }
-
-        public ConnectionState State { get { return Inner.State; } }
 
         public void Open() { Run(() => { Inner.Open(); return 0; }); }
 

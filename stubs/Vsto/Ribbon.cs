@@ -15,9 +15,6 @@ namespace Microsoft.Office.Tools.Ribbon
 
     public class RibbonControlEventArgs : EventArgs
     {
-        public RibbonControlEventArgs(RibbonControl control) { Control = control; }
-
-        public RibbonControl Control { get; }
     }
 
     public delegate void RibbonControlEventHandler(object sender, RibbonControlEventArgs e);
@@ -68,14 +65,14 @@ namespace Microsoft.Office.Tools.Ribbon
 
         public event RibbonControlEventHandler DialogLauncherClick;
 
-        public void PerformDialogLauncherClick() => DialogLauncherClick?.Invoke(this, new RibbonControlEventArgs(DialogLauncher));
+        public void PerformDialogLauncherClick() => DialogLauncherClick?.Invoke(this, new RibbonControlEventArgs());
     }
 
     public class RibbonButton : RibbonControl
     {
         public event RibbonControlEventHandler Click;
 
-        public void PerformClick() => Click?.Invoke(this, new RibbonControlEventArgs(this));
+        public void PerformClick() => Click?.Invoke(this, new RibbonControlEventArgs());
     }
 
     public class RibbonDialogLauncher : RibbonControl

@@ -65,12 +65,6 @@ namespace Microsoft.Office.Tools
             Changed?.Invoke(this, EventArgs.Empty);
         }
 
-        public void Remove(CustomTaskPane p)
-        {
-            if (panes.Remove(p))
-                Changed?.Invoke(this, EventArgs.Empty);
-        }
-
         public event EventHandler Changed;
 
         public IEnumerator<CustomTaskPane> GetEnumerator() => panes.GetEnumerator();

@@ -12,7 +12,7 @@ namespace Microsoft.Office.Interop.Word
     public enum WdOpenFormat { wdOpenFormatDocument = 1 }
     public enum WdViewType { wdPrintView = 3 }
     public enum WdHeaderFooterIndex { wdHeaderFooterPrimary = 1 }
-    public enum WdSaveOptions { wdPromptToSaveChanges = -2, wdSaveChanges = -1, wdDoNotSaveChanges = 0 }
+    public enum WdSaveOptions { wdDoNotSaveChanges = 0 }
     public enum WdUnits { wdStory = 6 }
 
     public class Application
@@ -130,7 +130,6 @@ namespace Microsoft.Office.Interop.Word
         internal readonly Application app;
         internal readonly List<Section> sections = new List<Section>();
         internal readonly Selection selection;
-        private bool hasFile;
 
         internal Document(Application app, string name)
         {
@@ -199,14 +198,11 @@ namespace Microsoft.Office.Interop.Word
         {
             FullName = path;
             Name = path.Substring(path.LastIndexOfAny(new[] { '\\', '/' }) + 1);
-            hasFile = true;
         }
 
         // Removes the document; the last one left becomes the active one.
         public void Close(ref object SaveChanges, ref object OriginalFormat, ref object RouteDocument)
         {
-            if (SaveChanges is WdSaveOptions o && o == WdSaveOptions.wdSaveChanges && hasFile && !Saved)
-                Docx.Write(FullName, this);
             app.Documents.list.Remove(this);
             if (app.active == this)
                 app.active = app.Documents.list.Count > 0 ? app.Documents.list[app.Documents.list.Count - 1] : null;

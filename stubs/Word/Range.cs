@@ -204,8 +204,5 @@ namespace Microsoft.Office.Interop.Word
             string name = FileName.Substring(FileName.LastIndexOfAny(new[] { '\\', '/' }) + 1);
             (Range as Range ?? range).Insert(new[] { "[picture: " + name + "]" });
         }
-
-        public void AddPicture(string FileName, object LinkToFile = null, object SaveWithDocument = null, object Range = null)
-            => AddPicture(FileName, ref LinkToFile, ref SaveWithDocument, ref Range);
     }
 }
