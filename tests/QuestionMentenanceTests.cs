@@ -178,6 +178,7 @@ namespace CalriTix.Tests
             TestEnv.Reset();
             var f = Open();
             var subject = Ctl<ComboBox>(f, "comboBox_DataSelect");
+            TestEnv.Sql("Science", "DELETE FROM property_types WHERE id = '1002'");
             subject.SelectedIndex = subject.FindString("理科");
             Assert.Equal("Science", TestEnv.Sql(null, "SELECT value FROM settings WHERE name = 'KyokaID'"));
             Assert.Equal(2, Globals.ThisAddIn.kyoukaSentaku);
@@ -317,6 +318,7 @@ namespace CalriTix.Tests
         public void Q13_Q16_CsvExport_SelectedRecordedQuestionsInShiftJis_WithFiles()
         {
             TestEnv.Reset();
+            Sql("UPDATE GridTbl SET K1008 = '' WHERE id = '101002'");
             var f = Open();
             var csv = ExportCsv(f, 2);
             Assert.Equal(new[] { true, true, false }, Grid(f).Rows.Cast<DataGridViewRow>().Select(r => (bool)r.Cells[0].Value));   // Q16 全選択、1行外す
@@ -326,8 +328,9 @@ namespace CalriTix.Tests
             var rows = lines.Where(l => l.StartsWith("M,")).ToArray();
             Assert.Equal(2, rows.Length);
             Assert.DoesNotContain(rows, r => r.EndsWith("\"101003\""));
-            Assert.StartsWith("M,,J,2021,K,1,012,Re,Re,1,中1数学,1,正負の数の加法_20210401-090000.docx,正負の数の加法,\"中1＞正の数と負の数＞加法と減法＞加法\",\"計算\",\"正負 加法\",1,", rows[0]);
+            Assert.StartsWith("M,,J,2021,K,1,012,Re,Re,1,中1数学,1,正負の数の加法_20210401-090000.docx,\"正負の数の加法\",\"中1＞正の数と負の数＞加法と減法＞加法\",\"計算\",\"正負 加法\",1,", rows[0]);
             Assert.EndsWith(",\"山田太郎\",\"\",\"佐藤花子\",\"\",\"101001\"", rows[0]);
+            Assert.Contains(",020,,,", rows[1]);
             Assert.True(File.Exists(Path.Combine(TestEnv.Root, "out", "1000", "101001-Que.xml")));
         }
 
@@ -335,19 +338,23 @@ namespace CalriTix.Tests
         public void Q14_CsvImport_UpdatesExistingAndCreatesNewWithFiles()
         {
             TestEnv.Reset();
+            Sql("UPDATE GridTbl SET title = '絶対値の問題,応用' WHERE id = '101002'");
+            TestEnv.Sql(null, "UPDATE paths SET path = replace(path, 'question', 'my_question') WHERE name = 'question' AND my_flg = 1");
+            Directory.CreateDirectory(Path.Combine(TestEnv.Sysavel, "Math", "my_question", "1000"));
             var f = Open();
             var csv = ExportCsv(f);
             var sjis = Encoding.GetEncoding("shift_jis");
             var lines = File.ReadAllLines(csv, sjis).ToList();
             int i = lines.FindIndex(l => l.Contains("\"101001\""));
-            lines[i] = lines[i].Replace(",正負の数の加法,", ",正負の数の加法（改）,");
-            lines.Add(lines[i].Replace("正負の数の加法_20210401-090000.docx,正負の数の加法（改）", "新しい問題.docx,新しい問題").Replace(",\"計算\",", ",\"文章題\","));
+            lines[i] = lines[i].Replace(",\"正負の数の加法\",", ",\"正負の数の加法（改）\",");
+            lines.Add(lines[i].Replace("正負の数の加法_20210401-090000.docx,\"正負の数の加法（改）\"", "新しい問題.docx,新しい問題").Replace(",\"計算\",", ",\"文章題\","));
             File.WriteAllLines(csv, lines, sjis);
 
             TestEnv.Answer(FileAnswer(csv), DialogResult.OK);
             Click(f, "buttonCsvIn_Click");
             Assert.Equal("CSVインポート完了しました！", TestEnv.Shown.Last());
             Assert.Equal("正負の数の加法（改）|計算", Sql("SELECT title, K1016 FROM GridTbl WHERE id = '101001'"));
+            Assert.Equal("絶対値の問題,応用|01010102", Sql("SELECT title, category_code FROM questions WHERE id = '101002'"));
             string id = Sql("SELECT id FROM questions WHERE title = '新しい問題'");
             Assert.Equal("新しい問題|01010201|文章題|中1|基本", Sql("SELECT title, category_code, K1016, K1030, K1022 FROM GridTbl WHERE id = '" + id + "'"));
             Assert.Equal("文章題", Sql("SELECT value FROM property_values WHERE question_id = '" + id + "' AND type_id = '1016'"));

@@ -258,7 +258,7 @@ namespace CalriTix.UserForms
                             }
                             else if (strKeyword.Contains(","))
                             {
-                                strArray = strKeyword.Split(',');
+                                strArray = strKeyword.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
                                 foreach (string str in strArray)//文字列型の配列strarrayをforeach文で
                                 {
                                     if (strFilter != "")
@@ -403,7 +403,7 @@ namespace CalriTix.UserForms
             }
             else if (strKeyword.Contains(","))
             {
-                strArray = strKeyword.Split(',');
+                strArray = strKeyword.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
                 foreach (string str in strArray)//文字列型の配列strarrayをforeach文で
                 {
                     if (strFilter != "")

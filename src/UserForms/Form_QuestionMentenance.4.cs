@@ -29,7 +29,7 @@ namespace CalriTix.UserForms
                 {
                     mConnection.Open();
                     string mSQL = "SELECT input_option FROM property_types Where id = @ID";
-                    SqlCeCommand mCommand = new SqlCeCommand(mSQL, mConnection);
+                    using SqlCeCommand mCommand = new SqlCeCommand(mSQL, mConnection);
 
                     List<SqlCeParameter> sqlParams = new List<SqlCeParameter>();
                     sqlParams.Add(new SqlCeParameter("@ID", strCode));
@@ -39,7 +39,7 @@ namespace CalriTix.UserForms
                     }
 
                     result1 = mCommand.ExecuteScalar();
-                    if (result1 == DBNull.Value)
+                    if (result1 == null || result1 == DBNull.Value)
                     {
                         strItems = null;
                     }
@@ -523,6 +523,7 @@ namespace CalriTix.UserForms
         /// <param name="strQid">QID</param>
         private void MondaiPreView(string strQid)
         {
+            Image oldImage = this.pictureBox1.Image;
             try
             {
                 //{教科}/question/5000/Math_5002-Que-0.png
@@ -533,11 +534,17 @@ namespace CalriTix.UserForms
                 string strDownLoadFile = strRootFolder + "\\" + strQid + "-Que-0.png";
                 string filename = ClsDB.GetSettings("TempFolder") + "\\" + "Temp_" + DateTime.Now.ToString("yyyy-MM-dd-HH-mm-ss-ffff ") + ".png";
                 System.IO.File.Copy(strDownLoadFile, filename, true);
-                this.pictureBox1.Image = Image.FromFile(filename);
+                using (Image image = Image.FromFile(filename))
+                {
+                    this.pictureBox1.Image = new Bitmap(image);
+                }
+                System.IO.File.Delete(filename);
             }
             catch
             {
+                this.pictureBox1.Image = Properties.Resources.blank;
             }
+            oldImage?.Dispose();
         }
         #endregion
         #region GetCategoryCode

@@ -117,7 +117,7 @@ namespace CalriTix.UserForms
                         // Single mode targets the question whose id was read from dbArry at the
                         // top.
                         str = str + " WHERE id = @QID";
-                        command2 = new SqlCeCommand(str, connection);
+                        command2 = new SqlCeCommand(str, connection, transaction);
                         list2 = new List<SqlCeParameter> {
                             new SqlCeParameter("@QID", str2),
                             new SqlCeParameter("@MODIFIED", DateTime.Now)
@@ -132,7 +132,7 @@ namespace CalriTix.UserForms
                     else
                     {
                         str = str + " WHERE id in (" + str3 + ")";
-                        command2 = new SqlCeCommand(str, connection);
+                        command2 = new SqlCeCommand(str, connection, transaction);
                         list2 = new List<SqlCeParameter> {
                             new SqlCeParameter("@MODIFIED", DateTime.Now)
                         };
@@ -167,7 +167,7 @@ namespace CalriTix.UserForms
                     if (sw == 0)
                     {
                         str = str + " WHERE id = @QID";
-                        command3 = new SqlCeCommand(str, connection);
+                        command3 = new SqlCeCommand(str, connection, transaction);
                         list3 = new List<SqlCeParameter> {
                             new SqlCeParameter("@QID", str2),
                             new SqlCeParameter("@MODIFIED", DateTime.Now)
@@ -182,7 +182,7 @@ namespace CalriTix.UserForms
                     else
                     {
                         str = str + " WHERE id in (" + str3 + ")";
-                        command3 = new SqlCeCommand(str, connection);
+                        command3 = new SqlCeCommand(str, connection, transaction);
                         list3 = new List<SqlCeParameter> {
                             new SqlCeParameter("@MODIFIED", DateTime.Now)
                         };
@@ -220,7 +220,7 @@ namespace CalriTix.UserForms
                                     // code can choose between INSERT and UPDATE. type_id receives
                                     // the unprefixed key, for example "1004" and not "K1004".
                                     var command6 = "SELECT Count(*) FROM property_values Where question_id = @QID and type_id = @TID";
-                                    var command4 = new SqlCeCommand(command6, connection);
+                                    var command4 = new SqlCeCommand(command6, connection, transaction);
                                     var list4 = new List<SqlCeParameter>
                                     {
                                         new SqlCeParameter("@QID", str2),
@@ -236,7 +236,7 @@ namespace CalriTix.UserForms
                                     if (num5 == 0)
                                     {
                                         var command7 = "INSERT INTO property_values (question_id, type_id, value, created, modified) \r\n                                        VALUES (@QID, @TYPEID, @VALUE, @CREATED, @MODIFIED)";
-                                        var command5 = new SqlCeCommand(command7, connection);
+                                        var command5 = new SqlCeCommand(command7, connection, transaction);
                                         var list5 = new List<SqlCeParameter>
                                         {
                                             new SqlCeParameter("@QID", str2),
@@ -260,7 +260,7 @@ namespace CalriTix.UserForms
                                         item = item + " modified = @MODIFIED";
                                         item = item + " WHERE question_id = @QID";
                                         item = item + " AND type_id = @TID";
-                                        var command8 = new SqlCeCommand(item, connection);
+                                        var command8 = new SqlCeCommand(item, connection, transaction);
                                         var list6 = new List<SqlCeParameter>
                                         {
                                             new SqlCeParameter("@QID", str2),
@@ -433,8 +433,8 @@ namespace CalriTix.UserForms
             this.dbUpdateArry = new Dictionary<string, string>();
             this.MarkUpdatedAll();
             // Shows that there is no data to update when no highlighted field differs from the
-            // loaded record.
-            if (this.dbUpdateArry.Count == 0)
+            // loaded record, or when the list holds no question.
+            if (this.dbUpdateArry.Count == 0 || this.dataGridView1.Rows.Count == 0)
             {
                 MessageBox.Show("更新データが有りません！");
             }
@@ -801,7 +801,7 @@ namespace CalriTix.UserForms
                                 // The count is taken before the removal, so a value above 1 means
                                 // at least one row is left to preview.
                                 int rowCount = this.dataGridView1.RowCount;
-                                this.dataGridView1.Rows.RemoveAt(this.dataGridView1.CurrentRow.Index);
+                                this.dataGridView1.Rows.RemoveAt(index);
                                 if (rowCount > 1)
                                 {
                                     int currentRowIndex = this.dataGridView1.CurrentRow.Index;
@@ -931,25 +931,31 @@ namespace CalriTix.UserForms
                 // asked about overwriting. Shift-JIS keeps the Japanese text readable in
                 // spreadsheet tools that expect that encoding.
                 StreamWriter writer = new StreamWriter(str2, false, Encoding.GetEncoding("shift_jis"));
-                writer.WriteLine(text);
-                for (int i = 0; i < this.dataGridView1.Rows.Count; i++)
+                try
                 {
-                    // Rows whose 選択 box is not ticked (never ticked, or unticked) are skipped,
-                    // so such rows produce no output line and no copy.
-                    if (Convert.ToBoolean(this.dataGridView1[0, i].Value))
+                    writer.WriteLine(text);
+                    for (int i = 0; i < this.dataGridView1.Rows.Count; i++)
                     {
-                        string mondaiID = this.dataGridView1.Rows[i].Cells[1].Value.ToString();
-                        this.MakeCsv(writer, mondaiID, str3);
-                        if (this.dataGridView1.Rows[i].Cells["my_flg"].Value.ToString() == "収録データ")
+                        // Rows whose 選択 box is not ticked (never ticked, or unticked) are skipped,
+                        // so such rows produce no output line and no copy.
+                        if (Convert.ToBoolean(this.dataGridView1[0, i].Value))
                         {
-                            this.CopyData(mondaiID, str3);
+                            string mondaiID = this.dataGridView1.Rows[i].Cells[1].Value.ToString();
+                            this.MakeCsv(writer, mondaiID, str3);
+                            if (this.dataGridView1.Rows[i].Cells["my_flg"].Value.ToString() == "収録データ")
+                            {
+                                this.CopyData(mondaiID, str3);
+                            }
                         }
                     }
                 }
-                // The writer must be closed before the completion message so that buffered rows
-                // are flushed to disk.
-                writer.Close();
-                Cursor.Current = current;
+                finally
+                {
+                    // The writer is closed, also after a failed row, before the completion message
+                    // so that buffered rows are flushed to disk.
+                    writer.Close();
+                    Cursor.Current = current;
+                }
                 MessageBox.Show("CSVファイル書き出し完了！");
             }
         }

@@ -83,7 +83,7 @@ namespace CalriTix.UserForms
             // 学年  
             strValue = dt.Rows[0]["K1004"].ToString();
             // The grade is written raw, without quotes or conversion. The page number, K1010,
-            // K1011, file name, title and dates are written the same way.
+            // K1011, file name and dates are written the same way; the title is quoted.
             strOut = strValue + @",";
             sw.Write(strOut);
 
@@ -111,14 +111,14 @@ namespace CalriTix.UserForms
             // The number label becomes two columns. For a label GetKigou knows, both columns hold
             // the same code; 問 gives "To,To,". Otherwise GetKigou2 builds a longer code whose
             // first two characters form the first column, so 小テスト3 gives "St3" and the output
-            // "St,St3,".
+            // "St,St3,"; an empty or unknown label gives ",,".
             strRet = GetKigou(strValue);
             // "Errer" is the exact text GetKigou returns for any label it does not list, so this
             // comparison depends on that spelling.
             if (strRet == "Errer")
             {
                 strRet = GetKigou2(strValue);
-                strOut = strRet.Substring(0, 2) + "," + strRet + @",";
+                strOut = strRet.Substring(0, Math.Min(2, strRet.Length)) + "," + strRet + @",";
             }
             else
             {
@@ -153,7 +153,7 @@ namespace CalriTix.UserForms
             
             // 問題文 
             strValue = dt.Rows[0]["title"].ToString();
-            strOut = strValue + @",";
+            strOut = '"' + strValue.Replace("\"", "\"\"") + '"' + ',';
             sw.Write(strOut);
 
             // 章・節
@@ -601,13 +601,13 @@ namespace CalriTix.UserForms
                     if (iCode != 0)
                     {
                         MessageBox.Show(strCsv[12] + "　でエラーが発生しました！");
-                        break;
+                        return;
                     }
                 }
 
                 Cursor.Current = bakCrsr;
-                // The completion message follows the loop whether it ran to the end or stopped at
-                // a failing row.
+                // The completion message follows the loop only when it ran to the end; a failing
+                // row returns above without it.
                 MessageBox.Show("CSVインポート完了しました！");
                 this.BringToFront();
             }
@@ -799,7 +799,7 @@ namespace CalriTix.UserForms
             if (dbID != inportID)
             {
                 // ＤＢのある場所にファイルを取込み
-                string strPath = ClsDB.GetPathName(kyokaID, "question", true);
+                string strPath = ClsDB.GetPathName(kyokaID, "question", false);
                 string strDbPath = dbID.Substring(2, 1) + "000";
                 strDbPath = strPath + "\\" + strDbPath;
 
@@ -847,7 +847,7 @@ namespace CalriTix.UserForms
                 // ＤＢのある場所にファイルを取込み
                 try 
                 {
-                    string strPath = ClsDB.GetPathName(kyokaID, "question", true);
+                    string strPath = ClsDB.GetPathName(kyokaID, "question", false);
                     string strDbPath = dbID.Substring(2, 1) + "000";
                     strDbPath = strPath + "\\" + strDbPath;
 
@@ -1071,8 +1071,8 @@ namespace CalriTix.UserForms
         {
             // Loads the XML tree and starts SearchNode at the root with an empty path. An ASCII >
             // in the category is turned into ＞ first, so a path written with either separator can
-            // match. Any failure, such as a missing file, bad XML or a null category, is swallowed
-            // and leaves g_strTag as it was.
+            // match. Any failure, such as a missing file or bad XML, is passed on to the caller, so
+            // the row is not saved with an empty category code.
             try
             {
                 XmlDocument xmlDoc = new XmlDocument();
@@ -1085,6 +1085,7 @@ namespace CalriTix.UserForms
             }
             catch (System.Exception)
             {
+                throw;
             }
         }
 
@@ -1105,7 +1106,7 @@ namespace CalriTix.UserForms
                 {
                     XmlNode myXmlNd = inXmlNode.ChildNodes[i];
                     // The cast assumes every child is an element. Any other node type throws,
-                    // which GetCategoryTag catches, ending the search.
+                    // which GetCategoryTag passes on, ending the import of the row.
                     XmlElement myElement = (XmlElement)myXmlNd;
                     string wText = myElement.GetAttribute("Text");
                     String strText;

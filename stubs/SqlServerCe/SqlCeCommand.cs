@@ -14,6 +14,14 @@ namespace System.Data.SqlServerCe
             Parameters = new SqlCeParameterCollection();
         }
 
+        readonly SqlCeTransaction transaction;
+
+        public SqlCeCommand(string commandText, SqlCeConnection connection, SqlCeTransaction transaction)
+            : this(commandText, connection)
+        {
+            this.transaction = transaction;
+        }
+
         public string CommandText { get; set; }
         public SqlCeConnection Connection { get; set; }
         public SqlCeParameterCollection Parameters { get; private set; }
@@ -40,7 +48,7 @@ namespace System.Data.SqlServerCe
 
         internal SqliteCommand Build()
         {
-            var command = new SqliteCommand(SqlCeConnection.Rewrite(CommandText), Connection.Inner);
+            var command = new SqliteCommand(SqlCeConnection.Rewrite(CommandText), Connection.Inner, transaction?.Inner);
             foreach (SqlCeParameter p in Parameters)
                 command.Parameters.Add(new SqliteParameter(p.ParameterName, p.Value));
             return command;
