@@ -13,7 +13,8 @@ namespace CalriTix.Tests
         const string ID = "101001";
         static string Doc => Path.Combine(TestEnv.Sysavel, "Math", "print", "1000", ID + ".docx");
         static string Temp => Path.Combine(TestEnv.Root, "temp");
-        static string List => TestEnv.Sql("Math", "SELECT group_concat(question_id) FROM (SELECT question_id FROM print_list WHERE print_id = '" + ID + "' ORDER BY sort_no)");
+        static string ListIn(string kyoka) => TestEnv.Sql(kyoka, "SELECT group_concat(question_id) FROM (SELECT question_id FROM print_list WHERE print_id = '" + ID + "' ORDER BY sort_no)");
+        static string List => ListIn("Math");
 
         static string Text(string docx)
         {
@@ -34,8 +35,15 @@ namespace CalriTix.Tests
             return pane;
         }
 
+        // 作り直し's rows, read while SavePrint shows the preview failure (before the backup is put back).
+        static Action<Form> Read(string kyoka, Action<string> seen) => d =>
+        {
+            seen(ListIn(kyoka) + "|" + TestEnv.Sql(kyoka, "SELECT title, directory_code, category_code, template_id, name_id, name_col_id, name_ans_id, my_flg, filename FROM prints WHERE id = '" + ID + "'"));
+            d.DialogResult = DialogResult.OK;
+        };
+
         [Fact]
-        public void U1_MakeAgain_RewritesPrintAndList_ThenPreviewThrows()
+        public void U1_MakeAgain_RewritesPrintAndList_ThenPreviewFailureRestoresBackup()
         {
             TestEnv.Reset();
             var f = new Form_PrintMentenance();
@@ -46,18 +54,37 @@ namespace CalriTix.Tests
             var grid = f.GetDataGrid();
             grid.Rows.RemoveAt(0);
             grid.Rows.Insert(1, "101001");
-            TestEnv.Answer(DialogResult.Yes);
+            string rows = null;
+            TestEnv.Answer(DialogResult.Yes, Read("Math", r => rows = r), DialogResult.OK);
 
-            // WPF is missing under Mono: ClsWord.CreatePreview throws, and SavePrint catches SqlCeException only.
-            Assert.Throws<FileNotFoundException>(() => TestEnv.Call(pane, "buttonSave_Click", null, EventArgs.Empty));
-            Assert.Equal(new[] { "データベースに保存しますか？" }, TestEnv.Shown);
-            Assert.Equal("101002,101001", List);
-            Assert.Equal("正負の数 小テスト|default|01|1001|1001|1000|1001|収録データ|正負の数 小テスト_20210410-100000.docx", TestEnv.Sql("Math",
-                "SELECT title, directory_code, category_code, template_id, name_id, name_col_id, name_ans_id, my_flg, filename FROM prints WHERE id = '" + ID + "'"));
+            // WPF is missing under Mono: ClsWord.CreatePreview throws after the rows and the document are saved;
+            // SavePrint reports it and the backed-up database is put back.
+            TestEnv.Call(pane, "buttonSave_Click", null, EventArgs.Empty);
+            Assert.Equal(3, TestEnv.Shown.Count);
+            Assert.Contains("ReachFramework", TestEnv.Shown[1]);
+            Assert.Equal("プリントの登録に失敗しました！", TestEnv.Shown[2]);
+            Assert.Equal("101002,101001|正負の数 小テスト|default|01|1001|1001|1000|1001|収録データ|正負の数 小テスト_20210410-100000.docx", rows);
+            Assert.Equal("101001,101002", List);
             Assert.Contains("変更した本文", Text(Doc));
             Assert.Contains("変更した本文", Text(Path.Combine(Temp, ID + ".docx")));
             Assert.True(File.Exists(Path.Combine(Temp, "BACK", "Math", "Repository.sdf")));
-            Assert.True(Globals.ThisAddIn.NotAutosave_F);
+            Assert.False(Globals.ThisAddIn.NotAutosave_F);
+        }
+
+        // 理科: the 列 name column left empty gets "1000", as the other name columns do.
+        [Fact]
+        public void U1_MakeAgain_Science_EmptyColumnNameGets1000()
+        {
+            TestEnv.Reset();
+            TestEnv.Sql(null, "UPDATE settings SET value = 'Science' WHERE name = 'KyokaID'");
+            var f = new Form_PrintMentenance();
+            var pane = Open(f);
+            TestEnv.Get<CheckBox>(f, "checkBoxMakeAgain").Checked = true;
+            string rows = null;
+            TestEnv.Answer(DialogResult.Yes, Read("Science", r => rows = r), DialogResult.OK);
+
+            TestEnv.Call(pane, "buttonSave_Click", null, EventArgs.Empty);
+            Assert.Equal("101001,101002|植物の分類 小テスト|default|01|1001|1001|1000|1001|収録データ|植物の分類 小テスト_20210410-100000.docx", rows);
         }
 
         [Fact]

@@ -308,6 +308,10 @@ namespace CalriTix.UserForms
             {
                 string strNameC = Globals.ThisAddIn.formPrintMnt.GetName_C();
                 strColQID = ClsDB.GetPNamesID(m_strKyokaID, strNameC);
+                if (strColQID == null)
+                {
+                    strColQID = "1000";
+                }
             }
             else
             {
@@ -468,7 +472,7 @@ namespace CalriTix.UserForms
 
                     ClsWord.CreatePreview(strFilePath, strDir, strPreviewID);
                 }
-                catch (SqlCeException ex)
+                catch (Exception ex)
                 {
                     MessageBox.Show(ex.Message);
                     result = -1;
