@@ -70,12 +70,13 @@ namespace CalriTix.Tests
             TestEnv.Word.ActiveDocument.Sections[1].Range.Text = "新しい書式";
             Assert.Null(Globals.ThisAddIn.OldWordName);
 
+            // 保存・一覧・新しい文書のあとプレビュー（WPF）を作る：Monoでは ReachFramework が無く、そこで止まる
             TestEnv.Answer(Title("書式A"), DialogResult.OK);
-            TestEnv.Call(f, "buttonSave1_Click", null, EventArgs.Empty);
+            Assert.Throws<FileNotFoundException>(() => TestEnv.Call(f, "buttonSave1_Click", null, EventArgs.Empty));
             Assert.Equal(new[] { "タイトル入力", "タイトルを入力してください！" }, TestEnv.Shown);
             Assert.Contains("新しい書式", DocText(Path.Combine(Folder("templates"), "書式A.docx")));
             Assert.Contains("書式A", Titles(f, "dataGridView1"));
-            Assert.Equal(0, TestEnv.Word.Documents.Count);
+            Assert.Equal(1, TestEnv.Word.Documents.Count);
         }
 
         [Fact]

@@ -123,12 +123,14 @@ namespace CalriTix.MyClass
 
                             Bitmap bmp = TranslateBitmap(page);
                             bmp.Save(path + "\\" + idname + "-" + i.ToString() + ".png");
+                            bmp.Dispose();
                         }
                     }
                 }
             }
             catch 
             { 
+                throw;
             }
             finally
             {
@@ -136,6 +138,7 @@ namespace CalriTix.MyClass
 
                 try
                 {
+                    File.Delete(filename.ToString());
                     AddFileSecurity(saveFilename.ToString(), curUser, FileSystemRights.FullControl, AccessControlType.Allow);
                     File.Delete(saveFilename.ToString());
                 }
@@ -208,6 +211,7 @@ namespace CalriTix.MyClass
 
                             Bitmap bmp = TranslateBitmap(page);
                             bmp.Save(outPath + "\\" + infname + "-" + i.ToString() + ".png");
+                            bmp.Dispose();
                         }
                     }
                 }
@@ -221,6 +225,7 @@ namespace CalriTix.MyClass
 
                 try
                 {
+                    File.Delete(filename.ToString());
                     AddFileSecurity(saveFilename.ToString(), curUser, FileSystemRights.FullControl, AccessControlType.Allow);
                     File.Delete(saveFilename.ToString());
                 }
@@ -271,8 +276,11 @@ namespace CalriTix.MyClass
                 encoder.Save(ms);
                 ms.Position = 0;
 
-                // System.Drawing.Bitmapに格納する
-                retBmp = new System.Drawing.Bitmap(ms);
+                // System.Drawing.Bitmapに格納する（ストリームを閉じた後も使えるよう複製する）
+                using (var streamBmp = new System.Drawing.Bitmap(ms))
+                {
+                    retBmp = new System.Drawing.Bitmap(streamBmp);
+                }
             }
             return retBmp;
         }
@@ -360,10 +368,10 @@ namespace CalriTix.MyClass
 
                 for (int j = 0; j < Globals.ThisAddIn.CustomTaskPanes.Count; j++)
                 {
-                    Globals.ThisAddIn.CustomTaskPanes[j].Visible = true;
                     str2 = Globals.ThisAddIn.CustomTaskPanes[j].Title;
                     if (str2 == str)
                     {
+                        Globals.ThisAddIn.CustomTaskPanes[j].Visible = true;
                         retPanelName = str2;
                     }
                 }
@@ -598,6 +606,7 @@ namespace CalriTix.MyClass
                 {
                     DeletePrintData(inkyokaID, strPrintID);
                     rtn = -1;
+                    return rtn;
                 }
 
                 //wordファイルの保存　→マイプリントフォルダ
@@ -1079,6 +1088,7 @@ namespace CalriTix.MyClass
                     DeleteQuestionData(inkyokaID, inQuestionID);
                     MessageBox.Show(sx.Message);
                     rtn = -1;
+                    return rtn;
                 }
                 finally
                 {
@@ -1478,7 +1488,7 @@ namespace CalriTix.MyClass
                 Globals.ThisAddIn.formSettings.BringToFront();
 
 
-                if (Globals.ThisAddIn.Application.Documents.Count == 1)
+                if (Globals.ThisAddIn.Application.Documents.Count == 0)
                 {
                     object template = System.Reflection.Missing.Value;
                     object newTemplate = System.Reflection.Missing.Value;
@@ -1486,6 +1496,9 @@ namespace CalriTix.MyClass
                     object visible = System.Reflection.Missing.Value;
                     Globals.ThisAddIn.Application.Documents.Add(ref template, ref newTemplate, ref documentType, ref visible);
                 }
+
+                //プレビューファイルの作成
+                ClsWord.CreatePreview(outfname, sconf + "\\" + kyokaID + "\\templates", Globals.ThisAddIn.NamesTitle);
             }
 
             return retVal;
