@@ -36,6 +36,7 @@ namespace CalriTix
             {
                 components.Dispose();
             }
+            if (disposing && hlpForm != null) hlpForm.Dispose();
             base.Dispose(disposing);
         }
 
@@ -61,6 +62,7 @@ namespace CalriTix
                 {
                     var frm = new Form_Sushiki30();
                     frm.ShowDialog();
+                    frm.Dispose();
                 }
             }
 
@@ -77,6 +79,7 @@ namespace CalriTix
                 {
                     var frm = new Form_Sushiki30();
                     frm.ShowDialog();
+                    frm.Dispose();
                 }
             }
 
@@ -172,11 +175,13 @@ namespace CalriTix
             }
         }
 
+        private Form hlpForm;   //ヘルプの親（ひとつを使い回す）
+
         private void button_Help_Click(object sender, RibbonControlEventArgs e)
         {
             var rootPath = ClsDB.GetSettings("RootFolder");
             var filePath = rootPath + @"\help.chm";
-            var hlpForm = new Form();
+            if (hlpForm == null) hlpForm = new Form();
             Help.ShowHelp(hlpForm, filePath);
         }
 
