@@ -398,6 +398,7 @@ namespace CalriTix.UserForms
                     if (SavePrintList(dgv, strKyokaID, strPrintID) != 0)
                     {
                         result = -1;
+                        return result;
                     }
 
                     string docName = Globals.ThisAddIn.Application.ActiveDocument.Name;
