@@ -9,7 +9,7 @@ namespace CalriTix.Tests
     public class ImageCollectionTests
     {
         [Fact]
-        public void R3_PictureInsert_ListsSamplePictures_InsertsChosenOne_MessageWithoutDocument()
+        public void PictureInsert_ListsSamplePictures_InsertsChosenOne_MessageWithoutDocument()
         {
             TestEnv.Reset();
             new Ribbon1().button_PictuerInsert.PerformClick();

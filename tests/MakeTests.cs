@@ -8,7 +8,7 @@ using Xunit;
 
 namespace CalriTix.Tests
 {
-    /// <summary>問題作成・プリント作成（R1, R2, W1, W2, W7, W8）</summary>
+    /// <summary>問題作成・プリント作成</summary>
     public class MakeTests
     {
         static string Temp => Path.Combine(TestEnv.Root, "temp");
@@ -32,7 +32,7 @@ namespace CalriTix.Tests
         static void SushikiOff() => TestEnv.Sql(null, "UPDATE settings SET value = 'OFF' WHERE name = 'Sushiki30'");
 
         [Fact]
-        public void R2_MakeQuestion_MathShowsSushiki30ThenOpensTemplateWithPane()
+        public void MakeQuestion_MathShowsSushiki30ThenOpensTemplateWithPane()
         {
             TestEnv.Reset();
             TestEnv.Answer(DialogResult.OK);
@@ -46,7 +46,7 @@ namespace CalriTix.Tests
         }
 
         [Fact]
-        public void R1_MakePrint_Sushiki30OffGoesStraightToMenu()
+        public void MakePrint_Sushiki30OffGoesStraightToMenu()
         {
             TestEnv.Reset();
             SushikiOff();
@@ -59,14 +59,14 @@ namespace CalriTix.Tests
         }
 
         [Fact]
-        public void W7_IsCdRead_ZeroWithQuestionFolderSet()
+        public void IsCdRead_ZeroWithQuestionFolderSet()
         {
             TestEnv.Reset();
             Assert.Equal(0, ClsWord.IsCdRead());
         }
 
         [Fact]
-        public void W8_DocumentNamesPanesAndClose()
+        public void DocumentNamesPanesAndClose()
         {
             TestEnv.Reset();
             SushikiOff();
@@ -87,7 +87,7 @@ namespace CalriTix.Tests
         }
 
         [Fact]
-        public void W1_SaveQuestion_RefusesThenRegistersThenOverwrites()
+        public void SaveQuestion_RefusesThenRegistersThenOverwrites()
         {
             TestEnv.Reset();
             SushikiOff();
@@ -112,7 +112,7 @@ namespace CalriTix.Tests
             Assert.Equal("中1", pane.GetFlowPanel().Controls.OfType<ComboBox>().First(c => (string)c.Tag == "1030").Text);
             TestEnv.Shown.Clear();
             save();
-            // the preview (W5, WPF) fails under Mono: its error is shown for each section and no success message
+            // the preview (WPF) fails under Mono: its error is shown for each section and no success message
             Assert.NotEmpty(TestEnv.Shown);
             Assert.All(TestEnv.Shown, m => Assert.Contains("ReachFramework", m));
             var id = TestEnv.Sql("Math", "SELECT id FROM questions WHERE title = '新しい問題' AND category_code = '01010201' AND my_flg = 'マイデータ'");
@@ -134,7 +134,7 @@ namespace CalriTix.Tests
         }
 
         [Fact]
-        public void W2_SavePrint_RegistersThenReplacesSameTitle()
+        public void SavePrint_RegistersThenReplacesSameTitle()
         {
             TestEnv.Reset();
             SushikiOff();
@@ -151,7 +151,7 @@ namespace CalriTix.Tests
             grid.Rows.Add("101002");
             grid.Rows.Add("101001");
 
-            // the preview (W5) is WPF: under Mono its call throws out of the save, after everything else is done
+            // the preview is WPF: under Mono its call throws out of the save, after everything else is done
             TestEnv.Answer(DialogResult.Yes);
             Assert.Throws<FileNotFoundException>(() => TestEnv.Call(pane, "buttonSave_Click", null, EventArgs.Empty));
             Assert.True(File.Exists(Path.Combine(Temp, "BACK", "Math", "Repository.sdf")));

@@ -7,7 +7,7 @@ using Xunit;
 
 namespace CalriTix.Tests
 {
-    // U1/U2: a recorded print opened from Form_PrintMentenance, saved or closed through its UserControl_UpdatePrint pane.
+    // A recorded print opened from Form_PrintMentenance, saved or closed through its UserControl_UpdatePrint pane.
     public class PrintMentenanceTests
     {
         const string ID = "101001";
@@ -43,7 +43,7 @@ namespace CalriTix.Tests
         };
 
         [Fact]
-        public void U1_MakeAgain_RewritesPrintAndList_ThenPreviewFailureRestoresBackup()
+        public void MakeAgain_RewritesPrintAndList_ThenPreviewFailureRestoresBackup()
         {
             TestEnv.Reset();
             var f = new Form_PrintMentenance();
@@ -73,7 +73,7 @@ namespace CalriTix.Tests
 
         // 理科: the 列 name column left empty gets "1000", as the other name columns do.
         [Fact]
-        public void U1_MakeAgain_Science_EmptyColumnNameGets1000()
+        public void MakeAgain_Science_EmptyColumnNameGets1000()
         {
             TestEnv.Reset();
             TestEnv.Sql(null, "UPDATE settings SET value = 'Science' WHERE name = 'KyokaID'");
@@ -88,7 +88,7 @@ namespace CalriTix.Tests
         }
 
         [Fact]
-        public void U1_MakeAgain_InsertFails_RestoresBackupAndFiles()
+        public void MakeAgain_InsertFails_RestoresBackupAndFiles()
         {
             TestEnv.Reset();
             TestEnv.Sql("Math", "CREATE TRIGGER refuse BEFORE INSERT ON prints BEGIN SELECT RAISE(ABORT, 'refused'); END;");
@@ -110,7 +110,7 @@ namespace CalriTix.Tests
         }
 
         [Fact]
-        public void U1_SavesDocumentOnly_PreviewFailureShown()
+        public void SavesDocumentOnly_PreviewFailureShown()
         {
             TestEnv.Reset();
             var pane = Open(new Form_PrintMentenance());
@@ -125,7 +125,7 @@ namespace CalriTix.Tests
         }
 
         [Fact]
-        public void U2_ClosesDocumentUnsavedAndRemovesPane()
+        public void ClosesDocumentUnsavedAndRemovesPane()
         {
             TestEnv.Reset();
             var pane = Open(new Form_PrintMentenance());

@@ -10,11 +10,11 @@ using Xunit;
 namespace CalriTix.Tests
 {
     /// <summary>
-    /// 問題メンテナンス（Form_QuestionMentenance）：ジョブ Q1–Q18 を管理メニューから開いたフォームのハンドラで試す。
+    /// 問題メンテナンス（Form_QuestionMentenance）：管理メニューから開いたフォームのハンドラで試す。
     /// </summary>
     public class QuestionMentenanceTests
     {
-        // リボンの「管理メニュー」（R7）→「問題メンテナンス」
+        // リボンの「管理メニュー」→「問題メンテナンス」
         static Form_QuestionMentenance Open()
         {
             var ribbon = new Ribbon1();
@@ -47,7 +47,7 @@ namespace CalriTix.Tests
         };
 
         [Fact]
-        public void R7_Q1_Load_FromRibbonKanriMenu_ShowsRecordedQuestionsTreeSearchPanelAndFirstQuestion()
+        public void Load_FromRibbonKanriMenu_ShowsRecordedQuestionsTreeSearchPanelAndFirstQuestion()
         {
             TestEnv.Reset();
             var f = Open();
@@ -72,7 +72,7 @@ namespace CalriTix.Tests
         }
 
         [Fact]
-        public void Q2_CategoryTree_FiltersListAndSetsCategoryPullDowns()
+        public void CategoryTree_FiltersListAndSetsCategoryPullDowns()
         {
             TestEnv.Reset();
             var f = Open();
@@ -84,7 +84,7 @@ namespace CalriTix.Tests
         }
 
         [Fact]
-        public void Q3_TitleSearch_AndOrAndErrors()
+        public void TitleSearch_AndOrAndErrors()
         {
             TestEnv.Reset();
             var f = Open();
@@ -106,7 +106,7 @@ namespace CalriTix.Tests
         }
 
         [Fact]
-        public void Q4_AttributeSearch_CombinesFiltersAndRefusesBadPage()
+        public void AttributeSearch_CombinesFiltersAndRefusesBadPage()
         {
             TestEnv.Reset();
             var f = Open();
@@ -143,7 +143,7 @@ namespace CalriTix.Tests
         }
 
         [Fact]
-        public void Q5_Clear_ResetsFiltersAndShowsRecordedList()
+        public void Clear_ResetsFiltersAndShowsRecordedList()
         {
             TestEnv.Reset();
             var f = Open();
@@ -158,7 +158,7 @@ namespace CalriTix.Tests
         }
 
         [Fact]
-        public void Q6_RowSelect_ShowsDetailsAndCopiesPreviewPicture()
+        public void RowSelect_ShowsDetailsAndCopiesPreviewPicture()
         {
             TestEnv.Reset();
             var f = Open();
@@ -173,7 +173,7 @@ namespace CalriTix.Tests
         }
 
         [Fact]
-        public void Q7_SubjectSwitch_ToScienceAndBack()
+        public void SubjectSwitch_ToScienceAndBack()
         {
             TestEnv.Reset();
             var f = Open();
@@ -196,7 +196,7 @@ namespace CalriTix.Tests
         }
 
         [Fact]
-        public void Q8_UpdateOne_WritesChangedPage_RefusesBadYear()
+        public void UpdateOne_WritesChangedPage_RefusesBadYear()
         {
             TestEnv.Reset();
             var f = Open();
@@ -219,7 +219,7 @@ namespace CalriTix.Tests
         }
 
         [Fact]
-        public void Q9_Q10_BulkUpdate_WritesVioletFieldToEveryListedQuestion_RollsBackOnError()
+        public void BulkUpdate_WritesVioletFieldToEveryListedQuestion_RollsBackOnError()
         {
             TestEnv.Reset();
             var f = Open();
@@ -245,7 +245,7 @@ namespace CalriTix.Tests
             Assert.Equal("練習問題", Sql("SELECT K1008 FROM GridTbl WHERE id = '201001'"));
             Assert.Equal("1", Sql("SELECT K1010 FROM GridTbl WHERE id = '101001'"));
 
-            // Q10：ラベルのクリックで紫を切替（追加項目のラベルも）
+            // ラベルのクリックで紫を切替（追加項目のラベルも）
             Click(LabelOf(f, "1008"), f, "label3_Click");
             Assert.Equal(Color.White, kind.BackColor);
             var added = Ctl<FlowLayoutPanel>(f, "flowLayoutPanel2");
@@ -256,7 +256,7 @@ namespace CalriTix.Tests
         static void Click(Label label, Form f, string handler) => TestEnv.Call(f, handler, label, EventArgs.Empty);
 
         [Fact]
-        public void Q11_CategoryPullDowns_CascadeAndSetCategoryCode()
+        public void CategoryPullDowns_CascadeAndSetCategoryCode()
         {
             TestEnv.Reset();
             var f = Open();
@@ -283,7 +283,7 @@ namespace CalriTix.Tests
         }
 
         [Fact]
-        public void Q12_Delete_RefusedWhenUsedInPrint_ElseFilesAndRowsGone()
+        public void Delete_RefusedWhenUsedInPrint_ElseFilesAndRowsGone()
         {
             TestEnv.Reset();
             var f = Open();
@@ -315,13 +315,13 @@ namespace CalriTix.Tests
         }
 
         [Fact]
-        public void Q13_Q16_CsvExport_SelectedRecordedQuestionsInShiftJis_WithFiles()
+        public void CsvExport_SelectedRecordedQuestionsInShiftJis_WithFiles()
         {
             TestEnv.Reset();
             Sql("UPDATE GridTbl SET K1008 = '' WHERE id = '101002'");
             var f = Open();
             var csv = ExportCsv(f, 2);
-            Assert.Equal(new[] { true, true, false }, Grid(f).Rows.Cast<DataGridViewRow>().Select(r => (bool)r.Cells[0].Value));   // Q16 全選択、1行外す
+            Assert.Equal(new[] { true, true, false }, Grid(f).Rows.Cast<DataGridViewRow>().Select(r => (bool)r.Cells[0].Value));   // 全選択、1行外す
             Assert.Equal("CSVファイル書き出し完了！", TestEnv.Shown.Last());
             var lines = File.ReadAllLines(csv, Encoding.GetEncoding("shift_jis"));
             Assert.StartsWith("教科・科目,領域,学校種,\"収録冊子", lines[0]);
@@ -335,7 +335,7 @@ namespace CalriTix.Tests
         }
 
         [Fact]
-        public void Q14_CsvImport_UpdatesExistingAndCreatesNewWithFiles()
+        public void CsvImport_UpdatesExistingAndCreatesNewWithFiles()
         {
             TestEnv.Reset();
             Sql("UPDATE GridTbl SET title = '絶対値の問題,応用' WHERE id = '101002'");
@@ -362,7 +362,7 @@ namespace CalriTix.Tests
         }
 
         [Fact]
-        public void Q15_PreviewToggle_SwitchesBetweenDataAndPicture()
+        public void PreviewToggle_SwitchesBetweenDataAndPicture()
         {
             TestEnv.Reset();
             var f = Open();
@@ -377,7 +377,7 @@ namespace CalriTix.Tests
         }
 
         [Fact]
-        public void Q17_OpenWord_BuildsDocumentFromQuestionParts()
+        public void OpenWord_BuildsDocumentFromQuestionParts()
         {
             TestEnv.Reset();
             var f = Open();
@@ -391,7 +391,7 @@ namespace CalriTix.Tests
         }
 
         [Fact]
-        public void Q18_GridLayout_SavedOnCloseAndRestoredOnOpenAndByClear()
+        public void GridLayout_SavedOnCloseAndRestoredOnOpenAndByClear()
         {
             TestEnv.Reset();
             var f = Open();

@@ -23,7 +23,7 @@ namespace CalriTix.Tests
         }
 
         [Fact]
-        public void R0_Load_HidesAdminButtonUnlessKanriMenuIsOn()
+        public void Load_HidesAdminButtonUnlessKanriMenuIsOn()
         {
             TestEnv.Reset();
             var ribbon = LoadRibbon();
@@ -35,7 +35,7 @@ namespace CalriTix.Tests
         }
 
         [Fact]
-        public void R4_Math30Insert_PutsEquationAtSelection_AndNothingWithoutDocument()
+        public void Math30Insert_PutsEquationAtSelection_AndNothingWithoutDocument()
         {
             TestEnv.Reset();
             var ribbon = LoadRibbon();
@@ -50,7 +50,7 @@ namespace CalriTix.Tests
         }
 
         [Fact]
-        public void R5_Help_OpensHelpFileOfRootFolderInViewer()
+        public void Help_OpensHelpFileOfRootFolderInViewer()
         {
             TestEnv.Reset();
             var args = Path.Combine(TestEnv.Root, "viewer-args.txt");
@@ -66,7 +66,7 @@ namespace CalriTix.Tests
         }
 
         [Fact]
-        public void R8_DialogLauncher_ShowsEveryTaskPaneAgain()
+        public void DialogLauncher_ShowsEveryTaskPaneAgain()
         {
             TestEnv.Reset();
             var ribbon = LoadRibbon();

@@ -50,7 +50,7 @@ namespace CalriTix.Tests
         }
 
         [Fact]
-        public void R6_Settings_ListsTemplatesAndNameColumnsOfSubject()
+        public void Settings_ListsTemplatesAndNameColumnsOfSubject()
         {
             var f = Open();
             Assert.True(f.Visible);
@@ -63,7 +63,7 @@ namespace CalriTix.Tests
         }
 
         [Fact]
-        public void W3_NewTemplate_SavedUnderTitleAndListed()
+        public void NewTemplate_SavedUnderTitleAndListed()
         {
             var f = Open();
             TestEnv.Call(f, "buttonNew1_Click", null, EventArgs.Empty);
@@ -80,7 +80,7 @@ namespace CalriTix.Tests
         }
 
         [Fact]
-        public void W3_EditedTemplate_Overwritten()
+        public void EditedTemplate_Overwritten()
         {
             var f = Open();
             var path = Edit(f, "dataGridView1", "buttonEdit1_Click");
@@ -94,7 +94,7 @@ namespace CalriTix.Tests
         }
 
         [Fact]
-        public void W3_W4_CancelledAtTitle_NothingSaved()
+        public void CancelledAtTitle_NothingSaved()
         {
             var f = Open();
             var before = Directory.GetFiles(Folder("templates")).Length + Directory.GetFiles(Folder("names")).Length;
@@ -109,7 +109,7 @@ namespace CalriTix.Tests
 
         // 名前欄は保存のあとプレビュー（WPF）を作る：Monoでは ReachFramework が無く、そこで止まる
         [Fact]
-        public void W4_NewNameColumn_SavedThenPreviewFails()
+        public void NewNameColumn_SavedThenPreviewFails()
         {
             var f = Open();
             TestEnv.Call(f, "buttonNew2_Click", null, EventArgs.Empty);
@@ -122,7 +122,7 @@ namespace CalriTix.Tests
         }
 
         [Fact]
-        public void W4_EditedNameColumn_OverwrittenThenPreviewFails()
+        public void EditedNameColumn_OverwrittenThenPreviewFails()
         {
             var f = Open();
             var path = Edit(f, "dataGridView2", "buttonEdit2_Click");
