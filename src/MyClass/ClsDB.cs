@@ -49,8 +49,8 @@ namespace CalriTix.MyClass
 
             foreach (var d in allLogicalDrives)
             {
-                var driveStr = new DriveInfo(d.Substring(0, 1));
-                if (driveStr.DriveType == DriveType.CDRom) //CDの場合
+                var driveInfo = new DriveInfo(d.Substring(0, 1));
+                if (driveInfo.DriveType == DriveType.CDRom) //CDの場合
                 {
                     drive = d.Substring(0, 1);
                 }
