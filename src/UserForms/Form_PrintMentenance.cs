@@ -9,7 +9,7 @@ namespace CalriTix.UserForms
     // プリントメンテナンス：収録プリントの一覧、選択したプリントの内容、開く（UserControl_UpdatePrint を付けて Word で開く）
     public partial class Form_PrintMentenance : Form
     {
-        private string strID;   //教科コード
+        private string strKyokaID;   //教科コード
 
         public Form_PrintMentenance()
         {
@@ -19,7 +19,7 @@ namespace CalriTix.UserForms
 
         private void Form_PrintMentenance_Load(object sender, EventArgs e)
         {
-            strID = ClsDB.GetKyokaID();
+            strKyokaID = ClsDB.GetKyokaID();
             this.Text = "プリントメンテナンス（" + ClsDB.GetKyoka() + "）";
 
             //書式・名前欄の選択肢
@@ -84,7 +84,7 @@ namespace CalriTix.UserForms
         private DataTable GetTable(string strSQL, params SqlCeParameter[] lstParam)
         {
             DataSet objDataSet = new DataSet("PrintData");
-            using (SqlCeConnection connection = new SqlCeConnection(ClsDB.GetConnectStringKyoka(strID)))
+            using (SqlCeConnection connection = new SqlCeConnection(ClsDB.GetConnectStringKyoka(strKyokaID)))
             {
                 try
                 {
@@ -112,7 +112,7 @@ namespace CalriTix.UserForms
             string printID = textBoxID.Text;
             if (printID.Length == 0) return;
 
-            string filePath = ClsDB.GetPathName(strID, "print", false) + "\\" + printID.Substring(2, 1) + "000\\" + printID + ".docx";
+            string filePath = ClsDB.GetPathName(strKyokaID, "print", false) + "\\" + printID.Substring(2, 1) + "000\\" + printID + ".docx";
             object filename = filePath;
             object MISSING = Type.Missing;
             object FALSE = false;
