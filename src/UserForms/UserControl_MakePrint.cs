@@ -124,8 +124,8 @@ namespace CalriTix.UserForms
             {
                 if (Globals.ThisAddIn.Sushiki30_F)
                 {
-                    Form_PrintSavedMess f1 = new Form_PrintSavedMess();
-                    f1.ShowDialog();
+                    Form_PrintSavedMess formSavedMess = new Form_PrintSavedMess();
+                    formSavedMess.ShowDialog();
                     Globals.ThisAddIn.Sushiki30_F = false;
                 }
                 else
@@ -147,8 +147,8 @@ namespace CalriTix.UserForms
 
                 Globals.ThisAddIn.Application.ActiveDocument.Saved = true;
                 object missing = Type.Missing;
-                object saveChangesYes = WdSaveOptions.wdDoNotSaveChanges;
-                Globals.ThisAddIn.Application.ActiveDocument.Close(ref saveChangesYes, ref missing, ref missing);
+                object doNotSaveChanges = WdSaveOptions.wdDoNotSaveChanges;
+                Globals.ThisAddIn.Application.ActiveDocument.Close(ref doNotSaveChanges, ref missing, ref missing);
                 ClsWord.DeleteCustomPanes(docString);
             }
             catch (Exception ex)

@@ -111,7 +111,7 @@ namespace CalriTix.UserForms
         //各設問設定（Form_QuestionMentenance.MakePropatyと同じ作り）
         private void MakePropaty()
         {
-            int ypos = 10;
+            int tabIndex = 10;
 
             //収録・マイ
             Label labelShuroku = new Label();
@@ -130,7 +130,7 @@ namespace CalriTix.UserForms
                 rb.AutoSize = true;
                 rb.Tag = "my_flg";
                 rb.Text = s;
-                rb.TabIndex = ypos++;
+                rb.TabIndex = tabIndex++;
                 rb.Checked = (s == "マイデータ");
                 flowShuroku.Controls.Add(rb);
             }
@@ -188,7 +188,7 @@ namespace CalriTix.UserForms
                         bt.AutoSize = true;
                         bt.Tag = strItemID;
                         bt.Name = "myChekBoxes" + k + "-" + j;
-                        bt.TabIndex = ypos++;
+                        bt.TabIndex = tabIndex++;
                         bt.Text = arrayIn[j];
                         fp.Controls.Add(bt);
                     }
@@ -217,7 +217,7 @@ namespace CalriTix.UserForms
                 if (myControl != null)
                 {
                     myControl.Tag = strItemID;
-                    myControl.TabIndex = ypos++;
+                    myControl.TabIndex = tabIndex++;
                     flowLayoutPanel1.Controls.Add(myControl);
                     flowLayoutPanel1.SetFlowBreak(myControl, true);
                 }
@@ -284,8 +284,8 @@ namespace CalriTix.UserForms
 
                 Globals.ThisAddIn.Application.ActiveDocument.Saved = true;
                 object missing = Type.Missing;
-                object saveChangesYes = WdSaveOptions.wdDoNotSaveChanges;
-                Globals.ThisAddIn.Application.ActiveDocument.Close(ref saveChangesYes, ref missing, ref missing);
+                object doNotSaveChanges = WdSaveOptions.wdDoNotSaveChanges;
+                Globals.ThisAddIn.Application.ActiveDocument.Close(ref doNotSaveChanges, ref missing, ref missing);
                 ClsWord.DeleteCustomPanes(docString);
             }
             catch (Exception ex)
