@@ -112,8 +112,7 @@ namespace CalriTix.UserForms
             string printID = textBoxID.Text;
             if (printID.Length == 0) return;
 
-            string filePath = ClsDB.GetPathName(strKyokaID, "print", false) + "\\" + printID.Substring(2, 1) + "000\\" + printID + ".docx";
-            object filename = filePath;
+            object filename = ClsDB.GetPathName(strKyokaID, "print", false) + "\\" + printID.Substring(2, 1) + "000\\" + printID + ".docx";
             object MISSING = Type.Missing;
             object FALSE = false;
             Microsoft.Office.Interop.Word.Document doc = Globals.ThisAddIn.Application.Documents.Open(ref filename, ref MISSING, ref MISSING, ref MISSING,

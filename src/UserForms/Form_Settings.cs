@@ -72,11 +72,7 @@ namespace CalriTix.UserForms
         // 新規：空のドキュメントを開く
         private void NewDocument()
         {
-            object template = MISSING;
-            object newTemplate = MISSING;
-            object documentType = MISSING;
-            object visible = MISSING;
-            Globals.ThisAddIn.Application.Documents.Add(ref template, ref newTemplate, ref documentType, ref visible);
+            Globals.ThisAddIn.Application.Documents.Add(ref MISSING, ref MISSING, ref MISSING, ref MISSING);
 
             Globals.ThisAddIn.OldWordName = null;
             Globals.ThisAddIn.OldTitleName = null;
