@@ -294,7 +294,7 @@ namespace CalriTix.MyClass
         /// <remarks></remarks>
         public static string GetNewDocumentName(string strBunrui)
         {
-            string str = null;
+            string strNewName = null;
             int intNo = 0;
             int intSaiNo = 0;
 
@@ -305,9 +305,9 @@ namespace CalriTix.MyClass
                     try
                     {
                         int i = s.LastIndexOf("_");
-                        string s2 = s.Substring(i + 1);
+                        string strNo = s.Substring(i + 1);
 
-                        intNo = int.Parse(s2);
+                        intNo = int.Parse(strNo);
 
                         if (intSaiNo < intNo)
                         {
@@ -320,10 +320,10 @@ namespace CalriTix.MyClass
             }
 
             intSaiNo += 1;
-            str = "新規" + strBunrui + "_" + intSaiNo.ToString();
-            Globals.ThisAddIn.DocumentsList.Add(str);
+            strNewName = "新規" + strBunrui + "_" + intSaiNo.ToString();
+            Globals.ThisAddIn.DocumentsList.Add(strNewName);
 
-            return str;
+            return strNewName;
         }
 
         public static bool IsMyDocument(string strDocName)
@@ -348,31 +348,31 @@ namespace CalriTix.MyClass
         public static string GetPanelName(string strDocName)
         {
             string retPanelName = null;
-            string str = null;
-            string str2 = null;
+            string strPanelTitle = null;
+            string strTitle = null;
 
             try
             {
                 string s = strDocName.Substring(0, strDocName.LastIndexOf("."));
                 int i = s.LastIndexOf("_");
-                string s2 = s.Substring(i + 1);
+                string strNo = s.Substring(i + 1);
 
                 if (s.Contains("プリント"))
                 {
-                    str = "プリント作成_" + s2;
+                    strPanelTitle = "プリント作成_" + strNo;
                 }
                 else if (s.Contains("問題"))
                 {
-                    str = "問題作成_" + s2;
+                    strPanelTitle = "問題作成_" + strNo;
                 }
 
                 for (int j = 0; j < Globals.ThisAddIn.CustomTaskPanes.Count; j++)
                 {
-                    str2 = Globals.ThisAddIn.CustomTaskPanes[j].Title;
-                    if (str2 == str)
+                    strTitle = Globals.ThisAddIn.CustomTaskPanes[j].Title;
+                    if (strTitle == strPanelTitle)
                     {
                         Globals.ThisAddIn.CustomTaskPanes[j].Visible = true;
-                        retPanelName = str2;
+                        retPanelName = strTitle;
                     }
                 }
             }
@@ -390,12 +390,12 @@ namespace CalriTix.MyClass
 
                 try
                 {
-                    string s = Globals.ThisAddIn.CustomTaskPanes[i].Title;
-                    s = s.Replace("作成", "");
+                    string strPaneNo = Globals.ThisAddIn.CustomTaskPanes[i].Title;
+                    strPaneNo = strPaneNo.Replace("作成", "");
 
-                    string ss = strDocName.Substring(0, strDocName.LastIndexOf("."));
-                    ss = ss.Replace("新規", "");
-                    if (s == ss)
+                    string strDocNo = strDocName.Substring(0, strDocName.LastIndexOf("."));
+                    strDocNo = strDocNo.Replace("新規", "");
+                    if (strPaneNo == strDocNo)
                     {
                         Globals.ThisAddIn.CustomTaskPanes.RemoveAt(i);
 
@@ -449,7 +449,7 @@ namespace CalriTix.MyClass
                 string RootPath = ClsDB.GetSettings("RootFolder");
                 string path = RootPath + "\\" + inkyokaID;
                 string filename = path + "\\print_category.xml";
-                ClsXml printcategory_xml = new ClsXml(filename);
+                ClsXml print_xml = new ClsXml(filename);
 
                 string strCategory = "";
                 if (Globals.ThisAddIn.PrintCategry != null)
@@ -459,10 +459,10 @@ namespace CalriTix.MyClass
 
 
                 filename = path + "\\print_directory.xml";
-                printcategory_xml = new ClsXml(filename);
+                print_xml = new ClsXml(filename);
                 string directroy = inputForm.GetFolder();
                 directroy = directroy.Replace(">", "\\");
-                string strDirectory = printcategory_xml.GetXmlTagID(directroy, "マイプリント");
+                string strDirectory = print_xml.GetXmlTagID(directroy, "マイプリント");
 
 
                 //名前欄xmlデータの作成
@@ -484,24 +484,24 @@ namespace CalriTix.MyClass
 
 
                 //DBを退避させる
-                string path1;
-                string dba;
+                string sysavelRoot;
+                string dbFile;
 
-                string folder2;
-                string dbb;
+                string backFolder;
+                string backFile;
 
                 try
                 {
-                    path1 = ClsDB.GetSysavelRoot();
-                    dba = path1 + "\\sysavel\\" + inkyokaID + "\\Repository.sdf";
+                    sysavelRoot = ClsDB.GetSysavelRoot();
+                    dbFile = sysavelRoot + "\\sysavel\\" + inkyokaID + "\\Repository.sdf";
 
-                    folder2 = ClsDB.GetSettings("TempFolder") + "\\BACK\\" + inkyokaID;
-                    dbb = folder2 + "\\Repository.sdf";
-                    if (!Directory.Exists(folder2))
+                    backFolder = ClsDB.GetSettings("TempFolder") + "\\BACK\\" + inkyokaID;
+                    backFile = backFolder + "\\Repository.sdf";
+                    if (!Directory.Exists(backFolder))
                     {
-                        Directory.CreateDirectory(folder2);
+                        Directory.CreateDirectory(backFolder);
                     }
-                    File.Copy(dba, dbb, true);
+                    File.Copy(dbFile, backFile, true);
                 }
                 catch
                 {
@@ -521,12 +521,12 @@ namespace CalriTix.MyClass
                     }
 
                     string inPrintID = ClsDB.GetPrintIDFromTitle(inkyokaID, printTitle);
-                    int num;
-                    int num2;
-                    num = ClsDB.DeletePrint(inkyokaID, inPrintID);
-                    num2 = ClsDB.DeletePrintList(inkyokaID, inPrintID);
+                    int rtnPrint;
+                    int rtnList;
+                    rtnPrint = ClsDB.DeletePrint(inkyokaID, inPrintID);
+                    rtnList = ClsDB.DeletePrintList(inkyokaID, inPrintID);
 
-                    if (num != 0 || num2 != 0)
+                    if (rtnPrint != 0 || rtnList != 0)
                     {
                         return -1;
                     }
@@ -653,8 +653,8 @@ namespace CalriTix.MyClass
 
                 //保存ディレクトリの作成（プリント本体をプリント保存先に保存）
                 string printsPath = ClsDB.GetPathName(inkyokaID, "print", true);
-                string pid2 = strPrintID.Substring(2, 1) + "000";
-                printsPath = printsPath + "\\" + pid2;
+                string subFolder = strPrintID.Substring(2, 1) + "000";
+                printsPath = printsPath + "\\" + subFolder;
                 if (!Directory.Exists(printsPath))
                 {
                     Directory.CreateDirectory(printsPath);
@@ -693,8 +693,8 @@ namespace CalriTix.MyClass
 
 
                 //ローカル（TEMP）に再保存
-                string getfolder = ClsDB.GetSettings("TempFolder");
-                string FileName3 = getfolder + "\\" + orgWordName;
+                string tempFolder = ClsDB.GetSettings("TempFolder");
+                string FileName3 = tempFolder + "\\" + orgWordName;
 
                 object FileName3a = FileName3;
 
@@ -728,13 +728,13 @@ namespace CalriTix.MyClass
 
 
                 //ファイル内の画像プレビュー作成
-                string logfilename = strPrintID + "-Prn";
+                string pngfilename = strPrintID + "-Prn";
 
                 try
                 {
                     string curUser = Environment.UserDomainName + "\\" + Environment.UserName;
 
-                    foreach (string fn in Directory.GetFiles(printsPath + @"\", logfilename + "-*.png"))
+                    foreach (string fn in Directory.GetFiles(printsPath + @"\", pngfilename + "-*.png"))
                     {
                         try
                         {
@@ -749,7 +749,7 @@ namespace CalriTix.MyClass
                 catch
                 { }
 
-                ClsWord.CreatePreview(mypath, printsPath, logfilename);
+                ClsWord.CreatePreview(mypath, printsPath, pngfilename);
             }
 
 
@@ -843,11 +843,11 @@ namespace CalriTix.MyClass
 
                 string inQuestionID2 = ClsDB.GetQuestionIDFromTitle(inkyokaID, questionTitle);
 
-                int num;
-                int num2;
-                num = ClsDB.DeleteQuestion(inkyokaID, inQuestionID2);
-                num2 = ClsDB.DeleteQuestionList(inkyokaID, inQuestionID2);
-                if (num != 0 || num2 != 0)
+                int rtnQuestion;
+                int rtnList;
+                rtnQuestion = ClsDB.DeleteQuestion(inkyokaID, inQuestionID2);
+                rtnList = ClsDB.DeleteQuestionList(inkyokaID, inQuestionID2);
+                if (rtnQuestion != 0 || rtnList != 0)
                 {
                     return -1;
                 }
@@ -859,17 +859,17 @@ namespace CalriTix.MyClass
 
                 try
                 {
-                    string fpath = ClsDB.GetPathName(inkyokaID, "question", true);
+                    string questionPath = ClsDB.GetPathName(inkyokaID, "question", true);
 
-                    string fpath1 = inQuestionID2.Substring(2, 1) + "000";
-                    fpath1 = fpath + "\\" + fpath1;
+                    string questionFolder = inQuestionID2.Substring(2, 1) + "000";
+                    questionFolder = questionPath + "\\" + questionFolder;
 
                     string curUser = Environment.UserDomainName + "\\" + Environment.UserName;
 
 
                     //一旦 TEMPのにあるファイルをすべて削除する。-->
-                    string fpath2 = ClsDB.GetSettings("TempFolder") + @"\BACK";
-                    foreach (string fn in Directory.GetFiles(fpath2))
+                    string backFolder = ClsDB.GetSettings("TempFolder") + @"\BACK";
+                    foreach (string fn in Directory.GetFiles(backFolder))
                     {
                         try
                         {
@@ -882,14 +882,14 @@ namespace CalriTix.MyClass
                     }
 
                     //登録データのxml、プレビューファイルを、一旦、すべて一時ファイルに退避する-->
-                    foreach (string fn in Directory.GetFiles(fpath1 + @"\", inQuestionID2 + "-*"))
+                    foreach (string fn in Directory.GetFiles(questionFolder + @"\", inQuestionID2 + "-*"))
                     {
                         try
                         {
-                            string s = Path.GetFileName(fn);
-                            string s1 = fpath2 + @"\" + s;
+                            string fileName = Path.GetFileName(fn);
+                            string backFile = backFolder + @"\" + fileName;
 
-                            File.Copy(fn, s1, true);
+                            File.Copy(fn, backFile, true);
 
 
                             AddFileSecurity(fn, curUser, FileSystemRights.FullControl, AccessControlType.Allow);
@@ -991,10 +991,10 @@ namespace CalriTix.MyClass
                                         break;
                                     case "RadioButton":
                                         {
-                                            RadioButton cb = (RadioButton)cc;
-                                            value1 = cb.Text;
-                                            tag = cb.Tag.ToString();
-                                            if (cb.Checked)
+                                            RadioButton rb = (RadioButton)cc;
+                                            value1 = rb.Text;
+                                            tag = rb.Tag.ToString();
+                                            if (rb.Checked)
                                             {
                                                 value2 = tag + "|" + value1;
                                                 //中身あるもの　childmode = 0
@@ -1101,8 +1101,8 @@ namespace CalriTix.MyClass
 
             if (inkyokaID != "")
             {
-                int num = ClsDB.UppdateGridTbl(inkyokaID, inQuestionID);
-                if (num != 0)
+                int rtnGrid = ClsDB.UppdateGridTbl(inkyokaID, inQuestionID);
+                if (rtnGrid != 0)
                 {
                     MessageBox.Show("DB再構築時にエラーが発生しました！");
                     return -1;
@@ -1122,18 +1122,18 @@ namespace CalriTix.MyClass
             //**************************************************************
 
             string mypath = ClsDB.GetPathName(inkyokaID, "question", true);
-            string questionID2 = inQuestionID.Substring(2, 1) + "000";
-            mypath = mypath + "\\" + questionID2;
+            string subFolder = inQuestionID.Substring(2, 1) + "000";
+            mypath = mypath + "\\" + subFolder;
             if (!Directory.Exists(mypath))
             {
                 Directory.CreateDirectory(mypath);
             }
 
             //一旦、上位フォルダに保存
-            string getfolder = ClsDB.GetSettings("TempFolder");
+            string tempFolder = ClsDB.GetSettings("TempFolder");
 
 
-            string FileName1 = getfolder + "\\" + inQuestionID + ".docx";
+            string FileName1 = tempFolder + "\\" + inQuestionID + ".docx";
 
             object FileName1a = FileName1;
             Globals.ThisAddIn.DocumentSave_F = true;
@@ -1165,7 +1165,7 @@ namespace CalriTix.MyClass
 
 
 
-            string FileName2 = getfolder + "\\" + orgWordName;
+            string FileName2 = tempFolder + "\\" + orgWordName;
 
             object FileName2a = FileName2;
 
@@ -1246,7 +1246,7 @@ namespace CalriTix.MyClass
 
 
 
-                    string logfilename = inQuestionID + "-" + fext;
+                    string pngfilename = inQuestionID + "-" + fext;
 
                     try
                     {
@@ -1254,7 +1254,7 @@ namespace CalriTix.MyClass
                         //ユーザー名
                         string curUser = Environment.UserDomainName + "\\" + Environment.UserName;
 
-                        foreach (string fn in Directory.GetFiles(mypath + @"\", logfilename + "-*.png"))
+                        foreach (string fn in Directory.GetFiles(mypath + @"\", pngfilename + "-*.png"))
                         {
                             try
                             {
@@ -1270,7 +1270,7 @@ namespace CalriTix.MyClass
                     { }
 
 
-                    ClsWord.CreateQuestionPreview(FileName1, mypath, logfilename, inkyokaID, i);
+                    ClsWord.CreateQuestionPreview(FileName1, mypath, pngfilename, inkyokaID, i);
                 }
                 catch (Exception sx)
                 {
@@ -1354,9 +1354,9 @@ namespace CalriTix.MyClass
                     //プロパティペイン
                     Globals.ThisAddIn.NamesTitleShurui = "書式";
 
-                    Form_InputTitleName fit = new Form_InputTitleName();
-                    DialogResult result2 = fit.ShowDialog();
-                    if (result2 == DialogResult.Cancel)
+                    Form_InputTitleName inputForm = new Form_InputTitleName();
+                    DialogResult dr = inputForm.ShowDialog();
+                    if (dr == DialogResult.Cancel)
                     {
                         Globals.ThisAddIn.formSettings.WindowState = FormWindowState.Normal; //FormSettings.WindowState
                         Globals.ThisAddIn.formSettings.BringToFront();
@@ -1435,9 +1435,9 @@ namespace CalriTix.MyClass
                 //プロパティペイン
                 Globals.ThisAddIn.NamesTitleShurui = "書式";
 
-                Form_InputTitleName fit = new Form_InputTitleName();
-                DialogResult result2 = fit.ShowDialog();
-                if (result2 == DialogResult.Cancel)
+                Form_InputTitleName inputForm = new Form_InputTitleName();
+                DialogResult dr = inputForm.ShowDialog();
+                if (dr == DialogResult.Cancel)
                 {
                     Globals.ThisAddIn.formSettings.WindowState = FormWindowState.Normal; //FormSettings.WindowState
                     Globals.ThisAddIn.formSettings.BringToFront();
@@ -1924,8 +1924,8 @@ namespace CalriTix.MyClass
 
                 //退避フォルダのファイルを削除
                 string curUser = Environment.UserDomainName + "\\" + Environment.UserName;
-                string fpath1 = ClsDB.GetSettings("TempFolder") + @"\BACK";
-                foreach (string fn in Directory.GetFiles(fpath1))
+                string backFolder = ClsDB.GetSettings("TempFolder") + @"\BACK";
+                foreach (string fn in Directory.GetFiles(backFolder))
                 {
                     try
                     {
@@ -1948,8 +1948,8 @@ namespace CalriTix.MyClass
 
                     FileInfo file = new FileInfo(filepath);
                     string fn = file.Name;
-                    string fn2 = fpath1 + "\\" + fn;
-                    File.Copy(filepath, fn2, true);
+                    string backFile = backFolder + "\\" + fn;
+                    File.Copy(filepath, backFile, true);
 
                     AddFileSecurity(filepath, curUser, FileSystemRights.FullControl, AccessControlType.Allow);
                     File.Delete(filepath);
@@ -1962,8 +1962,8 @@ namespace CalriTix.MyClass
                 //■プリント保存先
                 string printpath = ClsDB.GetPathName(inkyokaID, "print", true);
 
-                string pid2 = printID.Substring(2, 1) + "000";
-                printpath = printpath + "\\" + pid2;
+                string subFolder = printID.Substring(2, 1) + "000";
+                printpath = printpath + "\\" + subFolder;
 
 
                 string fullpath2sub = printpath + "\\" + printID + ".docx";
@@ -1973,8 +1973,8 @@ namespace CalriTix.MyClass
                     {
                         FileInfo file = new FileInfo(fullpath2sub);
                         string fn = file.Name;
-                        string fn2 = fpath1 + "\\" + fn;
-                        File.Copy(fullpath2sub, fn2, true);
+                        string backFile = backFolder + "\\" + fn;
+                        File.Copy(fullpath2sub, backFile, true);
 
                         AddFileSecurity(fullpath2sub, curUser, FileSystemRights.FullControl, AccessControlType.Allow);
                         File.Delete(fullpath2sub);
@@ -1990,9 +1990,9 @@ namespace CalriTix.MyClass
                     try
                     {
                         FileInfo file = new FileInfo(fn);
-                        string fn2 = file.Name;
-                        string fn3 = fpath1 + "\\" + fn2;
-                        File.Copy(fn, fn3, true);
+                        string name = file.Name;
+                        string backFile = backFolder + "\\" + name;
+                        File.Copy(fn, backFile, true);
 
                         AddFileSecurity(fn, curUser, FileSystemRights.FullControl, AccessControlType.Allow);
                         File.Delete(fn);
@@ -2022,16 +2022,16 @@ namespace CalriTix.MyClass
             string driveName = ClsDB.GetDrive();
 
             string kyokaID = ClsDB.GetKyokaID();
-            string juwonoFolder = ClsDB.GetPathName(kyokaID, "question", false);
+            string questionFolder = ClsDB.GetPathName(kyokaID, "question", false);
 
-            if (juwonoFolder.Substring(0, 1) == driveName)
+            if (questionFolder.Substring(0, 1) == driveName)
             {
-                juwonoFolder = null;
+                questionFolder = null;
             }
 
-            if (string.IsNullOrEmpty(juwonoFolder) && !string.IsNullOrEmpty(driveName))
+            if (string.IsNullOrEmpty(questionFolder) && !string.IsNullOrEmpty(driveName))
             {
-                bool flag = true;
+                bool waitForCd = true;
 
                 string pathName = driveName + @":" + Globals.ThisAddIn.CD_DATA_PATH + @"\" + kyokaID + @"_問題";
 
@@ -2041,17 +2041,17 @@ namespace CalriTix.MyClass
                     if (!Directory.Exists(pathName))
                     {
                         string kakunin = @"問題データがインストールされていません。" + Environment.NewLine + @"ドライブ [" + driveName + @"] にCDをセットしてください。";
-                        DialogResult  j = MessageBox.Show(kakunin, "確認", MessageBoxButtons.OKCancel, MessageBoxIcon.Information);
-                        if (j == DialogResult.Cancel)
+                        DialogResult  result = MessageBox.Show(kakunin, "確認", MessageBoxButtons.OKCancel, MessageBoxIcon.Information);
+                        if (result == DialogResult.Cancel)
                         {
                             return -1;
                         }
                     }
                     else {
-                         flag = false;
+                         waitForCd = false;
                     }
                 }
-                while (flag);
+                while (waitForCd);
 
             }
 
@@ -2071,14 +2071,14 @@ namespace CalriTix.MyClass
         {
 
             #region 修正対応-->
-            string fn = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData);
-            if (fn.Contains("ProgramData"))
+            string commonAppData = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData);
+            if (commonAppData.Contains("ProgramData"))
             {
                 try
                 {
                     FileSecurity fileAcl = File.GetAccessControl(fileName);
-                    FileSystemAccessRule fsar = new FileSystemAccessRule(account, rights, controlType);
-                    fileAcl.AddAccessRule(fsar);
+                    FileSystemAccessRule accessRule = new FileSystemAccessRule(account, rights, controlType);
+                    fileAcl.AddAccessRule(accessRule);
                     File.SetAccessControl(fileName, fileAcl);
                 }
                 catch (Exception)
