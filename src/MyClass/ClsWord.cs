@@ -1304,9 +1304,7 @@ namespace CalriTix.MyClass
                 confirmationResult = MessageBox.Show(displayMessage, "", MessageBoxButtons.YesNo);
                 if (confirmationResult == DialogResult.Yes)
                 {
-                    object OldWordName = Globals.ThisAddIn.OldWordName;
-
-                    object FileName = OldWordName;
+                    object FileName = Globals.ThisAddIn.OldWordName;
                     object FileFormat = System.Reflection.Missing.Value;
                     object LockComments = System.Reflection.Missing.Value;
                     object Password = System.Reflection.Missing.Value;
@@ -1524,9 +1522,7 @@ namespace CalriTix.MyClass
                 confirmationResult = MessageBox.Show(displayMessage, "", MessageBoxButtons.YesNo);
                 if (confirmationResult == DialogResult.Yes)
                 {
-                    object OldWordName = Globals.ThisAddIn.OldWordName;
-
-                    object FileName = OldWordName;
+                    object FileName = Globals.ThisAddIn.OldWordName;
                     object FileFormat = System.Reflection.Missing.Value;
                     object LockComments = System.Reflection.Missing.Value; ;
                     object Password = System.Reflection.Missing.Value; ;
