@@ -28,8 +28,8 @@ namespace CalriTix.UserForms
             String	strAuth = "";
             String	strMethod = "";
 
-            int		ypos = 1;
-            int		p1,p3;
+            int		iTabIndex = 1;
+            int		iWidth,iHeight;
             int		cnt = tblPropaty.Rows.Count;
 
 
@@ -106,7 +106,7 @@ namespace CalriTix.UserForms
             labelSashi.Name = "labelSashi";
             labelSashi.AutoSize = true;
             labelSashi.Anchor = AnchorStyles.None;
-            ypos = 3;
+            iTabIndex = 3;
             flowSashi2 = new FlowLayoutPanel();
             flowSashi2.Name = "flowSashi2";
             flowSashi2.AutoSize = true;
@@ -130,7 +130,7 @@ namespace CalriTix.UserForms
                 myChekBoxSashi[k].Tag = "1005";
                 myChekBoxSashi[k].Name = "myChekBoxSashi" + k;
                 myChekBoxSashi[k].Size = new System.Drawing.Size(48, 16);
-                myChekBoxSashi[k].TabIndex = ypos++;
+                myChekBoxSashi[k].TabIndex = iTabIndex++;
                 myChekBoxSashi[k].Text = arySashi[k];
                 myChekBoxSashi[k].UseVisualStyleBackColor = true;
 
@@ -198,7 +198,7 @@ namespace CalriTix.UserForms
             this.flowLayoutPanel1.SetFlowBreak(flowGakunen, true);
 
 
-            ypos = 8;
+            iTabIndex = 8;
             for (int k = 0; k < cnt; k++)
             {
                 strSearch = tblPropaty.Rows[k]["search"].ToString();	//検索
@@ -228,16 +228,16 @@ namespace CalriTix.UserForms
 
                     if (strMethod == "1")		//入力可能式
                     {
-                        p3 = 12;
-                        p1 = 250;
+                        iHeight = 12;
+                        iWidth = 250;
 
                         myTextBoxes2[k] = new TextBox();
                         myTextBoxes2[k].Text = "";
                         myTextBoxes2[k].Tag = strItemID;
-                        myTextBoxes2[k].TabIndex = ypos++;
+                        myTextBoxes2[k].TabIndex = iTabIndex++;
                         myTextBoxes2[k].Name = "myTextBox2" + k;
                         myTextBoxes2[k].AutoSize = true;
-                        myTextBoxes2[k].Size = new Size(p1, p3);
+                        myTextBoxes2[k].Size = new Size(iWidth, iHeight);
                         myTextBoxes2[k].Anchor = AnchorStyles.None;
                         flowLayoutPanel2.Controls.Add(myTextBoxes2[k]);
                         flowLayoutPanel2.SetFlowBreak(myTextBoxes2[k], true);
@@ -262,7 +262,7 @@ namespace CalriTix.UserForms
                             myRadioButtons2[k, j].Tag = strItemID;
                             myRadioButtons2[k, j].Name = "myRadioButtons2" + k + "-" + j;
                             myRadioButtons2[k, j].Size = new System.Drawing.Size(48, 16);
-                            myRadioButtons2[k, j].TabIndex = ypos++;
+                            myRadioButtons2[k, j].TabIndex = iTabIndex++;
                             myRadioButtons2[k, j].Text = arrayIn[j];
                             myRadioButtons2[k, j].UseVisualStyleBackColor = true;
 
@@ -280,7 +280,7 @@ namespace CalriTix.UserForms
                         myChekBoxes3[k].Tag = strItemID;
                         myChekBoxes3[k].Name = "myChekBoxes2" + k;
                         myChekBoxes3[k].Size = new System.Drawing.Size(48, 16);
-                        myChekBoxes3[k].TabIndex = ypos++;
+                        myChekBoxes3[k].TabIndex = iTabIndex++;
                         myChekBoxes3[k].Text = " ";
                         myChekBoxes3[k].UseVisualStyleBackColor = true;
 
@@ -310,28 +310,28 @@ namespace CalriTix.UserForms
                         {
                             if (strText == "問題番号")
                             {
-                                p1 = 50; p3 = 12;
+                                iWidth = 50; iHeight = 12;
                             }
                             else if (strText == "備考")
                             {
-                                p1 = 220; p3 = 32;  //9.4.21
+                                iWidth = 220; iHeight = 32;  //9.4.21
                             }
                             else if (strText == "型")
                             {
-                                p1 = 150; p3 = 12;
+                                iWidth = 150; iHeight = 12;
                             }
                             else
                             {
-                                p1 = 100; p3 = 12;
+                                iWidth = 100; iHeight = 12;
                             }
 
                             myTextBoxes[k] = new TextBox();
                             myTextBoxes[k].Tag = strItemID;
-                            myTextBoxes[k].TabIndex = ypos++;
+                            myTextBoxes[k].TabIndex = iTabIndex++;
                             myTextBoxes[k].Name = "myTextBox" + k;
                             myTextBoxes[k].AutoSize = true;
-                            if (p3 > 12) myTextBoxes[k].Multiline = true;   //9.4.21
-                            myTextBoxes[k].Size = new Size(p1, p3);
+                            if (iHeight > 12) myTextBoxes[k].Multiline = true;   //9.4.21
+                            myTextBoxes[k].Size = new Size(iWidth, iHeight);
                             myTextBoxes[k].Anchor = AnchorStyles.None;
                             flowLayoutPanel1.Controls.Add(myTextBoxes[k]);
                             flowLayoutPanel1.SetFlowBreak(myTextBoxes[k], true);
@@ -364,7 +364,7 @@ namespace CalriTix.UserForms
 
                                 myChekBoxes[k, j].Name = "myChekBoxes" + k + "-" + j;
                                 myChekBoxes[k, j].Size = new System.Drawing.Size(48, 16);
-                                myChekBoxes[k, j].TabIndex = ypos++;
+                                myChekBoxes[k, j].TabIndex = iTabIndex++;
                                 myChekBoxes[k, j].Text = arrayIn[j];
                                 myChekBoxes[k, j].UseVisualStyleBackColor = true;
 
@@ -384,7 +384,7 @@ namespace CalriTix.UserForms
 
                             myComboBoxes[k].Name = "myComboBoxes" + k;
                             myComboBoxes[k].Size = new System.Drawing.Size(140, 12);
-                            myComboBoxes[k].TabIndex = ypos++;
+                            myComboBoxes[k].TabIndex = iTabIndex++;
 
                             myComboBoxes[k].SelectedIndexChanged += new System.EventHandler(myComboBoxes_SelectedIndexChanged);
 
@@ -417,16 +417,16 @@ namespace CalriTix.UserForms
                             {
                                 string strPath = @"カテゴリ\中1\";
 
-                                ComboBox cb3 = GetComboBox("1017");
-                                if (cb3.Items.Count > 0)
+                                ComboBox cb17 = GetComboBox("1017");
+                                if (cb17.Items.Count > 0)
                                 {
-                                    strPath += cb3.Items[0].ToString();
+                                    strPath += cb17.Items[0].ToString();
                                 }
 
-                                ComboBox cb19 = GetComboBox("1018");
-                                if (cb19.Items.Count > 0)
+                                ComboBox cb18 = GetComboBox("1018");
+                                if (cb18.Items.Count > 0)
                                 {
-                                    strPath += @"\" +cb19.Items[0].ToString();
+                                    strPath += @"\" +cb18.Items[0].ToString();
 
                                     string[] arrayIn = GetTreeItems(strPath);
                                     myComboBoxes[k].Items.AddRange(arrayIn);
@@ -499,13 +499,13 @@ namespace CalriTix.UserForms
         #region 教科設定
         DataTable GetGridData(String kyokaID)
         {
-            String sdb = ClsDB.GetConnectStringKyoka(kyokaID);
+            String strConnectString = ClsDB.GetConnectStringKyoka(kyokaID);
 
             var ds = new DataSet("GridData");
             SqlCeDataAdapter da;
             DataTable tbl = null;
 
-            using (var db = new SqlCeConnection(sdb))
+            using (var db = new SqlCeConnection(strConnectString))
             {
                 try
                 {
