@@ -540,10 +540,8 @@ namespace CalriTix.UserForms
 
         private void dataGridView1_RowHeaderMouseClick_1(object sender, DataGridViewCellMouseEventArgs e)
         {
-            int Rowindex = e.RowIndex;
-
             this.AllClear();
-            MondaiDisp(this.dataGridView1.Rows[Rowindex].Cells[1].Value.ToString());
+            MondaiDisp(this.dataGridView1.Rows[e.RowIndex].Cells[1].Value.ToString());
         }
 
         private ComboBox   GetComboBox(string tag)
