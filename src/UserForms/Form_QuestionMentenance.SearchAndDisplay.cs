@@ -187,10 +187,10 @@ namespace CalriTix.UserForms
                 {
                     if (flowLayoutPanel1.Controls[i].Tag.ToString() == "1007")
                     {
-                        TextBox chk = flowLayoutPanel1.Controls[i] as TextBox;
-                        if(chk.Text.Length > 0)
+                        TextBox myTextBox = flowLayoutPanel1.Controls[i] as TextBox;
+                        if(myTextBox.Text.Length > 0)
                         {
-                            string strKensaku = chk.Text;
+                            string strKensaku = myTextBox.Text;
                             if(System.Text.RegularExpressions.Regex.IsMatch(strKensaku, "^[0-9]{1,3}$"))
                             {
                                 int iKensaku = int.Parse(strKensaku);
@@ -199,7 +199,7 @@ namespace CalriTix.UserForms
                             else
                             {
                                 MessageBox.Show("ページ番号を３桁以内の半角数字で入力してください！");
-                                chk.Focus();
+                                myTextBox.Focus();
                                 return;
                             }             
                         }
@@ -220,10 +220,10 @@ namespace CalriTix.UserForms
                 {
                     if (flowLayoutPanel1.Controls[i].Tag.ToString() == "1021")
                     {
-                        TextBox chk = flowLayoutPanel1.Controls[i] as TextBox;
-                        if (chk.Text.Length > 0)
+                        TextBox myTextBox = flowLayoutPanel1.Controls[i] as TextBox;
+                        if (myTextBox.Text.Length > 0)
                         {
-                            string strKeyword = chk.Text;
+                            string strKeyword = myTextBox.Text;
 
 
                             //スペース入力が可能
@@ -235,7 +235,7 @@ namespace CalriTix.UserForms
                                 string strMsg = "キーワード検索には「スペース」と「カンマ」の両方を使用することができません！";
                                 strMsg += "\n「スペース」か「カンマ」のどちらか１つにしてください！";
                                 MessageBox.Show(strMsg);
-                                chk.Focus();
+                                myTextBox.Focus();
                                 return;
                             }
 
@@ -503,10 +503,10 @@ namespace CalriTix.UserForms
         {
 
             // 文字列変換
-            string xPath = strFullPath.Replace("\\", "|");
+            string strPath = strFullPath.Replace("\\", "|");
 
             // 文字列分割
-            string[] aryPath = xPath.Split('|');
+            string[] aryPath = strPath.Split('|');
             ComboBox cmbBox;
 
             //最初為することで、忌避をカットする
@@ -573,10 +573,10 @@ namespace CalriTix.UserForms
             {
                 using (StreamReader reader = new StreamReader(strFileName))
                 {
-                    string myStr;
-                    while ((myStr = reader.ReadLine()) != null)
+                    string strLine;
+                    while ((strLine = reader.ReadLine()) != null)
                     {
-                        var equipment = myStr;
+                        var equipment = strLine;
 
                         string[] lstGrid;
                         lstGrid = equipment.Split('|');
@@ -655,10 +655,10 @@ namespace CalriTix.UserForms
         private void FontSizeChanges()
         {
             float oScaleX, oScaleY;
-            Graphics g1 = this.CreateGraphics();
-            oScaleX = g1.DpiX;
-            oScaleY = g1.DpiY;
-            g1.Dispose();
+            Graphics g = this.CreateGraphics();
+            oScaleX = g.DpiX;
+            oScaleY = g.DpiY;
+            g.Dispose();
 
             float oFont = (9 * (96 / oScaleX));
             if (oScaleX != 96)
@@ -682,9 +682,9 @@ namespace CalriTix.UserForms
                 flw = this.flowLayoutPanel1;
                 foreach (Control cX in flw.Controls)
                 {
-                    string myText = cX.GetType().ToString();
-                    myText = myText.Substring(myText.LastIndexOf(".") + 1);
-                    switch (myText)
+                    string strType = cX.GetType().ToString();
+                    strType = strType.Substring(strType.LastIndexOf(".") + 1);
+                    switch (strType)
                     {
                         case "TextBox":
                             TextBox myTextBox = (TextBox)cX;
@@ -697,9 +697,9 @@ namespace CalriTix.UserForms
                         case "FlowLayoutPanel":
                             foreach (Control cChildX in cX.Controls)
                             {
-                                string myChildText = cChildX.GetType().ToString();
-                                myChildText = myChildText.Substring(myChildText.LastIndexOf(".") + 1);
-                                switch (myChildText)
+                                string strChildType = cChildX.GetType().ToString();
+                                strChildType = strChildType.Substring(strChildType.LastIndexOf(".") + 1);
+                                switch (strChildType)
                                 {
                                     case "CheckBox":
                                         CheckBox myCheckBox = (CheckBox)cChildX;
@@ -1124,10 +1124,10 @@ namespace CalriTix.UserForms
 				this.labelK1002.Visible = true;
 				this.comboBoxK1002.Visible = true;
 
-				string strItems0 = objDataTable.Rows[0]["K1002"].ToString();
+				string strK1002 = objDataTable.Rows[0]["K1002"].ToString();
                 try
                 {
-                    dbArry.Add("1002", strItems0);
+                    dbArry.Add("1002", strK1002);
                 }
                 catch { }
 
@@ -1136,7 +1136,7 @@ namespace CalriTix.UserForms
                 {
                     comboBoxK1002.Items.Clear();
                     comboBoxK1002.Items.AddRange(lstCombo);
-                    comboBoxK1002.SelectedIndex = comboBoxK1002.FindString(strItems0);
+                    comboBoxK1002.SelectedIndex = comboBoxK1002.FindString(strK1002);
                 }
 			}
 
@@ -1146,10 +1146,10 @@ namespace CalriTix.UserForms
 				this.comboBoxK1002.Visible = false;
 			}
 
-			string strItems= objDataTable.Rows[0]["K1022"].ToString();
+			string strK1022= objDataTable.Rows[0]["K1022"].ToString();
             try
             {
-                dbArry.Add("1022", strItems);
+                dbArry.Add("1022", strK1022);
             }
             catch { }
 
@@ -1158,7 +1158,7 @@ namespace CalriTix.UserForms
             {
                 comboBoxK1022.Items.Clear();
                 comboBoxK1022.Items.AddRange(lstCombo);
-                comboBoxK1022.SelectedIndex = comboBoxK1022.FindString(strItems);
+                comboBoxK1022.SelectedIndex = comboBoxK1022.FindString(strK1022);
             }
 
             this.textBoxK1012.Text = objDataTable.Rows[0]["K1012"].ToString();
@@ -1235,26 +1235,26 @@ namespace CalriTix.UserForms
 
         private void MakeAddItems(string strKoumoku, string strValue)
         {
-            string strKoumoku1 = strKoumoku.Substring(1);
+            string strItemID = strKoumoku.Substring(1);
             try
             {
                 string strTag;
 
                 foreach (Control cX in this.flowLayoutPanel2.Controls)
                 {
-                    string myText = cX.GetType().ToString();
-                    myText = myText.Substring(myText.LastIndexOf(".") + 1);
-                    switch (myText)
+                    string strType = cX.GetType().ToString();
+                    strType = strType.Substring(strType.LastIndexOf(".") + 1);
+                    switch (strType)
                     {
                         case "TextBox":
                             TextBox myTextBox = (TextBox)cX;
                             strTag = myTextBox.Tag.ToString();
-                            if (strKoumoku1 == strTag)
+                            if (strItemID == strTag)
                             {
                                 myTextBox.Text = strValue;
                                 try
                                 {
-                                    dbArry.Add(strKoumoku1, strValue);
+                                    dbArry.Add(strItemID, strValue);
                                 }
                                 catch { }
                             }
@@ -1262,7 +1262,7 @@ namespace CalriTix.UserForms
                         case "CheckBox":
                             CheckBox myCheckBox = (CheckBox)cX;
                             strTag = myCheckBox.Tag.ToString();
-                            if (strKoumoku1 == strTag)
+                            if (strItemID == strTag)
                             {
                                 if (strValue == "1")
                                 {
@@ -1276,7 +1276,7 @@ namespace CalriTix.UserForms
 
                                 try
                                 {
-                                    dbArry.Add(strKoumoku1, strValue);
+                                    dbArry.Add(strItemID, strValue);
                                 }
                                 catch { }
                             }
@@ -1284,22 +1284,22 @@ namespace CalriTix.UserForms
                         case "FlowLayoutPanel":
                             foreach (Control cChildX in cX.Controls)
                             {
-                                string myChildText = cChildX.GetType().ToString();
-                                myChildText = myChildText.Substring(myChildText.LastIndexOf(".") + 1);
-                                switch (myChildText)
+                                string strChildType = cChildX.GetType().ToString();
+                                strChildType = strChildType.Substring(strChildType.LastIndexOf(".") + 1);
+                                switch (strChildType)
                                 {
                                     case "RadioButton":
                                         RadioButton myRadioButton = (RadioButton)cChildX;
                                         strTag = myRadioButton.Tag.ToString();
                                         string strText = myRadioButton.Text;
-                                        if (strKoumoku1 == strTag && strValue == strText)
+                                        if (strItemID == strTag && strValue == strText)
                                         {
                                             myRadioButton.Checked = true;
                                         }
 
                                         try
                                         {
-                                            dbArry.Add(strKoumoku1, strValue);
+                                            dbArry.Add(strItemID, strValue);
                                         }
                                         catch { }
                                         break;
