@@ -576,10 +576,8 @@ namespace CalriTix.UserForms
                     string strLine;
                     while ((strLine = reader.ReadLine()) != null)
                     {
-                        var equipment = strLine;
-
                         string[] lstGrid;
-                        lstGrid = equipment.Split('|');
+                        lstGrid = strLine.Split('|');
 
                         if (lstGrid[2] == "True")
                         {
