@@ -1208,7 +1208,7 @@ namespace CalriTix.UserForms
             for (int i = 0; i < (iFieldMax); i++)
             {
                 col = objDataTable.Columns[i];
-                if(col.ColumnName.ToString() == "K1030")
+                if(col.ColumnName == "K1030")
                 {
                     iFieldK1030Bef = i + 1;
                 }
@@ -1218,7 +1218,7 @@ namespace CalriTix.UserForms
             {
                 col = objDataTable.Columns[i];
 
-                string strKoumoku = col.ColumnName.ToString();
+                string strKoumoku = col.ColumnName;
                 string strValue = objDataTable.Rows[0][i].ToString();
 
                 MakeAddItems(strKoumoku,strValue);
