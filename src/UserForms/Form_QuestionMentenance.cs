@@ -181,10 +181,10 @@ namespace CalriTix.UserForms
             strID = ClsDB.GetKyokaID();
             if (strID == "Science")
             {
-                string[] category = GetDropDownItems("1005");
-                if (category != null)
+                string[] lstSashi = GetDropDownItems("1005");
+                if (lstSashi != null)
                 {
-                    if (category[0] == "教科書")
+                    if (lstSashi[0] == "教科書")
                     {
                         ClsDB.UpdateSashibunrui(strID, "教科書マイノート|指導書DVD"); //マイノートを指導書分類に追加
                     }
@@ -320,12 +320,12 @@ namespace CalriTix.UserForms
             comboBox_DataSelect.DataSource = dt;
             comboBox_DataSelect.DisplayMember = "title";
             comboBox_DataSelect.ValueMember = "code";
-            string select = ClsDB.GetKyoka();
-            comboBox_DataSelect.SelectedIndex = comboBox_DataSelect.FindString(select);
+            string strKyoka = ClsDB.GetKyoka();
+            comboBox_DataSelect.SelectedIndex = comboBox_DataSelect.FindString(strKyoka);
 
             string kobetuPath = ClsDB.GetSysavelRoot();
-            string kobetuPath2 = kobetuPath + @"\sysavel\" + strID;
-            string categoryXmlFilePath = kobetuPath2 + @"\question_category.xml";
+            string kyokaPath = kobetuPath + @"\sysavel\" + strID;
+            string categoryXmlFilePath = kyokaPath + @"\question_category.xml";
 
             //一旦ツリーノードクリア
             treeView_Categories.Nodes.Clear();
