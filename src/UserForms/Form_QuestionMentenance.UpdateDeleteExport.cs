@@ -35,19 +35,19 @@ namespace CalriTix.UserForms
         private int DBUpdate(int sw)
         {
             int result;
-            bool flag6 = false;
-            string str2 = null;
+            bool hasPropertyKey = false;
+            string questionId = null;
             try
             {
                 // The indexer throws when the key is absent, so a record that was never loaded
                 // ends the method before any connection is opened.
-                str2 = this.dbArry["ID"];
+                questionId = this.dbArry["ID"];
             }
             catch
             {
                 return -1;
             }
-            string str3 = "";
+            string idList = "";
             int index;
             // Bulk mode builds a comma-separated id list from column 1 of every grid row, for
             // example rows 12 and 15 give "12,15". The list is pasted into the WHERE clause as raw
@@ -56,19 +56,19 @@ namespace CalriTix.UserForms
             {
                 for (index = 0; index < this.dataGridView1.Rows.Count; index++)
                 {
-                    if (str3.Length > 0)
+                    if (idList.Length > 0)
                     {
                         // Only the first three slots are filled; string.Concat treats the
                         // remaining null slots as empty.
-                        string[] textArray6 = new string[5];
-                        textArray6[0] = str3;
-                        textArray6[1] = ",";
-                        textArray6[2] = this.dataGridView1.Rows[index].Cells[1].Value.ToString();
-                        str3 = string.Concat(textArray6);
+                        string[] idParts = new string[5];
+                        idParts[0] = idList;
+                        idParts[1] = ",";
+                        idParts[2] = this.dataGridView1.Rows[index].Cells[1].Value.ToString();
+                        idList = string.Concat(idParts);
                     }
                     else
                     {
-                        str3 = this.dataGridView1.Rows[index].Cells[1].Value.ToString();
+                        idList = this.dataGridView1.Rows[index].Cells[1].Value.ToString();
                     }
                 }
             }
@@ -76,7 +76,7 @@ namespace CalriTix.UserForms
             string connectionString = ClsDB.GetConnectStringKyoka(this.strID);
             using (SqlCeConnection connection = new SqlCeConnection(connectionString))
             {
-                int num4;
+                int passCount;
                 connection.Open();
                 // All UPDATE and INSERT statements below use this one connection inside this one
                 // transaction, so either all three tables change or none of them does.
@@ -96,11 +96,11 @@ namespace CalriTix.UserForms
                     {
                         string key = pair.Key;
                         // GridTbl stores property values in columns named "K" plus the type id.
-                        // flag6 records that property_values must also be written further down.
+                        // hasPropertyKey records that property_values must also be written further down.
                         if (key.Substring(0, 1) == "1")
                         {
                             key = "K" + key;
-                            flag6 = true;
+                            hasPropertyKey = true;
                         }
                         // Parameter names are numbered from the count already added, so they stay
                         // unique within this statement.
@@ -119,7 +119,7 @@ namespace CalriTix.UserForms
                         str = str + " WHERE id = @QID";
                         command2 = new SqlCeCommand(str, connection, transaction);
                         list2 = new List<SqlCeParameter> {
-                            new SqlCeParameter("@QID", str2),
+                            new SqlCeParameter("@QID", questionId),
                             new SqlCeParameter("@MODIFIED", DateTime.Now)
                         };
                         list2.AddRange(gridValues);
@@ -131,7 +131,7 @@ namespace CalriTix.UserForms
                     }
                     else
                     {
-                        str = str + " WHERE id in (" + str3 + ")";
+                        str = str + " WHERE id in (" + idList + ")";
                         command2 = new SqlCeCommand(str, connection, transaction);
                         list2 = new List<SqlCeParameter> {
                             new SqlCeParameter("@MODIFIED", DateTime.Now)
@@ -169,7 +169,7 @@ namespace CalriTix.UserForms
                         str = str + " WHERE id = @QID";
                         command3 = new SqlCeCommand(str, connection, transaction);
                         list3 = new List<SqlCeParameter> {
-                            new SqlCeParameter("@QID", str2),
+                            new SqlCeParameter("@QID", questionId),
                             new SqlCeParameter("@MODIFIED", DateTime.Now)
                         };
                         list3.AddRange(questionValues);
@@ -181,7 +181,7 @@ namespace CalriTix.UserForms
                     }
                     else
                     {
-                        str = str + " WHERE id in (" + str3 + ")";
+                        str = str + " WHERE id in (" + idList + ")";
                         command3 = new SqlCeCommand(str, connection, transaction);
                         list3 = new List<SqlCeParameter> {
                             new SqlCeParameter("@MODIFIED", DateTime.Now)
@@ -195,21 +195,21 @@ namespace CalriTix.UserForms
                     }
                     // Runs only when at least one key starts with "1". It loops over one question
                     // in single mode, or over every grid row in bulk mode.
-                    if (flag6)
+                    if (hasPropertyKey)
                     {
-                        num4 = this.dataGridView1.Rows.Count;
+                        passCount = this.dataGridView1.Rows.Count;
                         if (sw == 0)
                         {
-                            // Single mode makes one pass and keeps str2 as the dbArry id.
-                            num4 = 1;
+                            // Single mode makes one pass and keeps questionId as the dbArry id.
+                            passCount = 1;
                         }
-                        for (index = 0; index < num4; index++)
+                        for (index = 0; index < passCount; index++)
                         {
                             if (sw == 1)
                             {
                                 // In bulk mode each pass re-reads the id from the grid, in the
                                 // same row order used to build the IN list.
-                                str2 = this.dataGridView1.Rows[index].Cells[1].Value.ToString();
+                                questionId = this.dataGridView1.Rows[index].Cells[1].Value.ToString();
                             }
                             foreach (KeyValuePair<string, string> pair3 in this.dbUpdateArry)
                             {
@@ -219,27 +219,27 @@ namespace CalriTix.UserForms
                                     // Counts the existing rows for this question and type so the
                                     // code can choose between INSERT and UPDATE. type_id receives
                                     // the unprefixed key, for example "1004" and not "K1004".
-                                    var command6 = "SELECT Count(*) FROM property_values Where question_id = @QID and type_id = @TID";
-                                    var command4 = new SqlCeCommand(command6, connection, transaction);
+                                    var countSql = "SELECT Count(*) FROM property_values Where question_id = @QID and type_id = @TID";
+                                    var command4 = new SqlCeCommand(countSql, connection, transaction);
                                     var list4 = new List<SqlCeParameter>
                                     {
-                                        new SqlCeParameter("@QID", str2),
+                                        new SqlCeParameter("@QID", questionId),
                                         new SqlCeParameter("@TID", pair3.Key)
                                     };
                                     foreach (var parameter in list4)
                                     {
                                         command4.Parameters.Add(parameter);
                                     }
-                                    var num5 =  (int)command4.ExecuteScalar();
+                                    var rowCount =  (int)command4.ExecuteScalar();
                                     // No row yet for this question and property type, so one is
                                     // created with both created and modified set to now.
-                                    if (num5 == 0)
+                                    if (rowCount == 0)
                                     {
-                                        var command7 = "INSERT INTO property_values (question_id, type_id, value, created, modified) \r\n                                        VALUES (@QID, @TYPEID, @VALUE, @CREATED, @MODIFIED)";
-                                        var command5 = new SqlCeCommand(command7, connection, transaction);
+                                        var insertSql = "INSERT INTO property_values (question_id, type_id, value, created, modified) \r\n                                        VALUES (@QID, @TYPEID, @VALUE, @CREATED, @MODIFIED)";
+                                        var command5 = new SqlCeCommand(insertSql, connection, transaction);
                                         var list5 = new List<SqlCeParameter>
                                         {
-                                            new SqlCeParameter("@QID", str2),
+                                            new SqlCeParameter("@QID", questionId),
                                             new SqlCeParameter("@TYPEID", pair3.Key),
                                             new SqlCeParameter("@VALUE", pair3.Value),
                                             new SqlCeParameter("@CREATED", DateTime.Now),
@@ -263,7 +263,7 @@ namespace CalriTix.UserForms
                                         var command8 = new SqlCeCommand(item, connection, transaction);
                                         var list6 = new List<SqlCeParameter>
                                         {
-                                            new SqlCeParameter("@QID", str2),
+                                            new SqlCeParameter("@QID", questionId),
                                             new SqlCeParameter("@TID", pair3.Key),
                                             new SqlCeParameter("@MODIFIED", DateTime.Now),
                                             new SqlCeParameter("@VALUE", pair3.Value)
@@ -353,15 +353,15 @@ namespace CalriTix.UserForms
             }
             try
             {
-                Control control2;
+                Control control;
                 string str3;
                 string text;
-                IEnumerator enumerator2 = this.flowLayoutPanel2.Controls.GetEnumerator();
+                IEnumerator enumerator = this.flowLayoutPanel2.Controls.GetEnumerator();
                 {
-                    while (enumerator2.MoveNext())
+                    while (enumerator.MoveNext())
                     {
-                        control2 = (Control) enumerator2.Current;
-                        str3 = control2.GetType().ToString();
+                        control = (Control) enumerator.Current;
+                        str3 = control.GetType().ToString();
                         str3 = str3.Substring(str3.LastIndexOf(".") + 1);
                         string str4 = str3;
                         if (str4 == null)
@@ -370,7 +370,7 @@ namespace CalriTix.UserForms
                         }
                         if (str4 == "TextBox")
                         {
-                            TextBox box3 = (TextBox) control2;
+                            TextBox box3 = (TextBox) control;
                             if (box3.BackColor == Color.OrangeRed)
                             {
                                 box3.BackColor = Color.White;
@@ -379,7 +379,7 @@ namespace CalriTix.UserForms
                         }
                         if (str4 == "CheckBox")
                         {
-                            CheckBox box4 = (CheckBox) control2;
+                            CheckBox box4 = (CheckBox) control;
                             if (box4.BackColor == Color.OrangeRed)
                             {
                                 box4.BackColor = Color.White;
@@ -392,19 +392,19 @@ namespace CalriTix.UserForms
                         }
                         // Radio buttons sit inside nested FlowLayoutPanels, so they are reached by
                         // a second-level walk. Only RadioButton children are reset.
-                        IEnumerator enumerator3 = control2.Controls.GetEnumerator();
+                        IEnumerator childEnumerator = control.Controls.GetEnumerator();
                         {
-                            while (enumerator3.MoveNext())
+                            while (childEnumerator.MoveNext())
                             {
-                                Control control3 = (Control) enumerator3.Current;
-                                text = control3.GetType().ToString();
+                                Control child = (Control) childEnumerator.Current;
+                                text = child.GetType().ToString();
                                 text = text.Substring(text.LastIndexOf(".") + 1);
                                 str3 = text;
                                 if ((str3 == null) || (str3 != "RadioButton"))
                                 {
                                     continue;
                                 }
-                                RadioButton button = (RadioButton) control3;
+                                RadioButton button = (RadioButton) child;
                                 if (button.BackColor == Color.OrangeRed)
                                 {
                                     button.BackColor = Color.White;
@@ -447,8 +447,8 @@ namespace CalriTix.UserForms
                 {
                     try
                     {
-                        double num = double.Parse(this.strNendo);
-                        if ((num < 2000.0) || (num > 2100.0))
+                        double nendo = double.Parse(this.strNendo);
+                        if ((nendo < 2000.0) || (nendo > 2100.0))
                         {
                             MessageBox.Show("年度が間違っています！");
                             this.textBoxK1004.Focus();
@@ -468,8 +468,8 @@ namespace CalriTix.UserForms
                 {
                     try
                     {
-                        double num2 = double.Parse(this.strPage);
-                        if ((num2 < 0.0) || (num2 > 999.0))
+                        double page = double.Parse(this.strPage);
+                        if ((page < 0.0) || (page > 999.0))
                         {
                             MessageBox.Show("ページは３桁以内の数字で入力してください！");
                             this.textBoxK1007.Focus();
@@ -488,8 +488,8 @@ namespace CalriTix.UserForms
                 if (MessageBox.Show("問題リスト表の全てのピンク表示された項目が一括更新されます。更新しますか？", "確認", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
                 {
                     // Any non-zero result, -1 or -2, gets the same write-failure message.
-                    int num3 = this.DBUpdate(1);
-                    if (num3 == 0)
+                    int result = this.DBUpdate(1);
+                    if (result == 0)
                     {
                         MessageBox.Show("データベースを一括更新しました！");
                         // Runs only after a successful commit.
@@ -513,7 +513,7 @@ namespace CalriTix.UserForms
         {
             // Holds the tag of the text box being read, so the error message at the end can name
             // the field that failed.
-            string str = "";
+            string lastTag = "";
             try
             {
                 Control control;
@@ -534,7 +534,7 @@ namespace CalriTix.UserForms
                         {
                             TextBox box = (TextBox) control;
                             string str2 = box.Tag.ToString();
-                            str = str2;
+                            lastTag = str2;
                             try
                             {
                                 // A tag missing from dbArry throws here, and the inner catch skips
@@ -617,30 +617,30 @@ namespace CalriTix.UserForms
             {
                 // Shows the last text-box tag read and the exception text. Entries collected
                 // before the failure stay in dbUpdateArry.
-                MessageBox.Show(str + "--" + exception.Message);
+                MessageBox.Show(lastTag + "--" + exception.Message);
             }
             try
             {
-                Control control2;
-                string str10;
-                string text;
+                Control control;
+                string typeName;
+                string childTypeName;
                 string text2;
                 string text3;
                 string key;
                 // This walk has no per-control try around the dbArry lookups. A tag missing from
                 // dbArry therefore ends the rest of the flowLayoutPanel2 walk silently, and later
                 // controls are not collected.
-                IEnumerator enumerator2 = this.flowLayoutPanel2.Controls.GetEnumerator();
+                IEnumerator enumerator = this.flowLayoutPanel2.Controls.GetEnumerator();
                 {
-                    while (enumerator2.MoveNext())
+                    while (enumerator.MoveNext())
                     {
-                        control2 = (Control) enumerator2.Current;
-                        str10 = control2.GetType().ToString();
-                        str10 = str10.Substring(str10.LastIndexOf(".") + 1);
+                        control = (Control) enumerator.Current;
+                        typeName = control.GetType().ToString();
+                        typeName = typeName.Substring(typeName.LastIndexOf(".") + 1);
                         text2 = "";
                         text3 = "";
                         key = "";
-                        string str11 = str10;
+                        string str11 = typeName;
                         if (str11 == null)
                         {
                             continue;
@@ -656,20 +656,20 @@ namespace CalriTix.UserForms
                                 // Only the checked button in each group is compared, and its Text
                                 // is the value stored. For example, checking a button labelled "B"
                                 // where dbArry holds "A" queues "B" under that button's Tag.
-                                IEnumerator enumerator3 = control2.Controls.GetEnumerator();
+                                IEnumerator childEnumerator = control.Controls.GetEnumerator();
                                 {
-                                    while (enumerator3.MoveNext())
+                                    while (childEnumerator.MoveNext())
                                     {
-                                        Control control3 = (Control) enumerator3.Current;
-                                        text = control3.GetType().ToString();
-                                        text = text.Substring(text.LastIndexOf(".") + 1);
-                                        str10 = text;
-                                        string str9 = str10;
+                                        Control child = (Control) childEnumerator.Current;
+                                        childTypeName = child.GetType().ToString();
+                                        childTypeName = childTypeName.Substring(childTypeName.LastIndexOf(".") + 1);
+                                        typeName = childTypeName;
+                                        string str9 = typeName;
                                         if ((str9 == null) || (str9 != "RadioButton"))
                                         {
                                             continue;
                                         }
-                                        RadioButton button = (RadioButton) control3;
+                                        RadioButton button = (RadioButton) child;
                                         text2 = button.Tag.ToString();
                                         text3 = this.dbArry[text2];
                                         // Unchecked buttons are ignored even when highlighted, so
@@ -702,7 +702,7 @@ namespace CalriTix.UserForms
                         else
                         {
                             TextBox box3;
-                            box3 = (TextBox) control2;
+                            box3 = (TextBox) control;
                             text2 = box3.Tag.ToString();
                             // Same rule as in panelDB: a differing value is queued, and a matching
                             // value clears the highlight.
@@ -724,7 +724,7 @@ namespace CalriTix.UserForms
                             }
                             continue;
                         }
-                        CheckBox box5 = (CheckBox) control2;
+                        CheckBox box5 = (CheckBox) control;
                         text2 = box5.Tag.ToString();
                         text3 = this.dbArry[text2];
                         // A check box is compared and stored as "1" when checked and "0"
@@ -845,10 +845,10 @@ namespace CalriTix.UserForms
                 bool myMondai = ClsDB.IsMyMondai(kyokaID, mondaiID);
                 string pathName = ClsDB.GetPathName(kyokaID, "question", myMondai);
                 // For example, an id "AB7123" gives the subfolder "7000".
-                string str2 = mondaiID.Substring(2, 1) + "000";
-                string str3 = pathName + @"\" + str2;
-                string fileSystemRights = Environment.UserDomainName + "\\" + Environment.UserName;
-                string[] files = Directory.GetFiles(str3 + @"\", mondaiID + "-*");
+                string subFolder = mondaiID.Substring(2, 1) + "000";
+                string folderPath = pathName + @"\" + subFolder;
+                string account = Environment.UserDomainName + "\\" + Environment.UserName;
+                string[] files = Directory.GetFiles(folderPath + @"\", mondaiID + "-*");
                 foreach (string file in files)
                 {
                     try
@@ -856,7 +856,7 @@ namespace CalriTix.UserForms
                         // The permission is added before File.Delete, so deletion does not fail on
                         // the file's access rules. If either call throws, that file is left in
                         // place.
-                        ClsWord.AddFileSecurity(file, fileSystemRights, FileSystemRights.FullControl, AccessControlType.Allow);
+                        ClsWord.AddFileSecurity(file, account, FileSystemRights.FullControl, AccessControlType.Allow);
                         File.Delete(file);
                     }
                     catch
