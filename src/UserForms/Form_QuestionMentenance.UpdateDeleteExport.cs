@@ -640,16 +640,15 @@ namespace CalriTix.UserForms
                         text2 = "";
                         text3 = "";
                         key = "";
-                        string str11 = typeName;
-                        if (str11 == null)
+                        if (typeName == null)
                         {
                             continue;
                         }
-                        if (str11 != "TextBox")
+                        if (typeName != "TextBox")
                         {
-                            if (str11 != "CheckBox")
+                            if (typeName != "CheckBox")
                             {
-                                if (str11 != "FlowLayoutPanel")
+                                if (typeName != "FlowLayoutPanel")
                                 {
                                     continue;
                                 }
@@ -663,9 +662,7 @@ namespace CalriTix.UserForms
                                         Control child = (Control) childEnumerator.Current;
                                         childTypeName = child.GetType().ToString();
                                         childTypeName = childTypeName.Substring(childTypeName.LastIndexOf(".") + 1);
-                                        typeName = childTypeName;
-                                        string str9 = typeName;
-                                        if ((str9 == null) || (str9 != "RadioButton"))
+                                        if ((childTypeName == null) || (childTypeName != "RadioButton"))
                                         {
                                             continue;
                                         }
@@ -777,8 +774,7 @@ namespace CalriTix.UserForms
                     // The question id is read from column 1 of the first selected row.
                     int index = this.dataGridView1.SelectedRows[0].Index;
                     string questionId = this.dataGridView1.Rows[index].Cells[1].Value.ToString();
-                    bool flag = ClsDB.IsQuestionUsedInPrints(this.strID, questionId);
-                    if (flag)
+                    if (ClsDB.IsQuestionUsedInPrints(this.strID, questionId))
                     {
                         MessageBox.Show("この問題は既にプリントに使用されているので削除できません！");
                     }
