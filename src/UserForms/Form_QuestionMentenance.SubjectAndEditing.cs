@@ -644,7 +644,7 @@ namespace CalriTix.UserForms
         /// </summary>
         private void MarkUpdated()
         {
-            string e = "";
+            string lastTag = "";
             try
             {
                 foreach (Control ctrl in this.panelDB.Controls)
@@ -656,7 +656,7 @@ namespace CalriTix.UserForms
                         case "TextBox":
                             TextBox textBox = (TextBox)ctrl;
                             string tagValue = textBox.Tag.ToString();
-                            e = tagValue;
+                            lastTag = tagValue;
                             try
                             {
                                 string strDBdata = this.dbArry[tagValue];
@@ -743,7 +743,7 @@ namespace CalriTix.UserForms
             }
             catch (Exception ex)
             {
-                MessageBox.Show(e + "--" + ex.Message);
+                MessageBox.Show(lastTag + "--" + ex.Message);
             }
             try
             {
