@@ -299,9 +299,9 @@ namespace CalriTix.UserForms
             string strmondai = "";
             string strRyoiki = "";
             string strNum = "";
-            // strNum2 holds both ASCII and full-width digits, so the split below finds the first
+            // chDigits holds both ASCII and full-width digits, so the split below finds the first
             // digit in either form.
-            char[] strNum2 = { '0', '1', '2', '3', '4', '5', '6', '7', '8', '9', '０', '１', '２', '３', '４', '５', '６', '７', '８', '９' };
+            char[] chDigits = { '0', '1', '2', '3', '4', '5', '6', '7', '8', '9', '０', '１', '２', '３', '４', '５', '６', '７', '８', '９' };
 
             // The tests run in this order and the first hit wins. 章末評価問題 must be tested before
             // 末評価問題 because the second text is contained in the first.
@@ -334,7 +334,7 @@ namespace CalriTix.UserForms
                 // the number, and the rest is the area name. For 章末評価問題生命2 the remainder is 生命2,
                 // the digit is at index 2, strNum is "2" and strRyoiki is 生命, so the result is
                 // Sy1-2. With no digit, strNum stays empty and the code ends in a bare hyphen.
-                int index = strmondai.IndexOfAny(strNum2);
+                int index = strmondai.IndexOfAny(chDigits);
                 strNum = "";
                 if (index != -1)
                 {
@@ -354,7 +354,7 @@ namespace CalriTix.UserForms
             {
                 // The result here is Ta plus the area digit only; for example, 環境末評価問題 gives Ta5.
                 strmondai = strMondaishu.Replace("末評価問題", "");
-                int index = strmondai.IndexOfAny(strNum2);
+                int index = strmondai.IndexOfAny(chDigits);
                 strNum = "3";
                 if (index != -1)
                 {
@@ -484,12 +484,12 @@ namespace CalriTix.UserForms
             // The subfolder is the third character of the ID followed by 000, so 80B092000 lives
             // in B000. An ID shorter than three characters throws here, before the try below.
             string strIpath = strQid.Substring(2, 1) + "000";
-            string strPath2 = strPath + "\\" + strIpath;
+            string strDbPath = strPath + "\\" + strIpath;
 
             string strPathCsv = strCsvFolder + "\\" + strIpath;
 
             // Word
-            string[] strFiles = System.IO.Directory.GetFiles(strPath2 + "\\", strQid + "-*");
+            string[] strFiles = System.IO.Directory.GetFiles(strDbPath + "\\", strQid + "-*");
             foreach (string forFile in strFiles)
             {
                 try
@@ -503,7 +503,7 @@ namespace CalriTix.UserForms
                     }
 
                     // ファイルコピー
-                    strReFile = forFile.Replace(strPath2, strPathCsv);
+                    strReFile = forFile.Replace(strDbPath, strPathCsv);
                     System.IO.File.Copy(forFile, strReFile, true);
 
                 }
@@ -521,7 +521,7 @@ namespace CalriTix.UserForms
 
         private void buttonCsvIn_Click(object sender, EventArgs e)
         {
-            string strSelectDir = "";
+            string strSelectFile = "";
             string wpath = "";
             long iCount = 0;
             System.Collections.ArrayList arFields = new System.Collections.ArrayList();
@@ -541,21 +541,21 @@ namespace CalriTix.UserForms
             if (openFileDialog1.ShowDialog() == DialogResult.OK)
             {
                 //OKボタンがクリックされたとき、選択されたファイル名を取得する
-                strSelectDir = openFileDialog1.FileName;
+                strSelectFile = openFileDialog1.FileName;
             }
-            // Cancelling the dialog leaves strSelectDir empty, which ends the handler before any
+            // Cancelling the dialog leaves strSelectFile empty, which ends the handler before any
             // cursor change or parsing.
-            if (strSelectDir == null || strSelectDir == "") return;
+            if (strSelectFile == null || strSelectFile == "") return;
 
             this.Refresh();
             Cursor bakCrsr = Cursor.Current;
             Cursor.Current = Cursors.WaitCursor;
 
             // 取込みフォルダを取得
-            wpath = System.IO.Path.GetDirectoryName(strSelectDir);
+            wpath = System.IO.Path.GetDirectoryName(strSelectFile);
 
             // TextFieldParserを作成
-            TextFieldParser parser = new TextFieldParser(strSelectDir, System.Text.Encoding.GetEncoding(932));
+            TextFieldParser parser = new TextFieldParser(strSelectFile, System.Text.Encoding.GetEncoding(932));
             // The parser decodes with code page 932, keeps commas inside double-quoted fields
             // within one field and trims blanks around every field. wpath, the CSV's folder, is
             // the base that CopyFiles later searches for the import files.
@@ -638,9 +638,9 @@ namespace CalriTix.UserForms
             // and have their property values replaced. Any failed step shows a message and returns
             // -1.
             int iRetCode = 0;
-            // strTitle holds column 12, which MakeCsv fills with the file name, and is used only
+            // strFileName holds column 12, which MakeCsv fills with the file name, and is used only
             // in the error messages.
-            string strTitle = fields[12];
+            string strFileName = fields[12];
 
             //fields[0] = math,science等　に変更
             string strKyokaCode;
@@ -676,18 +676,18 @@ namespace CalriTix.UserForms
                break;
            }
 
-            string strData;
+            string strInportId;
             string strMondaiId;
-            // strData is column 24, the ID the files were exported under. CopyFiles uses it to
+            // strInportId is column 24, the ID the files were exported under. CopyFiles uses it to
             // find those files in the import folder.
-            strData = fields[24];
+            strInportId = fields[24];
             // ExcelQuestionExist receives the whole row and returns the matching stored ID, or
             // null when there is none.
             strMondaiId = ClsDB.ExcelQuestionExist(strKyokaCode, fields); 
             if (strMondaiId == null)
             {
                 //問題IDが該当なし
-                int iSwork;
+                int iCode;
                 // 問題ＩＤを取得
                 strMondaiId = ClsDB.GetMondaiID2(strKyokaCode, 1);
 
@@ -703,10 +703,10 @@ namespace CalriTix.UserForms
                 }
 
                 // questionにExcelの値を書き込む
-                iSwork = ExcelQuestionSave(strKyokaCode, strMondaiId, fields);
-                if (iSwork != 0)
+                iCode = ExcelQuestionSave(strKyokaCode, strMondaiId, fields);
+                if (iCode != 0)
                 {
-                    MessageBox.Show("問題　" + strTitle + "　でDB登録エラーが発生しました！");
+                    MessageBox.Show("問題　" + strFileName + "　でDB登録エラーが発生しました！");
                     return (-1);
                 }
                 // property_valuesにExcelの値を書き込む
@@ -714,18 +714,18 @@ namespace CalriTix.UserForms
                 // 一覧表作成
                 if (strKyokaCode.Length > 0)
                 {
-                    iSwork = ClsDB.UppdateGridTbl(strKyokaCode, strMondaiId);
-                    if (iSwork != 0)
+                    iCode = ClsDB.UppdateGridTbl(strKyokaCode, strMondaiId);
+                    if (iCode != 0)
                     {
                         MessageBox.Show("DB再構築時にエラーが発生しました！");
                         return (-1);
                     }
                 }
                 // ファイルコピー
-                iSwork = CopyFiles(strKyokaCode, strMondaiId, strData, wpath);
-                if (iSwork != 0)
+                iCode = CopyFiles(strKyokaCode, strMondaiId, strInportId, wpath);
+                if (iCode != 0)
                 {
-                    MessageBox.Show("問題　" + strTitle + "　でファイルコピーエラーが発生しました！");
+                    MessageBox.Show("問題　" + strFileName + "　でファイルコピーエラーが発生しました！");
                     return (-1);
                 }
 
@@ -733,42 +733,42 @@ namespace CalriTix.UserForms
             else
             {
                 // questionにExcelの値を書き込む
-                int iSwork = ExcelQuestionSave(strKyokaCode, strMondaiId, fields);
-                if (iSwork != 0)
+                int iCode = ExcelQuestionSave(strKyokaCode, strMondaiId, fields);
+                if (iCode != 0)
                 {
-                    MessageBox.Show("問題　" + strTitle + "　で問題DB登録エラーが発生しました！");
+                    MessageBox.Show("問題　" + strFileName + "　で問題DB登録エラーが発生しました！");
                     return (-1);
                 }
                 // Propertyを削除
-                iSwork = Deleteproperty_values(strKyokaCode, strMondaiId);
-                if (iSwork != 0)
+                iCode = Deleteproperty_values(strKyokaCode, strMondaiId);
+                if (iCode != 0)
                 {
-                    MessageBox.Show("問題　" + strTitle + "　でプロパティ削除エラーが発生しました！");
+                    MessageBox.Show("問題　" + strFileName + "　でプロパティ削除エラーが発生しました！");
                     return (-1);
                 }
                 // property_valuesにExcelの値を書き込む
                 // property_propertiesは更新の必要なし
-                iSwork = ClsDB.ExcelPropertySave(strKyokaCode, strMondaiId, fields);
-                if (iSwork != 0)
+                iCode = ClsDB.ExcelPropertySave(strKyokaCode, strMondaiId, fields);
+                if (iCode != 0)
                 {
-                    MessageBox.Show("問題　" + strTitle + "　でプロパティ登録エラーが発生しました！");
+                    MessageBox.Show("問題　" + strFileName + "　でプロパティ登録エラーが発生しました！");
                     return (-1);
                 }
                 // 一覧表作成
                 if (strKyokaCode.Length > 0)
                 {
-                    iSwork = ClsDB.UppdateGridTbl(strKyokaCode, strMondaiId);
-                    if (iSwork != 0)
+                    iCode = ClsDB.UppdateGridTbl(strKyokaCode, strMondaiId);
+                    if (iCode != 0)
                     {
                         MessageBox.Show("DB再構築時にエラーが発生しました！");
                         return (-1);
                     }
                 }
                 // ファイルコピー
-                iSwork = CopyFiles(strKyokaCode, strMondaiId, strData, wpath);
-                if (iSwork != 0)
+                iCode = CopyFiles(strKyokaCode, strMondaiId, strInportId, wpath);
+                if (iCode != 0)
                 {
-                    MessageBox.Show("問題　" + strTitle + "　でファイルコピーエラーが発生しました！");
+                    MessageBox.Show("問題　" + strFileName + "　でファイルコピーエラーが発生しました！");
                     return (-1);
                 }
 
@@ -827,10 +827,10 @@ namespace CalriTix.UserForms
                 }
                 
                 // ファイルコピー
-                string[] strFiles2 = System.IO.Directory.GetFiles(strInportPath + "\\", inportID + "-*");
+                string[] strInportFiles = System.IO.Directory.GetFiles(strInportPath + "\\", inportID + "-*");
                 // This copy loop is outside any try in this method, so an I/O error leaves the
                 // method as an exception and reaches the catch in buttonCsvIn_Click.
-                foreach (string forFile in strFiles2)
+                foreach (string forFile in strInportFiles)
                 {
                     //　コピー先のファイル作成
                     string strFile = forFile.Replace(strInportPath, strDbPath);
@@ -872,8 +872,8 @@ namespace CalriTix.UserForms
                     }
                     
                     // ファイルコピー
-                    string[] strFiles2 = System.IO.Directory.GetFiles(strInportPath + "\\", inportID + "-*");
-                    foreach (string forFile in strFiles2)
+                    string[] strInportFiles = System.IO.Directory.GetFiles(strInportPath + "\\", inportID + "-*");
+                    foreach (string forFile in strInportFiles)
                     {
                         //　コピー先のファイル作成
                         string strFile = forFile.Replace(strInportPath, strDbPath);
@@ -960,38 +960,38 @@ namespace CalriTix.UserForms
                     cn.Open();
 
                     // 指定のＩＤが登録済かチェック
-                    string sql2;
-                    sql2 = "SELECT Count(*) FROM questions Where id = @ID";
-                    SqlCeCommand cmn2 = new SqlCeCommand(sql2, cn);
-                    List<SqlCeParameter> ps2 = new List<SqlCeParameter>();
-                    ps2.Add(new SqlCeParameter("@ID", mondaiID));
-                    foreach (SqlCeParameter parameter in ps2)
+                    string sqlCount;
+                    sqlCount = "SELECT Count(*) FROM questions Where id = @ID";
+                    SqlCeCommand cmnCount = new SqlCeCommand(sqlCount, cn);
+                    List<SqlCeParameter> psCount = new List<SqlCeParameter>();
+                    psCount.Add(new SqlCeParameter("@ID", mondaiID));
+                    foreach (SqlCeParameter parameter in psCount)
                     {
-                        cmn2.Parameters.Add(parameter);
+                        cmnCount.Parameters.Add(parameter);
                     }
                     // The count decides between INSERT and UPDATE; any count above zero takes the
                     // update path.
-                    int idex = (int)cmn2.ExecuteScalar();
+                    int iCount = (int)cmnCount.ExecuteScalar();
 
                     // category_tag取得
                     // カテゴリからタグを取得する
                     string strPath = ClsDB.GetSysavelRoot();
                     // The category tree is read from question_category.xml in the subject's folder
                     // under the sysavel root.
-                    string strPath2 = strPath + @"\sysavel\" + kyokaID;
-                    string strPathBuf = strPath2 + @"\question_category.xml";
+                    string strKyokaPath = strPath + @"\sysavel\" + kyokaID;
+                    string strCategoryXml = strKyokaPath + @"\question_category.xml";
                     // g_strTag is cleared first because SearchNode assigns it only on a match. An
                     // unknown or empty category therefore stores an empty category_code instead of
                     // the previous row's tag.
                     g_strTag = "";
-                    this.GetCategoryTag(strPathBuf, fields[14]);
+                    this.GetCategoryTag(strCategoryXml, fields[14]);
 
                     // まい問題か収録問題かのみかのみの判定はExcel読み込みの際に行う
                     string wMyFlg = "収録データ";
 
                     // Every imported question is stored as 収録データ, the same flag MakeCsv requires
                     // for export, so imported questions can be exported again.
-                    if (idex == 0)
+                    if (iCount == 0)
                     {
                         // 登録文
                         string sql =
@@ -1160,8 +1160,8 @@ namespace CalriTix.UserForms
             // IsMyMondai picks which question folder is read. The part files are
             // wordfileID-Que.xml, -Col.xml and -Ans.xml in the same third-character subfolder that
             // CopyFiles uses.
-            bool iMy = ClsDB.IsMyMondai(this.strID, wordfileID);
-            string strPath = ClsDB.GetPathName(this.strID, "question", iMy);
+            bool bMyMondai = ClsDB.IsMyMondai(this.strID, wordfileID);
+            string strPath = ClsDB.GetPathName(this.strID, "question", bMyMondai);
             string strIpath = wordfileID.Substring(2, 1) + "000";
             strIpath = strPath + "\\" + strIpath;
 
