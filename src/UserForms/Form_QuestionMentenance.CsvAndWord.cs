@@ -644,11 +644,10 @@ namespace CalriTix.UserForms
 
             //fields[0] = math,science等　に変更
             string strKyokaCode;
-            string strKyokaId = fields[0];
             // The letter codes cover more subjects than buttonCsvIn_Click passes in, since it
             // keeps only M and S rows; an unknown letter gives XXXX. Every branch assigns a
             // non-empty name, so the Length > 0 checks below always pass.
-            switch (strKyokaId)
+            switch (fields[0])
             {
                 case "M":
                     strKyokaCode = "Math";
@@ -1078,8 +1077,7 @@ namespace CalriTix.UserForms
                 XmlDocument xmlDoc = new XmlDocument();
                 xmlDoc.Load(xmlFile);
 
-                string wCategory = category;
-                wCategory = wCategory.Replace(">", "＞");
+                string wCategory = category.Replace(">", "＞");
 
                 SearchNode(xmlDoc.DocumentElement, "", wCategory);
             }
@@ -1146,8 +1144,7 @@ namespace CalriTix.UserForms
             object SaveFormat = Microsoft.Office.Interop.Word.WdSaveFormat.wdFormatDocumentDefault;
 
             // テンプレートファイル取得
-            string strTemplate = GetTemplatePath(this.strID);
-            object fileName = strTemplate;
+            object fileName = GetTemplatePath(this.strID);
 
             // Wordを開く
             Word.Document oDocument;
@@ -1225,10 +1222,9 @@ namespace CalriTix.UserForms
             string strTEMPFolder = ClsDB.GetSettings("TempFolder");
 
             // 第一時フォルダに、コピーを作成
-            string strSaveFilename = strTEMPFolder + "\\" + strNewFile;
             // SaveAs to the temp folder makes the open document the new file, so later saves do
             // not touch the template.
-            object fileSaveName = strSaveFilename;
+            object fileSaveName = strTEMPFolder + "\\" + strNewFile;
 
             // 新規に作成したWordファイルに、保存(SaveAs)する
             oDocument.SaveAs(ref fileSaveName,
