@@ -49,8 +49,8 @@ namespace CalriTix.UserForms
                 
                 Globals.ThisAddIn.Application.ActiveDocument.Saved = true;
                 object missing = Type.Missing;
-                object saveChangesYes = WdSaveOptions.wdDoNotSaveChanges;
-                 Globals.ThisAddIn.Application.ActiveDocument.Close(ref saveChangesYes
+                object doNotSaveChanges = WdSaveOptions.wdDoNotSaveChanges;
+                 Globals.ThisAddIn.Application.ActiveDocument.Close(ref doNotSaveChanges
                     , ref missing, ref missing);
                 ClsWord.DeleteCustomPanes(docString);
 
@@ -211,10 +211,10 @@ namespace CalriTix.UserForms
                         string strBackTo = ClsDB.GetSettings("TempFolder");
                         string strBackFile = strBackTo + "\\"
                                                 + strFileNameWK;
-                        object missing2 = strBackFile;
+                        object backDocPath = strBackFile;
                         Globals.ThisAddIn.DocumentSave_F = true;  //保存ダイアログ除外
                         Globals.ThisAddIn.Application.ActiveDocument.SaveAs(
-                            ref missing2, missing, missing,
+                            ref backDocPath, missing, missing,
                             missing, missing, missing, missing, missing, missing,
                             missing, missing, missing, missing, missing,
                             missing, missing);
@@ -364,16 +364,16 @@ namespace CalriTix.UserForms
             //prints登録
             string connectStr = ClsDB.GetConnectStringKyoka(strKyokaID);
 
-            using (SqlCeConnection edit = new SqlCeConnection(connectStr))
+            using (SqlCeConnection connection = new SqlCeConnection(connectStr))
             {
                 try
                 {
                     // データベース接続
-                    edit.Open();
+                    connection.Open();
 
                     string insertQueryStr = @"INSERT INTO prints (id, title, directory_code, category_code, template_id, name_id, name_col_id, name_ans_id, my_flg, created, modified, filename) 
                         VALUES (@ID, @TITLE, @DIRECTORY, @CATEGORY, @TEMPLATEID, @NAMEID, @NAMEIDC, @NAMEIDA, @MYFLG, @CREATED, @MODIFIED, @FILENAME)";
-                    SqlCeCommand command = new SqlCeCommand(insertQueryStr, edit);
+                    SqlCeCommand command = new SqlCeCommand(insertQueryStr, connection);
                     List<SqlCeParameter> cmds = new List<SqlCeParameter>();
                     cmds.Add(new SqlCeParameter("@ID", strPrintID));
                     cmds.Add(new SqlCeParameter("@TITLE", title));
@@ -429,10 +429,10 @@ namespace CalriTix.UserForms
                     string strBackFile = strBackTo + "\\"
                                             + docName;
 
-                    object missing2 = strBackFile;
+                    object backDocPath = strBackFile;
                     Globals.ThisAddIn.DocumentSave_F = true;  //保存ダイアログ除外
                     Globals.ThisAddIn.Application.ActiveDocument.SaveAs(
-                        ref missing2, missing, missing,
+                        ref backDocPath, missing, missing,
                         missing, missing, missing, missing, missing, missing,
                         missing, missing, missing, missing, missing,
                         missing, missing);
@@ -480,7 +480,7 @@ namespace CalriTix.UserForms
                 }
                 finally
                 {
-                    edit.Close();
+                    connection.Close();
                 }
             }
 
