@@ -106,8 +106,8 @@ namespace CalriTix.UserForms
                         string strMessage = "";
                         if (Globals.ThisAddIn.Sushiki30_F)
                         {
-                            Form_PrintSavedMess f1 = new Form_PrintSavedMess();
-                            f1.ShowDialog();
+                            Form_PrintSavedMess formSavedMess = new Form_PrintSavedMess();
+                            formSavedMess.ShowDialog();
                             Globals.ThisAddIn.Sushiki30_F = false;
                             
                         }
@@ -149,10 +149,10 @@ namespace CalriTix.UserForms
                         {
                             try
                             {
-                                string strID2 = Globals.ThisAddIn.OverWrite_ID;
+                                string strOverWriteID = Globals.ThisAddIn.OverWrite_ID;
 
                                 string printFolder = ClsDB.GetPathName(m_strKyokaID, "print", false);
-                                string strSubFolder = strID2.Substring(2, 1) + "000";
+                                string strSubFolder = strOverWriteID.Substring(2, 1) + "000";
                                 string strBackFolder = printFolder + @"\" + strSubFolder;
 
                                 string strSourceFolder = ClsDB.GetSettings("TempFolder")
@@ -161,7 +161,7 @@ namespace CalriTix.UserForms
 
                                 string[] strFiles = System.IO.Directory.GetFiles(
                                                         strSourceFolder + @"\",
-                                                        strID2 + "*");
+                                                        strOverWriteID + "*");
                                 foreach (string strCopyFrom in strFiles)
                                 {
                                     try
@@ -282,7 +282,7 @@ namespace CalriTix.UserForms
             string title = textBoxTitle.Text; 
 
 
-            string strTemplateCode1 = ClsDB.GetPTemplateID(strKyokaID
+            string strTemplateID = ClsDB.GetPTemplateID(strKyokaID
                                         , Globals.ThisAddIn.formPrintMnt.GetTemplate());
 
             string strCategoryCode = Globals.ThisAddIn.formPrintMnt.GetCategoryCode();      //収録データフォルダ
@@ -379,7 +379,7 @@ namespace CalriTix.UserForms
                     cmds.Add(new SqlCeParameter("@TITLE", title));
                     cmds.Add(new SqlCeParameter("@DIRECTORY", strDirectoryCode));
                     cmds.Add(new SqlCeParameter("@CATEGORY", strCategoryCode));
-                    cmds.Add(new SqlCeParameter("@TEMPLATEID", strTemplateCode1));
+                    cmds.Add(new SqlCeParameter("@TEMPLATEID", strTemplateID));
                     cmds.Add(new SqlCeParameter("@NAMEID", strNameQID));
                     cmds.Add(new SqlCeParameter("@NAMEIDC", strColQID));
                     cmds.Add(new SqlCeParameter("@NAMEIDA", strNameAID));
