@@ -159,19 +159,19 @@ namespace CalriTix
                 //成功or失敗に関わらず注意メッセージを出力しない
                 Globals.ThisAddIn.Sushiki30_F = true;
                 object classType = "Equation.3";
-                object trueObject = Missing.Value;
-                object falseObject = Missing.Value;
-                object link = Missing.Value;
+                object fileName = Missing.Value;
+                object linkToFile = Missing.Value;
                 object displayAsIcon = Missing.Value;
                 object iconFileName = Missing.Value;
                 object iconIndex = Missing.Value;
                 object iconLabel = Missing.Value;
+                object range = Missing.Value;
                 Globals.ThisAddIn.Application.Selection.Range.InlineShapes.AddOLEObject(ref classType,
-                                                                                         ref trueObject, ref falseObject,
-                                                                                         ref link,
+                                                                                         ref fileName, ref linkToFile,
                                                                                          ref displayAsIcon,
-                                                                                         ref iconFileName, ref iconIndex,
-                                                                                         ref iconLabel);
+                                                                                         ref iconFileName,
+                                                                                         ref iconIndex, ref iconLabel,
+                                                                                         ref range);
             }
         }
 
@@ -219,8 +219,8 @@ namespace CalriTix
 
             foreach (var d in allLogicalDrives)
             {
-                var driveStr = new DriveInfo(d.Substring(0, 1));
-                if (driveStr.DriveType == DriveType.CDRom) //CDの場合
+                var driveInfo = new DriveInfo(d.Substring(0, 1));
+                if (driveInfo.DriveType == DriveType.CDRom) //CDの場合
                 {
                     drive = d.Substring(0, 1);
                 }
