@@ -99,7 +99,7 @@ namespace CalriTix
             {
                 if (!string.IsNullOrEmpty(dr))
                 {
-                    var flag = true;
+                    var keepAsking = true;
                     var folderPath = "";
                     if (kyokaId == "Math")
                         folderPath = dr + ":" + Globals.ThisAddIn.CD_DATA_PATH + "\\" + kyokaId + "_画像集";
@@ -110,13 +110,13 @@ namespace CalriTix
                     {
                         if (!Directory.Exists(folderPath))
                         {
-                            var str = "ドライブ:[" + dr + "]にシステムCDをセットしてください！";
-                            var result = MessageBox.Show(str, "確認", MessageBoxButtons.OKCancel, MessageBoxIcon.Information);
+                            var message = "ドライブ:[" + dr + "]にシステムCDをセットしてください！";
+                            var result = MessageBox.Show(message, "確認", MessageBoxButtons.OKCancel, MessageBoxIcon.Information);
                             if (result == DialogResult.Cancel)
                             {
-                                str = "画像フォルダを選択して挿入しますか？";
-                                var result2 = MessageBox.Show(str, "確認", MessageBoxButtons.YesNo, MessageBoxIcon.Question);
-                                if (result2 == DialogResult.Yes)
+                                message = "画像フォルダを選択して挿入しますか？";
+                                var selectResult = MessageBox.Show(message, "確認", MessageBoxButtons.YesNo, MessageBoxIcon.Question);
+                                if (selectResult == DialogResult.Yes)
                                 {
                                     var fbd = new FolderBrowserDialog();
                                     fbd.Description = "画像フォルダを選択してください。";
@@ -125,7 +125,7 @@ namespace CalriTix
                                     if (result == DialogResult.OK)
                                     {
                                         Globals.ThisAddIn.ImageFolderPath = fbd.SelectedPath;
-                                        flag = false;
+                                        keepAsking = false;
                                     }
                                 }
                                 else
@@ -141,9 +141,9 @@ namespace CalriTix
                         }
                         else
                         {
-                            flag = false;
+                            keepAsking = false;
                         }
-                    } while (flag);
+                    } while (keepAsking);
                 }
             }
 
