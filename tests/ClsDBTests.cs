@@ -51,7 +51,7 @@ namespace CalriTix.Tests
                 using (var form = new Form_QuestionMentenance())
                 using (var writer = new StreamWriter(csv))
                 {
-                    typeof(Form_QuestionMentenance).GetField("strID", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(form, kyoka);
+                    typeof(Form_QuestionMentenance).GetField("strKyokaID", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(form, kyoka);
                     TestEnv.Call(form, "MakeCsv", writer, "101003", TestEnv.Root);
                 }
                 string[] fields = Regex.Split(File.ReadAllText(csv).TrimEnd(), ",(?=(?:[^\"]*\"[^\"]*\")*[^\"]*$)").Select(f => f.Trim('"')).ToArray();

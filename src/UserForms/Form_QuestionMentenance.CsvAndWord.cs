@@ -6,7 +6,7 @@
  * the matching files beside the CSV. Import starts in buttonCsvIn_Click, which reads a CSV in the
  * same column layout and passes each row to DatabaseKosin; that method writes the questions row,
  * category tag, property values and grid row, then replaces the stored files through CopyFiles.
- * The form field strID picks the subject for MakeCsv, CopyData and MakeWord and is reassigned for
+ * The form field strKyokaID picks the subject for MakeCsv, CopyData and MakeWord and is reassigned for
  * each import row, while g_strTag carries the tag found by SearchNode back to ExcelQuestionSave.
  */
 using System;
@@ -40,8 +40,8 @@ namespace CalriTix.UserForms
             string strRet = null;
 
             // 一覧データ取得
-            dt = ClsDB.GetDataSetGrid(strID, strQid);
-            // GetDataSetGrid is read with the form field strID as the subject, and only the first
+            dt = ClsDB.GetDataSetGrid(strKyokaID, strQid);
+            // GetDataSetGrid is read with the form field strKyokaID as the subject, and only the first
             // row of the result is used. A null table ends the method before anything is written,
             // so no partial row reaches the stream.
             if (dt == null)
@@ -53,8 +53,8 @@ namespace CalriTix.UserForms
 
             // Rows whose my_flg is anything other than 収録データ were already skipped, so only
             // recorded questions reach the file. Column 0 is the subject letter the importer reads
-            // back: Math becomes M, and every other value of strID becomes S.
-            if (strID == "Math")
+            // back: Math becomes M, and every other value of strKyokaID becomes S.
+            if (strKyokaID == "Math")
                 strOut = @"M" + @",";
             else
                 strOut = @"S" + @",";
@@ -63,7 +63,7 @@ namespace CalriTix.UserForms
             sw.Write(strOut);
 
             // 旧問題ＩＤ出力
-            if (strID == "Science")
+            if (strKyokaID == "Science")
                 strOut = dt.Rows[0]["K1002"].ToString() + @",";
             else
                 strOut = @"" + @",";
@@ -477,10 +477,10 @@ namespace CalriTix.UserForms
         {
             // Copies every file named <qid>-* from the subject's question folder into a folder of
             // the same name under strCsvFolder, overwriting earlier copies. The subject comes from
-            // the form field strID, and false is passed as the third GetPathName argument.
+            // the form field strKyokaID, and false is passed as the third GetPathName argument.
             int rtnCode = 0;
 
-            string strPath = ClsDB.GetPathName(strID, "question", false);
+            string strPath = ClsDB.GetPathName(strKyokaID, "question", false);
             // The subfolder is the third character of the ID followed by 000, so 80B092000 lives
             // in B000. An ID shorter than three characters throws here, before the try below.
             string strIpath = strQid.Substring(2, 1) + "000";
@@ -585,13 +585,13 @@ namespace CalriTix.UserForms
                     switch (strCsv[0])
                     {
                         case "M":
-                            // strID is form state shared with MakeCsv, CopyData and MakeWord. It
+                            // strKyokaID is form state shared with MakeCsv, CopyData and MakeWord. It
                             // is switched for each row here, so afterward it holds the subject of
                             // the last processed row.
-                            strID = "Math";
+                            strKyokaID = "Math";
                             break;
                         case "S":
-                            strID = "Science";
+                            strKyokaID = "Science";
                             break;
                     }
                     // DatabaseKosin returns a nonzero code on failure after showing its own
@@ -1144,7 +1144,7 @@ namespace CalriTix.UserForms
             object SaveFormat = Microsoft.Office.Interop.Word.WdSaveFormat.wdFormatDocumentDefault;
 
             // テンプレートファイル取得
-            object fileName = GetTemplatePath(this.strID);
+            object fileName = GetTemplatePath(this.strKyokaID);
 
             // Wordを開く
             Word.Document oDocument;
@@ -1157,8 +1157,8 @@ namespace CalriTix.UserForms
             // IsMyMondai picks which question folder is read. The part files are
             // wordfileID-Que.xml, -Col.xml and -Ans.xml in the same third-character subfolder that
             // CopyFiles uses.
-            bool bMyMondai = ClsDB.IsMyMondai(this.strID, wordfileID);
-            string strPath = ClsDB.GetPathName(this.strID, "question", bMyMondai);
+            bool bMyMondai = ClsDB.IsMyMondai(this.strKyokaID, wordfileID);
+            string strPath = ClsDB.GetPathName(this.strKyokaID, "question", bMyMondai);
             string strIpath = wordfileID.Substring(2, 1) + "000";
             strIpath = strPath + "\\" + strIpath;
 
@@ -1246,7 +1246,7 @@ namespace CalriTix.UserForms
             // Science gets an extra section for Col, which shifts Ans to section 3; Math has no
             // Col section, so Ans goes into section 2. Sections.Add with missing arguments appends
             // the new section at the end.
-            if (strID == "Science")
+            if (strKyokaID == "Science")
             {
                 // セクションを追加
                 object oBreakType = System.Reflection.Missing.Value;
@@ -1270,7 +1270,7 @@ namespace CalriTix.UserForms
             oDocument.Sections.Add(ref oBreakType2, ref oCollapse2);
 
             int iNo;
-            if (strID ==  "Science")
+            if (strKyokaID ==  "Science")
                 iNo = 3;
             else
                 iNo = 2;

@@ -18,7 +18,7 @@ namespace CalriTix.UserForms
         {
             this.flowLayoutPanel1.Controls.Clear();
             this.flowLayoutPanel2.Controls.Clear();
-            DataTable	tblPropaty = ClsDB.GetDataSetPropatys(strID);
+            DataTable	tblPropaty = ClsDB.GetDataSetPropatys(strKyokaID);
 
             String	strText = "";
             String	strSearch = "";
@@ -95,7 +95,7 @@ namespace CalriTix.UserForms
             this.flowLayoutPanel1.SetFlowBreak(flowShuroku, true);
 
             //冊子
-            String strSashi = ClsDB.GetSashiBunrui(strID);
+            String strSashi = ClsDB.GetSashiBunrui(strKyokaID);
             String[]	arySashi = strSashi.Split(new Char[] { '|' });
             int cntSashi = arySashi.Length;
             myChekBoxSashi = new CheckBox[cntSashi];

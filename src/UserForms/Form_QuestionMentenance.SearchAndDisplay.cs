@@ -37,7 +37,7 @@ namespace CalriTix.UserForms
             int iCtrl = flowLayoutPanel1.Controls.Count;
 
 			// SQL文の取得
-			if (strID == "Math")
+			if (strKyokaID == "Math")
 			{
 				strSQL = "SELECT id, title, K1022, K1016, K1030, K1017, K1018, K1019, my_flg, created, modified, K1021 FROM GridTbl ";
 			}
@@ -287,7 +287,7 @@ namespace CalriTix.UserForms
             strSQL += " ORDER BY id";
 
             //Filterが空白じゃない時はSQLを作る
-            string strConnectString = ClsDB.GetConnectStringKyoka(strID);
+            string strConnectString = ClsDB.GetConnectStringKyoka(strKyokaID);
 
             DataSet objDataSet = new DataSet("GridData");
             SqlCeDataAdapter objDataAdapter = null;
@@ -336,7 +336,7 @@ namespace CalriTix.UserForms
         private void button_Search_Click_1(object sender, EventArgs e)
         {
             //接続文字列　
-            string strConnectString = ClsDB.GetConnectStringKyoka(strID);
+            string strConnectString = ClsDB.GetConnectStringKyoka(strKyokaID);
             DataSet objDataSet = new DataSet("GridData");
             SqlCeDataAdapter objDataAdapter;
             DataTable objDataTable = null;
@@ -371,7 +371,7 @@ namespace CalriTix.UserForms
             //Filterが空白じゃない時はSQLを作る
 
 			// SQL文の取得
-			if (strID == "Math")
+			if (strKyokaID == "Math")
 			{
 				strSQL = "SELECT id, title, K1022, K1016, K1030, K1017, K1018, K1019, my_flg, created, modified, K1021 FROM GridTbl ";
 			}
@@ -566,7 +566,7 @@ namespace CalriTix.UserForms
         private void SetGridDisp()
         {
             string RootPass = ClsDB.GetSysavelRoot();
-            string dir = RootPass + "\\sysavel\\" + this.strID;
+            string dir = RootPass + "\\sysavel\\" + this.strKyokaID;
             string strFileName = dir + "\\GridDisp.txt";
 
             if (File.Exists(strFileName))
@@ -599,7 +599,7 @@ namespace CalriTix.UserForms
         private void SaveGridDisp()
         {
             string RootPass = ClsDB.GetSysavelRoot();
-            string dir = RootPass + "\\sysavel\\" + this.strID;
+            string dir = RootPass + "\\sysavel\\" + this.strKyokaID;
             string savePath = dir + "\\GridDisp.txt";
 
             // テキストファイルに書き込む
@@ -717,7 +717,7 @@ namespace CalriTix.UserForms
             catch { };
 
 
-            DataTable objDataTable = GetGridData(strID);
+            DataTable objDataTable = GetGridData(strKyokaID);
 
             dataGridView1.DataSource = objDataTable;
 
@@ -755,7 +755,7 @@ namespace CalriTix.UserForms
 
 
             //接続文字列　
-            string strConnectString = ClsDB.GetConnectStringKyoka(strID);
+            string strConnectString = ClsDB.GetConnectStringKyoka(strKyokaID);
 
             DataSet objDataSet = new DataSet("GridData");
             SqlCeDataAdapter objDataAdapter;
@@ -774,7 +774,7 @@ namespace CalriTix.UserForms
 
 
 					// SQL文の取得
-					if (strID == "Math")
+					if (strKyokaID == "Math")
 					{
 						strSQL = "SELECT id, title, K1022, K1016, K1030, K1017, K1018, K1019, my_flg, created, modified, K1021 FROM GridTbl ";
 					}
@@ -835,7 +835,7 @@ namespace CalriTix.UserForms
 
             dbArry = new Dictionary<string, string>();
             
-            DataTable objDataTable = ClsDB.GetDataSetGrid(this.strID,strMondaiID);
+            DataTable objDataTable = ClsDB.GetDataSetGrid(this.strKyokaID,strMondaiID);
 
             if(objDataTable == null || objDataTable.Rows.Count == 0)
             {
@@ -990,7 +990,7 @@ namespace CalriTix.UserForms
 
 
 			// 算数科（数学科）のみ画面に表示する
-			if (strID == "Math")
+			if (strKyokaID == "Math")
 			{
 				labelK1016.Visible = true;
 				textBoxK1016.Visible = true;
@@ -1010,7 +1010,7 @@ namespace CalriTix.UserForms
 			}
 
 			// 表示項目名
-			if (strID == "Math")
+			if (strKyokaID == "Math")
 			{
 				labelK1017.Text = "章名";
 				labelK1018.Text = "節名";
@@ -1117,7 +1117,7 @@ namespace CalriTix.UserForms
 			}
 
 			// 理科のみ画面に表示する
-			if (strID == "Science")
+			if (strKyokaID == "Science")
 			{
 				this.labelK1002.Visible = true;
 				this.comboBoxK1002.Visible = true;

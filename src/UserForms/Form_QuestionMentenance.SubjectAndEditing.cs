@@ -20,7 +20,7 @@ namespace CalriTix.UserForms
         private string[] GetDropDownItems(string strCode)
         {
             string[] result = null;
-            string database = ClsDB.GetConnectStringKyoka(strID);
+            string database = ClsDB.GetConnectStringKyoka(strKyokaID);
             string strItems;
             object result1;
             using (SqlCeConnection mConnection = new SqlCeConnection(database))
@@ -77,7 +77,7 @@ namespace CalriTix.UserForms
             {
                 string strDBid = comboBox_DataSelect.SelectedValue.ToString();
 
-                strID = strDBid;
+                strKyokaID = strDBid;
 
                 string strJP = comboBox_DataSelect.Text;
 
@@ -98,7 +98,7 @@ namespace CalriTix.UserForms
                     string[] kyokasho = GetDropDownItems("1005");
                     if (kyokasho != null && kyokasho[0] == "教科書")
                     {
-                        ClsDB.UpdateSashibunrui(strID, "教科書マイノート|指導書DVD");
+                        ClsDB.UpdateSashibunrui(strKyokaID, "教科書マイノート|指導書DVD");
                     }
                 }
                 LoadFlag = true;
@@ -158,7 +158,7 @@ namespace CalriTix.UserForms
             this.textBoxFilename.Text = null;
             this.textBoxTitle.Text = null;
             this.textBoxK1021.Text = null;
-            if (this.strID == "Math")
+            if (this.strKyokaID == "Math")
             {
                 this.labelK1016.Visible = true;
                 this.textBoxK1016.Visible = true;
@@ -171,7 +171,7 @@ namespace CalriTix.UserForms
                 this.textBoxK1016.Text = null;
             }
 
-            if (this.strID == "Science")
+            if (this.strKyokaID == "Science")
             {
                 this.labelK1002.Visible = true;
                 this.comboBoxK1002.Visible = true;
@@ -527,8 +527,8 @@ namespace CalriTix.UserForms
             try
             {
                 //{教科}/question/5000/Math_5002-Que-0.png
-                bool myflg = ClsDB.IsMyMondai(this.strID, strQid);
-                string strRootFolder = ClsDB.GetPathName(this.strID, "question", myflg);
+                bool myflg = ClsDB.IsMyMondai(this.strKyokaID, strQid);
+                string strRootFolder = ClsDB.GetPathName(this.strKyokaID, "question", myflg);
                 string path = strQid.Substring(2, 1) + "000";
                 strRootFolder = strRootFolder + "\\" + path;
                 string strDownLoadFile = strRootFolder + "\\" + strQid + "-Que-0.png";
@@ -556,7 +556,7 @@ namespace CalriTix.UserForms
         private string GetCategoryCode(string strPath)
         {
             string strRootFolder = ClsDB.GetSettings("RootFolder");
-            string mondaiFolderPath = strRootFolder + "\\" + this.strID;
+            string mondaiFolderPath = strRootFolder + "\\" + this.strKyokaID;
             string strXmlPath = mondaiFolderPath + "\\question_category.xml";
             ClsXml clsXml = new ClsXml(strXmlPath);
             string strResult = clsXml.GetXmlTagID(strPath, "カテゴリ");

@@ -1,6 +1,6 @@
 /*
  * Edits, deletes and exports question records held in a SQL Server Compact database chosen by
- * strID. A bulk update first walks the form's input controls and collects every Violet-highlighted
+ * strKyokaID. A bulk update first walks the form's input controls and collects every Violet-highlighted
  * field whose text differs from the loaded record (dbArry) into dbUpdateArry. DBUpdate then writes
  * that dictionary into GridTbl, questions and property_values inside one transaction. Deletion
  * removes the question's document files before its database rows, then refreshes the preview for
@@ -72,8 +72,8 @@ namespace CalriTix.UserForms
                     }
                 }
             }
-            // The connection string depends on strID, so each subject has its own database.
-            string connectionString = ClsDB.GetConnectStringKyoka(this.strID);
+            // The connection string depends on strKyokaID, so each subject has its own database.
+            string connectionString = ClsDB.GetConnectStringKyoka(this.strKyokaID);
             using (SqlCeConnection connection = new SqlCeConnection(connectionString))
             {
                 int passCount;
@@ -774,7 +774,7 @@ namespace CalriTix.UserForms
                     // The question id is read from column 1 of the first selected row.
                     int index = this.dataGridView1.SelectedRows[0].Index;
                     string questionId = this.dataGridView1.Rows[index].Cells[1].Value.ToString();
-                    if (ClsDB.IsQuestionUsedInPrints(this.strID, questionId))
+                    if (ClsDB.IsQuestionUsedInPrints(this.strKyokaID, questionId))
                     {
                         MessageBox.Show("この問題は既にプリントに使用されているので削除できません！");
                     }
@@ -791,9 +791,9 @@ namespace CalriTix.UserForms
                                 // The document files are removed first, because DeleteWord looks
                                 // up the file folder through ClsDB using the question id before
                                 // the database rows are deleted.
-                                this.DeleteWord(this.strID, questionId);
-                                ClsDB.DeleteQuestion(this.strID, questionId);
-                                ClsDB.DeleteQuestionList(this.strID, questionId);
+                                this.DeleteWord(this.strKyokaID, questionId);
+                                ClsDB.DeleteQuestion(this.strKyokaID, questionId);
+                                ClsDB.DeleteQuestionList(this.strKyokaID, questionId);
                                 // The count is taken before the removal, so a value above 1 means
                                 // at least one row is left to preview.
                                 int rowCount = this.dataGridView1.RowCount;
@@ -890,9 +890,9 @@ namespace CalriTix.UserForms
             string str2 = "";
             string str3 = "";
             string str4 = "";
-            // The default file name depends on the subject. Any strID other than "Math" gets the
+            // The default file name depends on the subject. Any strKyokaID other than "Math" gets the
             // science name.
-            if (this.strID == "Math")
+            if (this.strKyokaID == "Math")
             {
                 str4 = "数学_問題DB.csv";
             }

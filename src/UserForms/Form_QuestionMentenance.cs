@@ -20,7 +20,7 @@ namespace CalriTix.UserForms
         Dictionary<string, string> downLoadArry;
         // ダウンロード問題IDリスト
         List<string> listID;
-        string strID;
+        string strKyokaID;
         //ラベル
         private System.Windows.Forms.Label labelShuroku;
         private System.Windows.Forms.Label labelSashi;
@@ -178,15 +178,15 @@ namespace CalriTix.UserForms
         {
             downLoadArry = new Dictionary<string, string>();
             listID = new List<string>();
-            strID = ClsDB.GetKyokaID();
-            if (strID == "Science")
+            strKyokaID = ClsDB.GetKyokaID();
+            if (strKyokaID == "Science")
             {
                 string[] lstSashi = GetDropDownItems("1005");
                 if (lstSashi != null)
                 {
                     if (lstSashi[0] == "教科書")
                     {
-                        ClsDB.UpdateSashibunrui(strID, "教科書マイノート|指導書DVD"); //マイノートを指導書分類に追加
+                        ClsDB.UpdateSashibunrui(strKyokaID, "教科書マイノート|指導書DVD"); //マイノートを指導書分類に追加
                     }
                 }
             }
@@ -240,7 +240,7 @@ namespace CalriTix.UserForms
         private void MakeDataGrid()
         {
             DataTable dt = null;
-            dt = GetGridData(strID);
+            dt = GetGridData(strKyokaID);
             for (int i = 0; i < dataGridView1.Columns.Count; i++)
             {
                 dataGridView1.Columns[i].Visible = true;
@@ -252,7 +252,7 @@ namespace CalriTix.UserForms
             this.dataGridView1.Select();
             this.dataGridView1.Focus();
 
-            if (strID == "Science")
+            if (strKyokaID == "Science")
             {
                 dataGridView1.Columns[0].HeaderText = "ID";
                 dataGridView1.Columns[1].HeaderText = "問題タイトル";
@@ -324,7 +324,7 @@ namespace CalriTix.UserForms
             comboBox_DataSelect.SelectedIndex = comboBox_DataSelect.FindString(strKyoka);
 
             string kobetuPath = ClsDB.GetSysavelRoot();
-            string kyokaPath = kobetuPath + @"\sysavel\" + strID;
+            string kyokaPath = kobetuPath + @"\sysavel\" + strKyokaID;
             string categoryXmlFilePath = kyokaPath + @"\question_category.xml";
 
             //一旦ツリーノードクリア
