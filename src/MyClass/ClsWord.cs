@@ -252,7 +252,6 @@ namespace CalriTix.MyClass
             fixedPage.UpdateLayout();
 
             // DrawingVisualからBimapへ変換
-            var img = new BitmapImage();
 
             var bmp = new RenderTargetBitmap(
                 (int)pageSize.Width,
