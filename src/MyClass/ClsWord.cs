@@ -769,7 +769,7 @@ namespace CalriTix.MyClass
             DateTime dt = DateTime.Now;
             List<string> childList = new List<string>();
 
-            string tag, value1, value2;
+            string tag, controlText, tagValuePair, propertyValue;
 
             UserControl_MakeQuestion inputForm = null;
 
@@ -923,12 +923,12 @@ namespace CalriTix.MyClass
                         {
                             TextBox tb = (TextBox)ct;
                             tag = tb.Tag.ToString();
-                            value1 = tb.Text;
+                            controlText = tb.Text;
                             //中身あるもの　childmode = 0
-                            if (value1.Length > 0)
+                            if (controlText.Length > 0)
                             {
-                                value2 = tag + "|" + value1;
-                                childList.Add(value2);
+                                tagValuePair = tag + "|" + controlText;
+                                childList.Add(tagValuePair);
                             }
                         }
                         break;
@@ -936,12 +936,12 @@ namespace CalriTix.MyClass
                         {
                             ComboBox cb = (ComboBox)ct;
                             tag = cb.Tag.ToString();
-                            value1 = cb.Text;
+                            controlText = cb.Text;
                             //中身あるもの　childmode = 0
-                            if (value1.Length > 0)
+                            if (controlText.Length > 0)
                             {
-                                value2 = tag + "|" + value1;
-                                childList.Add(value2);
+                                tagValuePair = tag + "|" + controlText;
+                                childList.Add(tagValuePair);
                             }
                         }
                         break;
@@ -949,19 +949,19 @@ namespace CalriTix.MyClass
                         {
 
                             CheckBox cb = (CheckBox)ct;
-                            value1 = cb.Text;
+                            controlText = cb.Text;
                             tag = cb.Tag.ToString();
                             if (cb.Checked)
                             {
-                                value2 = tag + @"|1";
+                                tagValuePair = tag + @"|1";
                                 //中身あるもの　childmode = 0
-                                childList.Add(value2);
+                                childList.Add(tagValuePair);
                             }
                             else
                             {
-                                value2 = tag + @"|0";
+                                tagValuePair = tag + @"|0";
                                 //中身あるもの　childmode = 0
-                                childList.Add(value2);
+                                childList.Add(tagValuePair);
                             }
                         }
                         break;
@@ -978,26 +978,26 @@ namespace CalriTix.MyClass
                                     case "CheckBox":
                                         {
                                             CheckBox cb = (CheckBox)cc;
-                                            value1 = cb.Text;
+                                            controlText = cb.Text;
                                             tag = cb.Tag.ToString();
                                             if (cb.Checked)
                                             {
-                                                value2 = tag + "|" + value1;
+                                                tagValuePair = tag + "|" + controlText;
                                                 //中身あるもの　childmode = 0
-                                                childList.Add(value2);
+                                                childList.Add(tagValuePair);
                                             }
                                         }
                                         break;
                                     case "RadioButton":
                                         {
                                             RadioButton rb = (RadioButton)cc;
-                                            value1 = rb.Text;
+                                            controlText = rb.Text;
                                             tag = rb.Tag.ToString();
                                             if (rb.Checked)
                                             {
-                                                value2 = tag + "|" + value1;
+                                                tagValuePair = tag + "|" + controlText;
                                                 //中身あるもの　childmode = 0
-                                                childList.Add(value2);
+                                                childList.Add(tagValuePair);
                                             }
 
                                         }
@@ -1017,14 +1017,14 @@ namespace CalriTix.MyClass
             foreach (string s in childList)
             {
                 tag = s.Substring(0, s.IndexOf("|"));
-                value1 = s.Substring(s.IndexOf("|") + 1);
+                propertyValue = s.Substring(s.IndexOf("|") + 1);
 
                 if (tag == "title")
                 {
                 }
                 else if (tag == "my_flg")
                 {
-                    if (value1 == "マイデータ")
+                    if (propertyValue == "マイデータ")
                     {
                         strMy = "マイデータ";
                     }
@@ -1035,7 +1035,7 @@ namespace CalriTix.MyClass
                 }
                 else
                 {
-                    int rtnx = ClsDB.PropertySave(inkyokaID, inQuestionID, tag, value1);
+                    int rtnx = ClsDB.PropertySave(inkyokaID, inQuestionID, tag, propertyValue);
                     if (rtnx != 0)
                     {
                         DeleteQuestionData(inkyokaID, inQuestionID);
