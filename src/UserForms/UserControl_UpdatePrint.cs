@@ -374,23 +374,23 @@ namespace CalriTix.UserForms
                     string insertQueryStr = @"INSERT INTO prints (id, title, directory_code, category_code, template_id, name_id, name_col_id, name_ans_id, my_flg, created, modified, filename) 
                         VALUES (@ID, @TITLE, @DIRECTORY, @CATEGORY, @TEMPLATEID, @NAMEID, @NAMEIDC, @NAMEIDA, @MYFLG, @CREATED, @MODIFIED, @FILENAME)";
                     SqlCeCommand command = new SqlCeCommand(insertQueryStr, connection);
-                    List<SqlCeParameter> cmds = new List<SqlCeParameter>();
-                    cmds.Add(new SqlCeParameter("@ID", strPrintID));
-                    cmds.Add(new SqlCeParameter("@TITLE", title));
-                    cmds.Add(new SqlCeParameter("@DIRECTORY", strDirectoryCode));
-                    cmds.Add(new SqlCeParameter("@CATEGORY", strCategoryCode));
-                    cmds.Add(new SqlCeParameter("@TEMPLATEID", strTemplateID));
-                    cmds.Add(new SqlCeParameter("@NAMEID", strNameQID));
-                    cmds.Add(new SqlCeParameter("@NAMEIDC", strColQID));
-                    cmds.Add(new SqlCeParameter("@NAMEIDA", strNameAID));
-                    cmds.Add(new SqlCeParameter("@MYFLG", strFlagMyPrint));
-                    cmds.Add(new SqlCeParameter("@CREATED", System.DateTime.Now));
-                    cmds.Add(new SqlCeParameter("@MODIFIED", System.DateTime.Now));
-                    cmds.Add(new SqlCeParameter("@FILENAME", fileName));
+                    List<SqlCeParameter> parameters = new List<SqlCeParameter>();
+                    parameters.Add(new SqlCeParameter("@ID", strPrintID));
+                    parameters.Add(new SqlCeParameter("@TITLE", title));
+                    parameters.Add(new SqlCeParameter("@DIRECTORY", strDirectoryCode));
+                    parameters.Add(new SqlCeParameter("@CATEGORY", strCategoryCode));
+                    parameters.Add(new SqlCeParameter("@TEMPLATEID", strTemplateID));
+                    parameters.Add(new SqlCeParameter("@NAMEID", strNameQID));
+                    parameters.Add(new SqlCeParameter("@NAMEIDC", strColQID));
+                    parameters.Add(new SqlCeParameter("@NAMEIDA", strNameAID));
+                    parameters.Add(new SqlCeParameter("@MYFLG", strFlagMyPrint));
+                    parameters.Add(new SqlCeParameter("@CREATED", System.DateTime.Now));
+                    parameters.Add(new SqlCeParameter("@MODIFIED", System.DateTime.Now));
+                    parameters.Add(new SqlCeParameter("@FILENAME", fileName));
 
-                    foreach (SqlCeParameter cmd in cmds)
+                    foreach (SqlCeParameter parameter in parameters)
                     {
-                        command.Parameters.Add(cmd);
+                        command.Parameters.Add(parameter);
                     }
 
                     command.ExecuteNonQuery();
