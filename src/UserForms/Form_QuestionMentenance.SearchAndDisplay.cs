@@ -852,10 +852,10 @@ namespace CalriTix.UserForms
             textBoxK1001.Text = objDataTable.Rows[0]["K1001"].ToString();
 
             string[] lstCombo;
-            string strData0 = objDataTable.Rows[0]["K1003"].ToString();
+            string strComboValue = objDataTable.Rows[0]["K1003"].ToString();
             try
             {
-                dbArry.Add("1003", strData0);
+                dbArry.Add("1003", strComboValue);
             }
             catch { }
             lstCombo = GetDropDownItems("1003");
@@ -863,9 +863,9 @@ namespace CalriTix.UserForms
             {
                 comboBoxK1003.Items.Clear();
                 comboBoxK1003.Items.AddRange(lstCombo);
-                comboBoxK1003.SelectedIndex = comboBoxK1003.FindString(strData0);
+                comboBoxK1003.SelectedIndex = comboBoxK1003.FindString(strComboValue);
             }
-            if (strData0 == "")
+            if (strComboValue == "")
                 comboBoxK1003.SelectedIndex = -1;
 
             textBoxK1004.Text = objDataTable.Rows[0]["K1004"].ToString();
@@ -875,10 +875,10 @@ namespace CalriTix.UserForms
             }
             catch { }
 
-            strData0 = objDataTable.Rows[0]["K1005"].ToString();
+            strComboValue = objDataTable.Rows[0]["K1005"].ToString();
             try
             {
-                dbArry.Add("1005", strData0);
+                dbArry.Add("1005", strComboValue);
             }
             catch { }
 
@@ -887,16 +887,16 @@ namespace CalriTix.UserForms
             {
                 comboBoxK1005.Items.Clear();
                 comboBoxK1005.Items.AddRange(lstCombo);
-                comboBoxK1005.SelectedIndex = comboBoxK1005.FindString(strData0);
+                comboBoxK1005.SelectedIndex = comboBoxK1005.FindString(strComboValue);
             }
-            if (strData0 == "")
+            if (strComboValue == "")
                 comboBoxK1005.SelectedIndex = -1;
 
 
-            strData0 = objDataTable.Rows[0]["K1006"].ToString();
+            strComboValue = objDataTable.Rows[0]["K1006"].ToString();
             try
             {
-                dbArry.Add("1006", strData0);
+                dbArry.Add("1006", strComboValue);
             }
             catch { }
 
@@ -905,9 +905,9 @@ namespace CalriTix.UserForms
             {
                 comboBoxK1006.Items.Clear();
                 comboBoxK1006.Items.AddRange(lstCombo);
-                comboBoxK1006.SelectedIndex = comboBoxK1006.FindString(strData0);
+                comboBoxK1006.SelectedIndex = comboBoxK1006.FindString(strComboValue);
             }
-            if (strData0 == "")
+            if (strComboValue == "")
                 comboBoxK1006.SelectedIndex = -1;
 
 
@@ -934,10 +934,10 @@ namespace CalriTix.UserForms
             }
             catch { }
 
-            strData0 = objDataTable.Rows[0]["K1011"].ToString();
+            strComboValue = objDataTable.Rows[0]["K1011"].ToString();
             try
             {
-                dbArry.Add("1011", strData0);
+                dbArry.Add("1011", strComboValue);
             }
             catch { }
 
@@ -946,9 +946,9 @@ namespace CalriTix.UserForms
             {
                 comboBoxK1011.Items.Clear();
                 comboBoxK1011.Items.AddRange(lstCombo);
-                comboBoxK1011.SelectedIndex = comboBoxK1011.FindString(strData0);
+                comboBoxK1011.SelectedIndex = comboBoxK1011.FindString(strComboValue);
             }
-            if (strData0 == "")
+            if (strComboValue == "")
                 comboBoxK1011.SelectedIndex = -1;
 
            
@@ -1031,35 +1031,35 @@ namespace CalriTix.UserForms
 			string[] lstCategry = this.GetTreeItems("カテゴリ");
             
 
-            strData0 = objDataTable.Rows[0]["K1030"].ToString();
+            strComboValue = objDataTable.Rows[0]["K1030"].ToString();
             try
             {
-                dbArry.Add("1030", strData0);
+                dbArry.Add("1030", strComboValue);
             }
             catch { }
 
             comboBoxK1030.Items.Clear();
             comboBoxK1030.Items.AddRange(lstCategry);
-            comboBoxK1030.SelectedIndex = comboBoxK1030.FindString(strData0);
-            if (strData0 == "")
+            comboBoxK1030.SelectedIndex = comboBoxK1030.FindString(strComboValue);
+            if (strComboValue == "")
                 comboBoxK1030.SelectedIndex = -1;
 
 
 			// 分野ツリーが変更されたら
-            strData0 = objDataTable.Rows[0]["K1017"].ToString();
+            strComboValue = objDataTable.Rows[0]["K1017"].ToString();
             try
             {
-                dbArry.Add("1017", strData0);
+                dbArry.Add("1017", strComboValue);
             }
             catch { }
 
-			if (strData0.Length > 0)
+			if (strComboValue.Length > 0)
 			{
 				strFullPath = "カテゴリ\\" + comboBoxK1030.Text;
 				lstCategry = this.GetTreeItems(strFullPath);
 				this.comboBoxK1017.Items.Clear();
 				this.comboBoxK1017.Items.AddRange(lstCategry);
-                comboBoxK1017.SelectedIndex = comboBoxK1017.FindString(strData0);
+                comboBoxK1017.SelectedIndex = comboBoxK1017.FindString(strComboValue);
 
             }
 			else
@@ -1071,20 +1071,20 @@ namespace CalriTix.UserForms
 
 
 			// 分野ツリーが変更されたら
-            strData0 = objDataTable.Rows[0]["K1018"].ToString();
+            strComboValue = objDataTable.Rows[0]["K1018"].ToString();
             try
             {
-                dbArry.Add("1018", strData0);
+                dbArry.Add("1018", strComboValue);
             }
             catch { }
 
-			if (strData0.Length > 0)
+			if (strComboValue.Length > 0)
 			{
 				strFullPath = "カテゴリ\\" + this.comboBoxK1030.Text + "\\" + this.comboBoxK1017.Text;
 				lstCategry = this.GetTreeItems(strFullPath);
 				this.comboBoxK1018.Items.Clear();
 				this.comboBoxK1018.Items.AddRange(lstCategry);
-                comboBoxK1018.SelectedIndex = comboBoxK1018.FindString(strData0);
+                comboBoxK1018.SelectedIndex = comboBoxK1018.FindString(strComboValue);
                 
             }
 			else
@@ -1094,21 +1094,21 @@ namespace CalriTix.UserForms
 			}
 
 			// 分野ツリーが変更されたら
-            strData0 = objDataTable.Rows[0]["K1019"].ToString();
+            strComboValue = objDataTable.Rows[0]["K1019"].ToString();
             try
             {
-                dbArry.Add("1019", strData0);
+                dbArry.Add("1019", strComboValue);
             }
             catch { }
 
-			if (strData0.Length > 0)
+			if (strComboValue.Length > 0)
 			{
 				strFullPath = "カテゴリ\\" + this.comboBoxK1030.Text + "\\" + this.comboBoxK1017.Text + "\\" + this.comboBoxK1018.Text;
 				lstCategry = this.GetTreeItems(strFullPath);
 				this.comboBoxK1019.Items.Clear();
 				this.comboBoxK1019.Items.AddRange(lstCategry);
 
-                comboBoxK1019.SelectedIndex = comboBoxK1019.FindString(strData0);
+                comboBoxK1019.SelectedIndex = comboBoxK1019.FindString(strComboValue);
             }
 			else
 			{
