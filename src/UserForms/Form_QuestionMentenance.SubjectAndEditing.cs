@@ -251,14 +251,14 @@ namespace CalriTix.UserForms
                 if (comboBox.Tag.ToString() == "1030")
                 {
                     // 大単元
-                    ComboBox ucTb = GetComboBox("1017");
+                    ComboBox cbLower = GetComboBox("1017");
                     string strUpperPath = @"カテゴリ\" + comboBox.Text;
                     string[] otherLevel = GetTreeItems(strUpperPath);
-                    ucTb.Items.Clear();
-                    ucTb.Items.AddRange(otherLevel);
+                    cbLower.Items.Clear();
+                    cbLower.Items.AddRange(otherLevel);
                     if (otherLevel.Length == 0)
                     {
-                        ucTb.Text = null;
+                        cbLower.Text = null;
                     }
 
                     comboBoxK1017.Text = null;
@@ -279,13 +279,13 @@ namespace CalriTix.UserForms
                     }
                     strUpperPath += ("\\" + comboBox.Text);
 
-                    ComboBox ucTb = GetComboBox("1018");
+                    ComboBox cbLower = GetComboBox("1018");
                     string[] otherLevel = GetTreeItems(strUpperPath);
-                    ucTb.Items.Clear();
-                    ucTb.Items.AddRange(otherLevel);
+                    cbLower.Items.Clear();
+                    cbLower.Items.AddRange(otherLevel);
                     if (otherLevel.Length == 0)
                     {
-                        ucTb.Text = null;
+                        cbLower.Text = null;
                     }
                     comboBoxK1018.Text = null;
                     comboBoxK1019.Text = null;
@@ -295,8 +295,8 @@ namespace CalriTix.UserForms
                 if (comboBox.Tag.ToString() == "1018")
                 {
                     // 小単元
-                    ComboBox ucTb = GetComboBox("1019");
-                    if (ucTb != null)
+                    ComboBox cbLower = GetComboBox("1019");
+                    if (cbLower != null)
                     {
                         string strUpperPath = "カテゴリ\\";
 
@@ -314,11 +314,11 @@ namespace CalriTix.UserForms
                         strUpperPath += ("\\" + comboBox.Text);
 
                         string[] otherLevel = GetTreeItems(strUpperPath);
-                        ucTb.Items.Clear();
-                        ucTb.Items.AddRange(otherLevel);
+                        cbLower.Items.Clear();
+                        cbLower.Items.AddRange(otherLevel);
                         if (otherLevel.Length == 0)
                         {
-                            ucTb.Text = null;
+                            cbLower.Text = null;
                         }
                         comboBoxK1019.Text = null;
                         textBoxCategoryCode.Text = GetCategoryCode(strUpperPath);

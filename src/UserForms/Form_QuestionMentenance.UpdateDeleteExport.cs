@@ -83,15 +83,15 @@ namespace CalriTix.UserForms
                 SqlCeTransaction transaction = connection.BeginTransaction();
                 try
                 {
-                    SqlCeCommand command2;
-                    List<SqlCeParameter> list2;
-                    SqlCeCommand command3;
-                    List<SqlCeParameter> list3;
+                    SqlCeCommand gridCommand;
+                    List<SqlCeParameter> gridParameters;
+                    SqlCeCommand questionCommand;
+                    List<SqlCeParameter> questionParameters;
                     List<SqlCeParameter> gridValues = new List<SqlCeParameter>();
                     // Each entry adds "column = @Vn," to the statement. For example,
                     // {"1004":"2015","title":"A"} gives "UPDATE GridTbl SET K1004 = @V0,title =
                     // @V1, modified = @MODIFIED".
-                    string str = "UPDATE GridTbl SET ";
+                    string sql = "UPDATE GridTbl SET ";
                     foreach (KeyValuePair<string, string> pair in this.dbUpdateArry)
                     {
                         string key = pair.Key;
@@ -106,47 +106,47 @@ namespace CalriTix.UserForms
                         // unique within this statement.
                         string valueName = "@V" + gridValues.Count;
                         gridValues.Add(new SqlCeParameter(valueName, pair.Value));
-                        string[] textArray1 = new string[] { str, key, " = ", valueName, "," };
-                        str = string.Concat(textArray1);
+                        string[] textArray1 = new string[] { sql, key, " = ", valueName, "," };
+                        sql = string.Concat(textArray1);
                     }
                     // Every SET item ends with a comma, so modified must always come last to close
                     // the list. With an empty dictionary only modified is set.
-                    str = str + " modified = @MODIFIED";
+                    sql = sql + " modified = @MODIFIED";
                     if (sw == 0)
                     {
                         // Single mode targets the question whose id was read from dbArry at the
                         // top.
-                        str = str + " WHERE id = @QID";
-                        command2 = new SqlCeCommand(str, connection, transaction);
-                        list2 = new List<SqlCeParameter> {
+                        sql = sql + " WHERE id = @QID";
+                        gridCommand = new SqlCeCommand(sql, connection, transaction);
+                        gridParameters = new List<SqlCeParameter> {
                             new SqlCeParameter("@QID", questionId),
                             new SqlCeParameter("@MODIFIED", DateTime.Now)
                         };
-                        list2.AddRange(gridValues);
-                        foreach (SqlCeParameter parameter in list2)
+                        gridParameters.AddRange(gridValues);
+                        foreach (SqlCeParameter parameter in gridParameters)
                         {
-                            command2.Parameters.Add(parameter);
+                            gridCommand.Parameters.Add(parameter);
                         }
-                        command2.ExecuteNonQuery();
+                        gridCommand.ExecuteNonQuery();
                     }
                     else
                     {
-                        str = str + " WHERE id in (" + idList + ")";
-                        command2 = new SqlCeCommand(str, connection, transaction);
-                        list2 = new List<SqlCeParameter> {
+                        sql = sql + " WHERE id in (" + idList + ")";
+                        gridCommand = new SqlCeCommand(sql, connection, transaction);
+                        gridParameters = new List<SqlCeParameter> {
                             new SqlCeParameter("@MODIFIED", DateTime.Now)
                         };
-                        list2.AddRange(gridValues);
-                        foreach (SqlCeParameter parameter2 in list2)
+                        gridParameters.AddRange(gridValues);
+                        foreach (SqlCeParameter parameter in gridParameters)
                         {
-                            command2.Parameters.Add(parameter2);
+                            gridCommand.Parameters.Add(parameter);
                         }
-                        command2.ExecuteNonQuery();
+                        gridCommand.ExecuteNonQuery();
                     }
                     // A separate parameter list is used here, so numbering restarts at @V0 for the
                     // questions statement.
                     List<SqlCeParameter> questionValues = new List<SqlCeParameter>();
-                    str = "UPDATE questions SET ";
+                    sql = "UPDATE questions SET ";
                     foreach (KeyValuePair<string, string> pair2 in this.dbUpdateArry)
                     {
                         string str8 = pair2.Key;
@@ -156,42 +156,42 @@ namespace CalriTix.UserForms
                         {
                             string valueName = "@V" + questionValues.Count;
                             questionValues.Add(new SqlCeParameter(valueName, pair2.Value));
-                            string[] textArray2 = new string[] { str, str8, " = ", valueName, "," };
-                            str = string.Concat(textArray2);
+                            string[] textArray2 = new string[] { sql, str8, " = ", valueName, "," };
+                            sql = string.Concat(textArray2);
                         }
                     }
                     // Every question touched by this update gets uppdate set to 2, whichever
                     // fields changed.
-                    str = str + " uppdate = 2,";
-                    str = str + " modified = @MODIFIED";
+                    sql = sql + " uppdate = 2,";
+                    sql = sql + " modified = @MODIFIED";
                     if (sw == 0)
                     {
-                        str = str + " WHERE id = @QID";
-                        command3 = new SqlCeCommand(str, connection, transaction);
-                        list3 = new List<SqlCeParameter> {
+                        sql = sql + " WHERE id = @QID";
+                        questionCommand = new SqlCeCommand(sql, connection, transaction);
+                        questionParameters = new List<SqlCeParameter> {
                             new SqlCeParameter("@QID", questionId),
                             new SqlCeParameter("@MODIFIED", DateTime.Now)
                         };
-                        list3.AddRange(questionValues);
-                        foreach (SqlCeParameter parameter3 in list3)
+                        questionParameters.AddRange(questionValues);
+                        foreach (SqlCeParameter parameter in questionParameters)
                         {
-                            command3.Parameters.Add(parameter3);
+                            questionCommand.Parameters.Add(parameter);
                         }
-                        command3.ExecuteNonQuery();
+                        questionCommand.ExecuteNonQuery();
                     }
                     else
                     {
-                        str = str + " WHERE id in (" + idList + ")";
-                        command3 = new SqlCeCommand(str, connection, transaction);
-                        list3 = new List<SqlCeParameter> {
+                        sql = sql + " WHERE id in (" + idList + ")";
+                        questionCommand = new SqlCeCommand(sql, connection, transaction);
+                        questionParameters = new List<SqlCeParameter> {
                             new SqlCeParameter("@MODIFIED", DateTime.Now)
                         };
-                        list3.AddRange(questionValues);
-                        foreach (SqlCeParameter parameter4 in list3)
+                        questionParameters.AddRange(questionValues);
+                        foreach (SqlCeParameter parameter in questionParameters)
                         {
-                            command3.Parameters.Add(parameter4);
+                            questionCommand.Parameters.Add(parameter);
                         }
-                        command3.ExecuteNonQuery();
+                        questionCommand.ExecuteNonQuery();
                     }
                     // Runs only when at least one key starts with "1". It loops over one question
                     // in single mode, or over every grid row in bulk mode.
@@ -220,7 +220,7 @@ namespace CalriTix.UserForms
                                     // code can choose between INSERT and UPDATE. type_id receives
                                     // the unprefixed key, for example "1004" and not "K1004".
                                     var countSql = "SELECT Count(*) FROM property_values Where question_id = @QID and type_id = @TID";
-                                    var command4 = new SqlCeCommand(countSql, connection, transaction);
+                                    var countCommand = new SqlCeCommand(countSql, connection, transaction);
                                     var list4 = new List<SqlCeParameter>
                                     {
                                         new SqlCeParameter("@QID", questionId),
@@ -228,15 +228,15 @@ namespace CalriTix.UserForms
                                     };
                                     foreach (var parameter in list4)
                                     {
-                                        command4.Parameters.Add(parameter);
+                                        countCommand.Parameters.Add(parameter);
                                     }
-                                    var rowCount =  (int)command4.ExecuteScalar();
+                                    var rowCount =  (int)countCommand.ExecuteScalar();
                                     // No row yet for this question and property type, so one is
                                     // created with both created and modified set to now.
                                     if (rowCount == 0)
                                     {
                                         var insertSql = "INSERT INTO property_values (question_id, type_id, value, created, modified) \r\n                                        VALUES (@QID, @TYPEID, @VALUE, @CREATED, @MODIFIED)";
-                                        var command5 = new SqlCeCommand(insertSql, connection, transaction);
+                                        var insertCommand = new SqlCeCommand(insertSql, connection, transaction);
                                         var list5 = new List<SqlCeParameter>
                                         {
                                             new SqlCeParameter("@QID", questionId),
@@ -247,9 +247,9 @@ namespace CalriTix.UserForms
                                         };
                                         foreach (var parameter in list5)
                                         {
-                                            command5.Parameters.Add(parameter);
+                                            insertCommand.Parameters.Add(parameter);
                                         }
-                                        command5.ExecuteNonQuery();
+                                        insertCommand.ExecuteNonQuery();
                                     }
                                     else
                                     {
@@ -260,7 +260,7 @@ namespace CalriTix.UserForms
                                         item = item + " modified = @MODIFIED";
                                         item = item + " WHERE question_id = @QID";
                                         item = item + " AND type_id = @TID";
-                                        var command8 = new SqlCeCommand(item, connection, transaction);
+                                        var updateCommand = new SqlCeCommand(item, connection, transaction);
                                         var list6 = new List<SqlCeParameter>
                                         {
                                             new SqlCeParameter("@QID", questionId),
@@ -268,11 +268,11 @@ namespace CalriTix.UserForms
                                             new SqlCeParameter("@MODIFIED", DateTime.Now),
                                             new SqlCeParameter("@VALUE", pair3.Value)
                                         };
-                                        foreach (var parameter5 in list6)
+                                        foreach (var parameter in list6)
                                         {
-                                            command8.Parameters.Add(parameter5);
+                                            updateCommand.Parameters.Add(parameter);
                                         }
-                                        command8.ExecuteNonQuery();
+                                        updateCommand.ExecuteNonQuery();
                                     }
                                 }
                             }
