@@ -60,11 +60,7 @@ namespace CalriTix.UserForms
                     {
                         // Only the first three slots are filled; string.Concat treats the
                         // remaining null slots as empty.
-                        string[] idParts = new string[5];
-                        idParts[0] = idList;
-                        idParts[1] = ",";
-                        idParts[2] = this.dataGridView1.Rows[index].Cells[1].Value.ToString();
-                        idList = string.Concat(idParts);
+                        idList = idList + "," + this.dataGridView1.Rows[index].Cells[1].Value.ToString();
                     }
                     else
                     {
@@ -106,8 +102,7 @@ namespace CalriTix.UserForms
                         // unique within this statement.
                         string valueName = "@V" + gridValues.Count;
                         gridValues.Add(new SqlCeParameter(valueName, pair.Value));
-                        string[] textArray1 = new string[] { sql, key, " = ", valueName, "," };
-                        sql = string.Concat(textArray1);
+                        sql = sql + key + " = " + valueName + ",";
                     }
                     // Every SET item ends with a comma, so modified must always come last to close
                     // the list. With an empty dictionary only modified is set.
@@ -156,8 +151,7 @@ namespace CalriTix.UserForms
                         {
                             string valueName = "@V" + questionValues.Count;
                             questionValues.Add(new SqlCeParameter(valueName, pair2.Value));
-                            string[] textArray2 = new string[] { sql, str8, " = ", valueName, "," };
-                            sql = string.Concat(textArray2);
+                            sql = sql + str8 + " = " + valueName + ",";
                         }
                     }
                     // Every question touched by this update gets uppdate set to 2, whichever
